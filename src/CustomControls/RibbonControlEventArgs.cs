@@ -7,7 +7,6 @@ namespace CustomControls
     /// <summary>
     /// Action chosen from a ribbon button's drop-down menu.
     /// </summary>
-    public enum MenuAction { Select, Delete, Edit };
     /// <summary>
     /// Exactly one of Selected, Delete and Edit is true, matching the action passed in.
     /// </summary>

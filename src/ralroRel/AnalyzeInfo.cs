@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ralroRel.NativeCode.Wrapper;
+using static NativeCode.Wrapper;
 
 namespace ralroRel
 {

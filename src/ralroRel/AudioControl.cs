@@ -8,7 +8,7 @@ using System.Threading;
 using CustomControls;
 
 using NativeCode;
-using SessionManager;
+using static ralroRel.SessionManager;
 
 namespace ralroRel
 {

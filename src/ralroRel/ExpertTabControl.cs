@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using ralroRel.Streams;
-using SessionManager;
-using Resources;
+using static ralroRel.Streams;
+using static ralroRel.SessionManager;
 using ralroRel.Properties;
 using CustomControls;
 

@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using ralroRel.CustomControls;
-using ralroRel.Interfaces;
-using ralroRel.IpcObjects;
-using ralroRel.MediaObjects;
+using CustomControls;
 using ralroRel.Properties;
-using ralroRel.Streams;
-using DiffViewer;
-using MediaAnalyzer;
+using static ralroRel.Streams;
 
 namespace ralroRel
 {

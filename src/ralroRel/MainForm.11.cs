@@ -2,22 +2,13 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
-using Crownwood.Magic.Docking;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;
 using System.Resources;
 using ralroRel.Properties;
-using ralroRel.ClientCore;
 using CustomControls;
-using Streams;
-using Telerik.WinControls;
-using Telerik.WinControls.Primitives;
-using Telerik.WinControls.Styles;
-using Telerik.WinControls.UI;
-using Telerik.WinControls.Localization;
-using Telerik.WinControls.Data;
-using Header = CustomControls.Header;
+using static ralroRel.Streams;
 
 namespace ralroRel
 {

@@ -5,22 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ralroRel.AnalyzeInfo;
-using ralroRel.FileStructures;
-using ralroRel.NativeCode;
-using ralroRel.SessionCollector;
-using ralroRel.SystemInfoCollector;
-using ralroRel.SystemInfoCollector.Resources;
-using ralroRel.SystemInfoCollector.Resources.StreamHandler;
-using ralroRel.SystemInfoCollector.Resources.StreamHandler.InviteHandler;
-using ralroRel.SystemInfoCollector.ResourcesManager;
-using ralroRel.Diagram;
-using ralroRel.SystemInfoCollector.MonitorManager;
-using OpenThread.Diagram.Tab;
+using static ralroRel.AnalyzeInfo;
+using NativeCode;
 using CustomControls;
 using ralroRel.Properties;
-using AnynodeTraceUtils;
-using Diags.Ribbon;
 
 namespace ralroRel
 {

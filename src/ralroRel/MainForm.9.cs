@@ -6,8 +6,8 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using ralroRel.CustomControls;
-using ralroRel.NativeCode;
+using CustomControls;
+using NativeCode;
 using ralroRel.Options;
 using ralroRel.Properties;
 

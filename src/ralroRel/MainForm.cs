@@ -8,9 +8,9 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using ralroRel.CustomControls;
+using CustomControls;
 using ralroRel.Properties;
-using ralroRel.NativeCode;
+using NativeCode;
 
 namespace ralroRel
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Streams;
+using static ralroRel.Streams;
 
 namespace ralroRel
 {

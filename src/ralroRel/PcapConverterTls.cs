@@ -1,5 +1,5 @@
 using System;
-using Streams;
+using static ralroRel.Streams;
 
 namespace ralroRel
 {

@@ -2,8 +2,7 @@
 
 using System;
 using System.Collections.Generic;
-using PacketLogging;
-using Streams;
+using static ralroRel.Streams;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ralroRel.CustomControls;
+using CustomControls;
 using System;
 
 namespace ralroRel

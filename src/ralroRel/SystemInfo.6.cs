@@ -1,4 +1,4 @@
-using NativeCode.Wrapper;
+using static NativeCode.Wrapper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

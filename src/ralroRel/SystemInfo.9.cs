@@ -3,7 +3,6 @@ using System.Linq;
 
 using ralroRel.Properties;
 
-using AnynodeUtility;
 
 namespace ralroRel
 {

@@ -1,4 +1,4 @@
-using ralroRel.Streams;
+using static ralroRel.Streams;
 
 namespace ralroRel
 {

@@ -8,7 +8,7 @@ using System.Runtime;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Json;
 using NativeCode;
-using ralroRel.CustomControls;
+using CustomControls;
 
 namespace ralroRel
 {
