@@ -317,7 +317,8 @@ namespace NativeCode
             CAPIC,
             CAPIS,
             UCMA,
-            WEBRTC
+            WEBRTC,
+            Telephony
         };
 
         public enum TraceNvRvProfile
@@ -530,7 +531,8 @@ namespace NativeCode
             InvalidState,
             NoProvisioning,
             Register,
-            Other
+            Other,
+            Intern
         };
 
         public enum TraceUcmaMgrState

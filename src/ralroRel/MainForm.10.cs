@@ -145,7 +145,7 @@ namespace ralroRel
             {
                 tmpContextMenu.Items.Add(CreateContextMenuStripItem(Resources.ContextMenuShowRtp, null, CustomControls.ContextMenuTags.ShowRtp, false));
                 tmpContextMenu.Items.Add(CreateContextMenuStripItem(Resources.ContextMenuShowRtpNewTab, null, CustomControls.ContextMenuTags.ShowRtpNewTab, false));
-                Items &= ~(ContextMenuItems.ShowRtp | ContextMenuItems.ShowRtpNewTab);
+                Items &= ~ContextMenuItems.ShowRtp;
                 if (Items != 0) tmpContextMenu.Items.Add(new ToolStripSeparator());
             }
 
@@ -278,7 +278,7 @@ namespace ralroRel
             {
                 // The file kind comes from the extension alone: names ending in the IPC connect
                 // extension are listed as connections, and all others as files.
-                RecentTraceFiles.Add(Filename, Filename.EndsWith(Resources.ApplicationRegisterIpcConnectExtension) ? CustomControls.RecentFiles.FileType.Connection : CustomControls.RecentFiles.FileType.File, true);
+                RecentTraceFiles.Add(Filename, Filename.EndsWith(Resources.ApplicationRegisterIpcConnectExtension) ? CustomControls.RecentFiles.FileType.Connect : CustomControls.RecentFiles.FileType.Trace, true);
             }
         }
 

@@ -65,7 +65,7 @@ namespace ralroRel
                 {
                     // Recent entries ending in the access file extension are shown as access
                     // files; all others are treated as trace files.
-                    RecentTraceFiles.Add( file, file.EndsWith( Resources.ApplicationRegisterIpcConnectExtension ) ? RecentFiles.FileType.SipAccessFile : RecentFiles.FileType.TraceFile, false );
+                    RecentTraceFiles.Add( file, file.EndsWith( Resources.ApplicationRegisterIpcConnectExtension ) ? RecentFiles.FileType.Connect : RecentFiles.FileType.Trace, false );
                 }
             }
             m_TimezoneSelected = (TimezoneOption)Properties.Settings.Default.TimezoneSelected;

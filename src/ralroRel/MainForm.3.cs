@@ -213,7 +213,7 @@ namespace ralroRel
             // only when the native side reports that the capture can be restarted.
             if (((e.Button == System.Windows.Forms.MouseButtons.Right) && (m_TraceInstance != System.IntPtr.Zero)))
             {
-                if (((NativeCode.Wrapper.CanRestartCapture(m_TraceInstance) == NativeCode.Wrapper.TraceError.Ok)))
+                if (((NativeCode.Wrapper.CanRestartCapture(m_TraceInstance) == NativeCode.Wrapper.TraceResult.Success)))
                 {
                     System.Windows.Forms.ContextMenuStrip contextMenu = new System.Windows.Forms.ContextMenuStrip();
                     string menuText = Properties.Resources.ContextMenuReconnect;
@@ -297,7 +297,7 @@ namespace ralroRel
                         m_RegistrationViewButtonState = ButtonViewState.Normal;
                         // The UI is only switched to connecting once the restart succeeded; on
                         // failure the cleared views stay empty and an error is shown.
-                        if (((m_TraceInstance != System.IntPtr.Zero) && (NativeCode.Wrapper.RestartCapture(m_TraceInstance) != NativeCode.Wrapper.TraceError.Ok)))
+                        if (((m_TraceInstance != System.IntPtr.Zero) && (NativeCode.Wrapper.RestartCapture(m_TraceInstance) != NativeCode.Wrapper.TraceResult.Success)))
                         {
                             System.Windows.Forms.MessageBox.Show(Properties.Resources.ErrorFailedToReconnect, Properties.Resources.MessageCaption);
                         }
@@ -447,7 +447,7 @@ namespace ralroRel
         {
             // Navigation is working in Streams view with stream item flow with text search and with proper mode only
             if (((StreamsListView.Items.Count != 0) && (m_ActiveViewMode == ViewMode.Streams))
-                && (!string.IsNullOrEmpty(LeftStreamFilter.FilterText) && (LeftStreamFilter.FilterType != (int)Streams.FilterMode.Expression)))
+                && (!string.IsNullOrEmpty(LeftStreamFilter.FilterText) && (LeftStreamFilter.FilterType != (int)Streams.FilterMode.StreamNames)))
             {
                 // With no row selected the search starts at the first row, and only going forward
                 // makes sense from there.
@@ -693,7 +693,7 @@ namespace ralroRel
                     else if (((linkInfo.IsCertificateInfo && (linkInfo.CertificateInfo.Length > 0))))
                     {
                         NativeCode.Wrapper.TraceDecodedCertificate cert = new NativeCode.Wrapper.TraceDecodedCertificate();
-                        if (((NativeCode.Wrapper.DecodePemCertificate(linkInfo.CertificateInfo[0], out cert) == NativeCode.Wrapper.TraceError.Ok)))
+                        if (((NativeCode.Wrapper.DecodePemCertificate(linkInfo.CertificateInfo[0], out cert) == NativeCode.Wrapper.TraceResult.Success)))
                         {
                             ShowCertificate showCert = new ShowCertificate(cert, linkInfo.CertificateInfo[0]);
                             showCert.ShowDialog();

@@ -169,7 +169,7 @@ namespace ralroRel {
             {
                 Index = m_SessionImageListFolderContainsError;
             }
-            if (Stream.Flag != Streams.StreamFlags.none)
+            if (Stream.Flag != Streams.StreamFlag.None)
             {
                 Index = TreeViewMultiSelect.CreateImageIndex( Index, GetStreamImageIndex( Stream.Flag ) );
             }
@@ -229,7 +229,7 @@ namespace ralroRel {
                         // goes back to Idle.
                         m_ConnectAnynodeState = RemoteState.Connecting;
 
-                        if (Wrapper.StartCapture( m_TraceInstance, Filename, "", remoteTraceOptions, ref m_Callbacks) == Wrapper.TraceResult.Ok)
+                        if (Wrapper.StartCapture( m_TraceInstance, Filename, "", remoteTraceOptions, ref m_Callbacks) == Wrapper.TraceResult.Success)
                         {
                             if (bStoreInRecentFiles )
                             {
@@ -321,7 +321,7 @@ namespace ralroRel {
                         }
                         Result = Wrapper.OpenFile( m_TraceInstance, Filename, ref m_Callbacks );
                     }
-                    if (Result == Wrapper.TraceResult.Ok)
+                    if (Result == Wrapper.TraceResult.Success)
                     {
                         if (bStoreInRecentFiles )
                         {
@@ -379,7 +379,7 @@ namespace ralroRel {
             {
                 m_ConnectAnynodeState = RemoteState.Connecting;
 
-                if (Wrapper.StartCapture( m_TraceInstance, "", (Secure ? "wss:" : "ws:") + m_OpenFileOrUrlOnLoad, 0, ref m_Callbacks ) == Wrapper.TraceResult.Ok)
+                if (Wrapper.StartCapture( m_TraceInstance, "", (Secure ? "wss:" : "ws:") + m_OpenFileOrUrlOnLoad, 0, ref m_Callbacks ) == Wrapper.TraceResult.Success)
                 {
                     string Title = m_OpenFileOrUrlOnLoad;
                     // The query part is dropped from the title. For example, "host/trace?key=x"

@@ -770,7 +770,7 @@ namespace ralroRel
             // Pressing the button again turns the not-closed filter off; pressing it while the
             // closed filter is on switches to not-closed, because only one stream mode can be
             // active at a time.
-            m_Streams.FilterStreamMode = m_Streams.FilterStreamMode == Streams.StreamMode.NotClosed ? Streams.StreamMode.None : Streams.StreamMode.NotClosed;
+            m_Streams.FilterStreamMode = m_Streams.FilterStreamMode == Streams.StreamMode.NotClosed ? Streams.StreamMode.Any : Streams.StreamMode.NotClosed;
             ReloadConfigObjects();
             LeftStreamFilter.SetNotClosedStreamSelected(m_Streams.FilterStreamMode == Streams.StreamMode.NotClosed);
             LeftStreamFilter.SetClosedStreamSelected(m_Streams.FilterStreamMode == Streams.StreamMode.Closed);
@@ -791,7 +791,7 @@ namespace ralroRel
 
             // This is the mirror of the not-closed toggle. Both checkboxes on every filter panel
             // are then refreshed so that at most one of them shows as selected.
-            m_Streams.FilterStreamMode = m_Streams.FilterStreamMode == Streams.StreamMode.Closed ? Streams.StreamMode.None : Streams.StreamMode.Closed;
+            m_Streams.FilterStreamMode = m_Streams.FilterStreamMode == Streams.StreamMode.Closed ? Streams.StreamMode.Any : Streams.StreamMode.Closed;
             ReloadConfigObjects();
             LeftStreamFilter.SetClosedStreamSelected(m_Streams.FilterStreamMode == Streams.StreamMode.Closed);
             LeftStreamFilter.SetNotClosedStreamSelected(m_Streams.FilterStreamMode == Streams.StreamMode.NotClosed);

@@ -73,7 +73,7 @@ public partial class SelectRollingTraceFiles : Form
             // The native call fills at most GuessedEntries entries and reports the archive's real
             // entry count in DesiredEntries.
             NativeCode.Wrapper.TraceResult Result = NativeCode.Wrapper.GetZipDirectory(ZipFileName, Addr, GuessedEntries, out DesiredEntries);
-            if (Result == NativeCode.Wrapper.TraceResult.Ok)
+            if (Result == NativeCode.Wrapper.TraceResult.Success)
             {
                 // Too small directory list?
                 if (DesiredEntries > GuessedEntries)
@@ -90,7 +90,7 @@ public partial class SelectRollingTraceFiles : Form
                 }
                 // After a retry, this checks the second call's result. Without a retry it repeats
                 // the first check.
-                if (Result == NativeCode.Wrapper.TraceResult.Ok)
+                if (Result == NativeCode.Wrapper.TraceResult.Success)
                 {
 
                     // Loop through all entries, and create list entries after their creation date

@@ -606,7 +606,7 @@ namespace ralroRel
                     // The shown close status falls back to the outgoing leg when the incoming leg
                     // has none. A pending incoming leg is overridden by a hanging outgoing leg.
                     // ResultText applies the same rule, and the two must stay in step.
-                    if ((closeStatus == NativeCode.Wrapper.TelCloseStatus.None && m_Outgoing.CloseStatus != NativeCode.Wrapper.TelCloseStatus.None) ||
+                    if ((closeStatus == NativeCode.Wrapper.TelCloseStatus.Ok && m_Outgoing.CloseStatus != NativeCode.Wrapper.TelCloseStatus.Ok) ||
                         (closeStatus == NativeCode.Wrapper.TelCloseStatus.Pending && m_Outgoing.CloseStatus == NativeCode.Wrapper.TelCloseStatus.Hanging))
                     {
                         closeStatus = m_Outgoing.CloseStatus;
@@ -1456,7 +1456,7 @@ namespace ralroRel
 
                     if (m_Outgoing != null)
                     {
-                        if ((closeStatus == NativeCode.Wrapper.TelCloseStatus.None && m_Outgoing.CloseStatus != NativeCode.Wrapper.TelCloseStatus.None) ||
+                        if ((closeStatus == NativeCode.Wrapper.TelCloseStatus.Ok && m_Outgoing.CloseStatus != NativeCode.Wrapper.TelCloseStatus.Ok) ||
                             (closeStatus == NativeCode.Wrapper.TelCloseStatus.Pending && m_Outgoing.CloseStatus == NativeCode.Wrapper.TelCloseStatus.Hanging))
                         {
                             closeStatus = m_Outgoing.CloseStatus;

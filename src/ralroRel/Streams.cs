@@ -472,7 +472,7 @@ namespace ralroRel
             m_FilterTransactionMode == TransactionFilterMode.All && 
             !m_FilterNotable &&
             !m_FilterWasNotable && 
-            m_FilterStreamMode == StreamMode.All && 
+            m_FilterStreamMode == StreamMode.Any && 
             m_FilterFlag == StreamFlag.None)
         {
           if (m_FilteredTransactionStreamList != null)
@@ -492,7 +492,7 @@ namespace ralroRel
             if (!m_FilterNotable && !m_FilterWasNotable || (m_FilterNotable && transaction.Stream.Notable ||
                                                             m_FilterWasNotable && transaction.Stream.WasNotable))
             {
-              if (m_FilterStreamMode == StreamMode.All || m_FilterStreamMode == StreamMode.NotClosed && !transaction.Stream.Ended ||
+              if (m_FilterStreamMode == StreamMode.Any || m_FilterStreamMode == StreamMode.NotClosed && !transaction.Stream.Ended ||
                   m_FilterStreamMode == StreamMode.Closed && transaction.Stream.Ended)
               {
                 if (m_FilterFlag == StreamFlag.None || (m_FilterFlag & transaction.Stream.Flag) != 0)
@@ -529,7 +529,7 @@ namespace ralroRel
       {
         Monitor.Enter(configObjectList, ref lockTaken);
         if (string.IsNullOrEmpty(m_FilterConfigObjectComment) && string.IsNullOrEmpty(m_FilterConfigObjectType) && 
-            !m_FilterNotable && !m_FilterWasNotable && m_FilterStreamMode == StreamMode.All && m_FilterFlag == StreamFlag.None)
+            !m_FilterNotable && !m_FilterWasNotable && m_FilterStreamMode == StreamMode.Any && m_FilterFlag == StreamFlag.None)
         {
           if (m_FilteredConfigObjectList != null)
             m_FilteredConfigObjectList = null;
@@ -546,7 +546,7 @@ namespace ralroRel
             {
               if ((!m_FilterNotable && !m_FilterWasNotable || (m_FilterNotable && configObject.Stream.Notable ||
                                                                m_FilterWasNotable && configObject.Stream.WasNotable)) &&
-                  (m_FilterStreamMode == StreamMode.All || m_FilterStreamMode == StreamMode.NotClosed &&
+                  (m_FilterStreamMode == StreamMode.Any || m_FilterStreamMode == StreamMode.NotClosed &&
                    !configObject.Stream.Ended || m_FilterStreamMode == StreamMode.Closed && configObject.Stream.Ended) &&
                   (m_FilterFlag == StreamFlag.None || (m_FilterFlag & configObject.Stream.Flag) != 0) &&
                   (string.IsNullOrEmpty(m_FilterConfigObjectType) || configObject.Sort.Equals(m_FilterConfigObjectType)) &&
@@ -556,7 +556,7 @@ namespace ralroRel
             }
             else
             {
-              if (!m_FilterNotable && !m_FilterWasNotable && m_FilterStreamMode == StreamMode.All &&
+              if (!m_FilterNotable && !m_FilterWasNotable && m_FilterStreamMode == StreamMode.Any &&
                   m_FilterFlag == StreamFlag.None && (string.IsNullOrEmpty(m_FilterConfigObjectType) ||
                                                       configObject.Sort.Equals(m_FilterConfigObjectType)) &&
                   (string.IsNullOrEmpty(m_FilterConfigObjectComment) || !string.IsNullOrEmpty(configObject.Comment) &&
@@ -863,7 +863,7 @@ namespace ralroRel
             }
           }
         }
-        if (xStream.IsConfigInstance && m_FilteredConfigObjectList != null && m_FilterStreamMode != StreamMode.All)
+        if (xStream.IsConfigInstance && m_FilteredConfigObjectList != null && m_FilterStreamMode != StreamMode.Any)
           this.ProcessConfigObjectFilter();
         if (xStream.IsTransaction)
         {

@@ -180,7 +180,7 @@ namespace ralroRel
 					if (Flows != null)
 					{
 						Streams.IStream ParentNodeRecord = GetDirectSourceStream(m_SipStStackStreamName);
-						if (ParentNodeRecord != null) Instance.NodeName = Streams.GetObjectRecordName(ParentNodeRecord);
+						if (ParentNodeRecord != null) Instance.NodeName = GetObjectRecordName(ParentNodeRecord);
 						foreach (Streams.IStreamItem Item in Flows.Items)
 						{
 							if (Item.IsLinkSink && Item.LinkedStream.Name.Equals(m_SipTpFlowStreamName))
@@ -198,7 +198,7 @@ namespace ralroRel
 				if (m_Name.Equals(m_SipTaComponentStreamName))
 				{ // 13.1
 					Streams.IStream ParentNodeRecord = GetDirectSourceStream(m_SipStStackStreamName);
-					if (ParentNodeRecord != null) Instance.NodeName = Streams.GetObjectRecordName(ParentNodeRecord);
+					if (ParentNodeRecord != null) Instance.NodeName = GetObjectRecordName(ParentNodeRecord);
 					this.GetSipMessagesFromSipTaComponent(Instance, MemberId);
 				}
 
@@ -210,7 +210,7 @@ namespace ralroRel
 					Streams.IStream ClientTransaction = this.GetDirectSinkStream(m_SipTaClientTransactionStreamName);
 					if (ClientTransaction != null)
 					{
-						Instance.NodeName = Streams.GetObjectRecordNameForTransaction(ClientTransaction);
+						Instance.NodeName = GetObjectRecordNameForTransaction(ClientTransaction);
 						Transactions.Add(new SipTaTransaction(ClientTransaction, Instance.NodeName));
 					}
 				}
@@ -220,7 +220,7 @@ namespace ralroRel
 					Streams.IStream ServerTransaction = this.GetDirectSinkStream(m_SipTaServerTransactionStreamName);
 					if (ServerTransaction != null)
 					{
-						Instance.NodeName = Streams.GetObjectRecordNameForTransaction(ServerTransaction);
+						Instance.NodeName = GetObjectRecordNameForTransaction(ServerTransaction);
 						Transactions.Add(new SipTaTransaction(ServerTransaction, Instance.NodeName));
 					}
 				}
@@ -228,7 +228,7 @@ namespace ralroRel
 					if (m_Name.Equals(m_SipTaClientTransactionStreamName) || m_Name.Equals(m_SipTaServerTransactionStreamName))
 					{
 						// 13.11, 13.12
-						Instance.NodeName = Streams.GetObjectRecordNameForTransaction(this);
+						Instance.NodeName = GetObjectRecordNameForTransaction(this);
 						Transactions.Add(new SipTaTransaction(this, Instance.NodeName));
 					}
 					else
@@ -372,13 +372,13 @@ namespace ralroRel
 							else if (m_Name.Equals(m_TelSipStackName))
 							{
 								// 13.25
-								Instance.NodeName = Streams.GetObjectRecordName(this);
+								Instance.NodeName = GetObjectRecordName(this);
 								Transactions.AddRange(GetTransactionsFromTelSipStack(Instance.NodeName));
 							}
 							else if (m_Name.Equals(m_TelStackStreamName))
 							{
 								// 13.26
-								Instance.NodeName = Streams.GetObjectRecordName(this);
+								Instance.NodeName = GetObjectRecordName(this);
 								Streams.XzwoStream TelSipStack = this.GetSinkStream(m_TelSipStackName) as Streams.XzwoStream;
 								if (TelSipStack != null) Transactions.AddRange(TelSipStack.GetTransactionsFromTelSipStack(Instance.NodeName));
 							}

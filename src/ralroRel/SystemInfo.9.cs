@@ -9,22 +9,22 @@ namespace ralroRel
     /// <summary>
     /// System information implementation.
     /// </summary>
-    internal partial class SystemInfo : NativeCode.Wrapper.ISystemInfo, NativeCode.Wrapper.ISystemConfiguration
+    internal partial class SystemInfo : ISystemInfo, ISystemConfiguration
     {
         /// <summary>
         /// Configuration information handler.
         /// </summary>
-        private partial class Configuration : NativeCode.Wrapper.ISystemInfo
+        private partial class Configuration : ISystemInfo
         {
             /// <summary>
             /// Dial string directory root item handler.
             /// </summary>
-            private partial class DialStringDirectoryRoot : NativeCode.Wrapper.ISystemInfo
+            private partial class DialStringDirectoryRoot : ISystemInfo
             {
                 /// <summary>
                 /// Dial string directory item handler.
                 /// </summary>
-                private partial class DialStringDirectory : NativeCode.Wrapper.ISystemInfo
+                private partial class DialStringDirectory : ISystemInfo
                 {
                     /// <summary>
                     /// Called to update the node state.

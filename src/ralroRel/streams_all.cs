@@ -123,7 +123,7 @@ namespace ralroRel
                                     // instance does not change what is shown.
                                     if (m_FilterNotable || m_FilterWasNotable ||
                                         (StreamFlag.None != m_FilterFlag) ||
-                                        ((StreamMode.None != m_FilterStreamMode)))
+                                        ((StreamMode.Any != m_FilterStreamMode)))
                                     {
                                         ProcessConfigObjectFilter();
                                     }
@@ -373,7 +373,7 @@ namespace ralroRel
                                             (m_FilterNotable && Transaction.Stream.Notable) ||
                                             (m_FilterWasNotable && Transaction.Stream.WasNotable))
                                             &&
-                                            ((StreamMode.None == m_FilterStreamMode) ||
+                                            ((StreamMode.Any == m_FilterStreamMode) ||
                                             ((m_FilterStreamMode == StreamMode.NotClosed) && !(Transaction.Stream.Ended)) ||
                                             ((m_FilterStreamMode == StreamMode.Closed) && Transaction.Stream.Ended))
                                             &&
