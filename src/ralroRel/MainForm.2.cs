@@ -287,7 +287,7 @@ namespace ralroRel
                 MessageBox.Show(Resources.ErrorMessageIllegalDllFormat, Resources.MessageCaption);
             }
 
-            OpenFileFilteredButton.Enabled = false;
+            OpenFileFilteredButton.Enabled = m_TraceDllLoaded;
             SaveFileButton.Enabled = false;
             SaveConfigFileButton.Enabled = false;
             ShowConfigFileButton.Enabled = false;
@@ -319,7 +319,7 @@ namespace ralroRel
 
             // load trace analyze defaults from settings
             ExpertResultTab.SipShowDelay = Settings.Default.SipMarkerTimeDifference;
-            ExpertResultTab.SipShowDelayInSecondsOnly = Settings.Default.SipMarkerTimeDifferenceFormat == (int)SettingsSipMarkerTimeDefinition.Seconds;
+            ExpertResultTab.SipShowDelayInSecondsOnly = Settings.Default.SipMarkerTimeDifferenceFormat == (int)Options.SipTimeDifferenceFormat.Seconds;
             RtpSession.PacketDelayThreshold = Settings.Default.RtpDelayThreashold;
             ExpertResultTab.RtpDelayThreshold = Settings.Default.RtpDelayThreashold;
             ExpertResultTab.ExtendedStreamDisplayName = Settings.Default.ResultViewExtendedStreamNames;

@@ -215,6 +215,12 @@ namespace ralroRel {
             m_TraceInstance = Wrapper.CreateInstance();
             if (m_TraceInstance != IntPtr.Zero)
             {
+                // The load filters of a filtered open belong to the new instance, before it reads.
+                foreach (KeyValuePair<string, string> Filter in m_LoadFileFilters)
+                {
+                    Wrapper.SetFilter( m_TraceInstance, Filter.Key, Filter.Value );
+                }
+
                 // A name ending in the IPC connect extension means a live connection to a local
                 // instance, not a file on disk. The capture starts only after the live trace
                 // options dialog returns OK. Cancelling that dialog leaves the state unchanged but
@@ -528,7 +534,7 @@ namespace ralroRel {
         /// when one is given. The item is disabled only when Disabled is true, and otherwise keeps
         /// its default enabled state.
         /// </summary>
-        private static ToolStripItem CreateContextMenuStripItem( string Text, Image Icon, ContextMenuTags Tag, bool Checked, bool Disabled )
+        private static ToolStripItem CreateContextMenuStripItem( string Text, Image Icon, ContextMenuTags Tag, bool Checked, bool Disabled = false )
         {
             ToolStripItem Item = new ToolStripMenuItem(Text);
             if (Item != null)
