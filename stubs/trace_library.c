@@ -311,12 +311,18 @@ static const EventType EventTypes[] =
 
 #define EVENT_TYPE_COUNT (sizeof(EventTypes) / sizeof(EventTypes[0]))
 
+static const EventType *event_type(EventKind Kind)
+{
+	for (size_t i = 0; i < EVENT_TYPE_COUNT; i++)
+		if (EventTypes[i].Kind == Kind)
+			return &EventTypes[i];
+	return NULL;
+}
+
 typedef struct
 {
 	const EventType *Type;
 	void *Rec;
-	int File;		/* index of the source file, and the line there */
-	int Line;
 	int Stream;		/* stream instance the event is on (StreamLink: its source), or -1 */
 	int Sink;		/* StreamLink: the destination's stream instance, or -1 */
 	int Session;		/* SessionInfo: index into the load's sessions */
@@ -831,8 +837,8 @@ static const int EndStatusResult[] =
 	ResNoPermission, ResNoDevice, ResUnspecified, ResUnspecified, ResNoRoute, ResUnspecified
 };
 
-/* The streams that carry RTP packets, for the RTP and payload filter. */
-static const char *const RtpStreamNames[] = { "IM_UDP_MEDIA_CHANNEL", NULL };
+/* The streams of RTP, for the RTP and payload filter: the session and the streams of its packets. */
+static const char *const RtpStreamNames[] = { "RTP_SESSION", "RTP_RECEIVE_STREAM", "RTP_SEND_STREAM", NULL };
 
 enum { RtpKeep, RtpPayload, RtpAll };
 
@@ -846,17 +852,20 @@ typedef struct
 	int Rtp;
 } Filter;
 
-/* Stream timestamps count ticks; the header's reference ties a tick to a UTC time. */
+/*
+ * Stream timestamps count ticks, TicksPerDay a day; the header ties ReferenceTicks to a local time
+ * of the traced system, which is UtcDiffMilliseconds ahead of UTC.
+ */
 typedef struct
 {
 	int Set;
-	int64_t ReferenceMs;
+	int64_t ReferenceMs;	/* UTC */
 	uint64_t ReferenceTicks;
 	uint64_t TicksPerDay;
 } TimeBase;
 
 static void time_base_set(TimeBase *T, uint64_t Ticks, uint64_t TicksPerDay, uint32_t Year, uint32_t Month, uint32_t Day,
-	uint32_t Hour, uint32_t Minute, uint32_t Second)
+	uint32_t Hour, uint32_t Minute, uint32_t Second, int32_t UtcDiffMilliseconds)
 {
 	struct tm Tm = { 0 };
 
@@ -867,7 +876,7 @@ static void time_base_set(TimeBase *T, uint64_t Ticks, uint64_t TicksPerDay, uin
 	Tm.tm_min = (int) Minute;
 	Tm.tm_sec = (int) Second;
 	T->Set = 1;
-	T->ReferenceMs = (int64_t) timegm(&Tm) * 1000;
+	T->ReferenceMs = (int64_t) timegm(&Tm) * 1000 - UtcDiffMilliseconds;
 	T->ReferenceTicks = Ticks;
 	T->TicksPerDay = TicksPerDay ? TicksPerDay : 86400000ULL;
 }
@@ -911,7 +920,6 @@ static int parse_utc(const char *Text, int64_t *Ms)
 typedef struct
 {
 	uint32_t ID;
-	int Ended;
 	int Rtp;
 	uint64_t Begin;
 	int64_t BeginMs, EndMs;
@@ -946,12 +954,12 @@ static void append_int(int **Array, int *Count, int Value)
 	(*Array)[(*Count)++] = Value;
 }
 
-/* The stream instance that ID names now: the newest one begun under that ID. */
+/* The stream instance that ID names now: the newest one begun under that ID, ended or not. */
 static int active_stream(const FilterState *S, uint32_t ID)
 {
 	for (size_t i = S->StreamCount; i-- > 0;)
 		if (S->Streams[i].ID == ID)
-			return S->Streams[i].Ended ? -1 : (int) i;
+			return (int) i;
 	return -1;
 }
 
@@ -980,6 +988,20 @@ static int bytes_contain(const unsigned char *Field, size_t Size, const char *Te
 	memcpy(Copy, Field, Length);
 	Copy[Length] = '\0';
 	return strstr(Copy, Text) != NULL;
+}
+
+/* When the call began: its earliest member's start, UTC milliseconds (INT64_MAX if none is given). */
+static int64_t session_start(const EvSession *Session)
+{
+	int64_t Start = INT64_MAX;
+
+	for (uint32_t i = 0; i < Session->Members.Count; i++)
+	{
+		uint64_t Time = ((const EvMember *) Session->Members.Items)[i].Member.StartTime;
+		if (Time && (int64_t) Time < Start)
+			Start = (int64_t) Time;
+	}
+	return Start;
 }
 
 static int session_passes(const Filter *Fl, const EvSession *Session)
@@ -1033,7 +1055,7 @@ static int is_rtp_stream(const Buf *Name)
 /*
  * Marks the events that pass the load filters. A call that doesn't pass takes with it its
  * signalling streams and every stream linked from them (source to destination, directly or through
- * such streams) that began after the call's first stream, unless a passing call holds it too.
+ * such streams) that began when the call began or later, unless a passing call holds it too.
  * Streams of no call pass the date range when their lifetime meets it. The RTP filter drops the RTP
  * streams, or the payload of their packets.
  */
@@ -1055,7 +1077,7 @@ static void apply_filter(const Filter *Fl, Event *Events, size_t Count)
 		{
 			TraceHeaderData *H = E->Rec;
 			time_base_set(&Time, H->ReferenceTicks, H->TicksPerDay, H->ReferenceYear, H->ReferenceMonth, H->ReferenceDay,
-				H->ReferenceHour, H->ReferenceMinute, H->ReferenceSecond);
+				H->ReferenceHour, H->ReferenceMinute, H->ReferenceSecond, H->UtcDiffMilliseconds);
 			if (Fl->Rtp != RtpKeep)
 				H->PayloadFlag = FlagExcluded;
 			break;
@@ -1064,7 +1086,7 @@ static void apply_filter(const Filter *Fl, Event *Events, size_t Count)
 		{
 			TraceTimeData *T = E->Rec;
 			time_base_set(&Time, T->ReferenceTicks, T->TicksPerDay, T->ReferenceYear, T->ReferenceMonth, T->ReferenceDay,
-				T->ReferenceHour, T->ReferenceMinute, T->ReferenceSecond);
+				T->ReferenceHour, T->ReferenceMinute, T->ReferenceSecond, T->UtcDiffMilliseconds);
 			break;
 		}
 		case KindStreamBegin:
@@ -1086,7 +1108,6 @@ static void apply_filter(const Filter *Fl, Event *Events, size_t Count)
 			E->Stream = active_stream(&S, ((EvStreamEnd *) E->Rec)->ID);
 			if (E->Stream >= 0)
 			{
-				S.Streams[E->Stream].Ended = 1;
 				S.Streams[E->Stream].EndMs = time_utc_ms(&Time, ((EvStreamEnd *) E->Rec)->Timestamp);
 			}
 			break;
@@ -1149,20 +1170,20 @@ static void apply_filter(const Filter *Fl, Event *Events, size_t Count)
 	{
 		SessionState *State = &S.Sessions[k];
 		int *Held = NULL, HeldCount = 0;
-		uint64_t First = UINT64_MAX;
+		int64_t First = session_start(State->Last);
 
 		State->Pass = session_passes(Fl, State->Last);
 		for (int r = 0; r < State->RootCount; r++)
 		{
 			append_int(&Held, &HeldCount, State->Roots[r]);
-			if (S.Streams[State->Roots[r]].Begin < First)
-				First = S.Streams[State->Roots[r]].Begin;
+			if (S.Streams[State->Roots[r]].BeginMs < First)
+				First = S.Streams[State->Roots[r]].BeginMs;
 		}
 		for (int h = 0; h < HeldCount; h++)
 		{
 			StreamInstance *Stream = &S.Streams[Held[h]];
 			for (int s = 0; s < Stream->SinkCount; s++)
-				if (S.Streams[Stream->Sinks[s]].Begin >= First)
+				if (S.Streams[Stream->Sinks[s]].BeginMs >= First)
 					append_int(&Held, &HeldCount, Stream->Sinks[s]);
 		}
 		for (int h = 0; h < HeldCount; h++)
@@ -1195,10 +1216,11 @@ static void apply_filter(const Filter *Fl, Event *Events, size_t Count)
 				Keep = 0;
 			if (Stream->Rtp && Fl->Rtp == RtpPayload && E->Type->Kind == KindStreamMessage)
 			{
+				/* a packet keeps its RTP header and CSRC list */
 				Buf *Data = &((EvStreamMessage *) E->Rec)->Data;
-				free(Data->Data);
-				Data->Data = NULL;
-				Data->Size = 0;
+				uint32_t Header = Data->Size >= 12 ? 12 + 4 * (Data->Data[0] & 0x0f) : 0;
+				if (Data->Size > Header)
+					Data->Size = Header;
 			}
 		}
 		if (E->Session >= 0 && Sessions)
@@ -1460,7 +1482,7 @@ static void header_to_time_sync(Event *E)
 	T->ReferenceSecond = H->ReferenceSecond;
 	T->UtcDiffMilliseconds = H->UtcDiffMilliseconds;
 	free_event(E);
-	E->Type = &EventTypes[1];
+	E->Type = event_type(KindTimeSync);
 	E->Rec = T;
 }
 
@@ -1529,8 +1551,6 @@ static void *read_trace(void *Argument)
 				continue;
 			if (f > 0 && E.Type->Kind == KindHeader)
 				header_to_time_sync(&E);
-			E.File = f;
-			E.Line = LineNumber;
 			if (Count == Capacity)
 				Events = realloc(Events, (Capacity = Capacity * 2 + 256) * sizeof(Event));
 			Events[Count++] = E;
@@ -1919,7 +1939,7 @@ EXPORT int32_t ant_trace_save_file(void *Handle, const char *DestinationFile, co
 	if (UserSettings && *UserSettings)
 	{
 		EvUserSettings S = { { (unsigned char *) UserSettings, (uint32_t) strlen(UserSettings) } };
-		write_event(Out, &EventTypes[3], &S);
+		write_event(Out, event_type(KindUserSettings), &S);
 	}
 	else if (Settings)
 		write_event(Out, Settings->Type, Settings->Rec);
@@ -1927,7 +1947,7 @@ EXPORT int32_t ant_trace_save_file(void *Handle, const char *DestinationFile, co
 	{
 		EvHeaderFlag F = { I->Flags[i].ID, { (unsigned char *) I->Flags[i].StreamName, (uint32_t) strlen(I->Flags[i].StreamName) },
 			{ (unsigned char *) I->Flags[i].Flag, (uint32_t) strlen(I->Flags[i].Flag) } };
-		write_event(Out, &EventTypes[2], &F);
+		write_event(Out, event_type(KindHeaderFlag), &F);
 	}
 	for (size_t i = 0; i < I->EventCount; i++)
 	{
