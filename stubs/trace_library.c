@@ -1584,10 +1584,10 @@ static void *read_trace(void *Argument)
 	pthread_mutex_lock(&I->Lock);
 	I->Events = Events;
 	I->EventCount = Count;
+	I->Running = 0;		/* what was read can be saved from TraceEnded on */
 	pthread_mutex_unlock(&I->Lock);
 	if (!I->Stop)
 		trace_ended(I, Result, Code, Text);
-	I->Running = 0;
 	return NULL;
 }
 
@@ -1734,7 +1734,7 @@ EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GU
 	Instance *I = Handle;
 	TraceHeaderData First, Header;
 	char *List, *Name, *Save;
-	int Result = TraceSuccess;
+	int Result = TraceSuccess, HaveFirst = 0;
 
 	if (!I || !TraceFile || !*TraceFile || !Callbacks)
 		return TraceInvalidParameter;
@@ -1747,7 +1747,6 @@ EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GU
 		int Found;
 		while (isspace((unsigned char) *Name))
 			Name++;
-		Name[strcspn(Name, "\r\n")] = '\0';
 		for (size_t n = strlen(Name); n > 0 && isspace((unsigned char) Name[n - 1]); n--)
 			Name[n - 1] = '\0';
 		if (!*Name)
@@ -1759,17 +1758,17 @@ EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GU
 			break;
 		}
 		/* the parts of a multi-source trace come from the same product */
-		if (Found && I->FileCount > 0 && First.ProductName[0] &&
-			(strcmp(First.ProductName, Header.ProductName) || First.VersionMajor != Header.VersionMajor ||
-			First.VersionMinor != Header.VersionMinor))
+		if (Found && HaveFirst && (strcmp(First.ProductName, Header.ProductName) ||
+			First.VersionMajor != Header.VersionMajor || First.VersionMinor != Header.VersionMinor))
 		{
 			Result = TraceMultiSourceMismatch;
 			break;
 		}
-		if (Found && (I->FileCount == 0 || !First.ProductName[0]))
+		if (Found && !HaveFirst)
+		{
 			First = Header;
-		else if (I->FileCount == 0)
-			First.ProductName[0] = '\0';
+			HaveFirst = 1;
+		}
 		I->Files = realloc(I->Files, (size_t) (I->FileCount + 1) * sizeof(char *));
 		I->Files[I->FileCount++] = strdup(Name);
 	}
