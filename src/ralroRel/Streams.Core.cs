@@ -615,12 +615,22 @@ namespace ralroRel
         }
 
         /// <summary>
-        /// The outgoing message waiting stream with the given ID and creation time, of a SIP
-        /// notification when bSip is set, else of the telephony one.
+        /// The SIP message waiting stream with the given ID and creation time, or, when
+        /// bTelStream is set, the telephony message waiting stream above it, which holds the
+        /// notification's SIP flow.
         /// </summary>
-        public IStream GetMessageWaitingStream(int StreamIndex, ulong StreamTimestamp, bool bSip)
+        public IStream GetMessageWaitingStream(int StreamIndex, ulong StreamTimestamp, bool bTelStream)
         {
-            return FindStream(StreamIndex, StreamTimestamp, bSip ? m_TelSipMwiOutgoingStreamName : m_TelMwiOutgoingStreamName, null);
+            IStream Stream = FindStream(StreamIndex, StreamTimestamp, m_TelSipMwiOutgoingStreamName, null);
+            if (Stream != null && bTelStream)
+            {
+                IStream TelStream = Stream.GetDirectSourceStream(m_TelMwiOutgoingStreamName);
+                if (TelStream != null)
+                {
+                    return TelStream;
+                }
+            }
+            return Stream;
         }
 
         /// <summary>
