@@ -8,7 +8,7 @@ namespace CustomControls
     /// Supplies background colours for sessions and RTP streams. Ids 0 and 1 are reserved for the
     /// incoming and outgoing colours, and id 2 onwards indexes s_FixedBackColors.
     /// </summary>
-    internal class Colors
+    internal static class Colors
     {
         #region Variables
         static Color s_SipSessionIncoming = Color.Azure;
@@ -141,7 +141,7 @@ namespace CustomControls
         /// Returns white first, then the first palette colour not yet in Used. Once all are taken
         /// it falls back to white again.
         /// </summary>
-        public static Color BackColorStream(List<Color> Used)
+        public static Color BackColorStream(this List<Color> Used)
         {
             Color color;
 

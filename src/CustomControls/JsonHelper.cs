@@ -77,14 +77,14 @@ namespace CustomControls
                             continue;
                         }
                         sb.AppendLine();
-                        Enumerable.Range(0, ++nIndent).ForEach(item => sb.Append(INDENT_STRING));
+                        Enumerable.Range(0, ++nIndent).ToList().ForEach(item => sb.Append(INDENT_STRING));
                         break;
                     case ']':
                     case '}':
                         if (!bInQuotes)
                         {
                             sb.AppendLine();
-                            Enumerable.Range(0, --nIndent).ForEach(item => sb.Append(INDENT_STRING));
+                            Enumerable.Range(0, --nIndent).ToList().ForEach(item => sb.Append(INDENT_STRING));
                         }
                         sb.Append(c);
                         break;
@@ -110,7 +110,7 @@ namespace CustomControls
                             break;
                         }
                         sb.AppendLine();
-                        Enumerable.Range(0, nIndent).ForEach(item => sb.Append(INDENT_STRING));
+                        Enumerable.Range(0, nIndent).ToList().ForEach(item => sb.Append(INDENT_STRING));
                         break;
                     case ':':
                         sb.Append(c);

@@ -665,7 +665,7 @@ namespace CustomControls
         /// ignores the image, tag and submenu. A null MenuText throws. Only changes the list, which
         /// OnClick reads each time the menu opens.
         /// </summary>
-        public void AddButtonMenuItem(string ButtonName, string MenuText, Image MenuImage, object Tag, RibbonSubMenuItem[] SubMenuItems)
+        public void AddButtonMenuItem(string ButtonName, string MenuText, Image MenuImage, object Tag, RibbonSubMenuItem[] SubMenuItems = null)
         {
             foreach (RibbonGroup ButtonGroup in m_Groups)
             {

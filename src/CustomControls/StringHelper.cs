@@ -14,7 +14,7 @@ namespace CustomControls
         /// preferring the right side. Other characters, two spaces in a row, or a StartPos past the
         /// end return an empty string.
         /// </summary>
-        public static string ExtractToken(string Text, int StartPos, out bool Number)
+        public static string ExtractToken(this string Text, int StartPos, out bool Number)
         {
             Number = false;
             string strReturn = "";
@@ -246,7 +246,7 @@ namespace CustomControls
             return laParts.ToArray();
         }
 
-        public static string[] SplitString(string Source, char Separator)
+        public static string[] SplitString(this string Source, char Separator)
         {
             return Source.Split(Separator);
         }
@@ -518,7 +518,7 @@ namespace CustomControls
             return strReturn;
         }
 
-        public static string ConvertBufferToEscapedText(byte[] Buffer)
+        public static string ConvertBufferToEscapedText(this byte[] Buffer)
         {
             StringBuilder result = new StringBuilder(Buffer.Length * 3);
 
@@ -546,7 +546,7 @@ namespace CustomControls
         /// Returns null when the buffer does not decode completely. InstanceCount limits the
         /// nesting depth.
         /// </summary>
-        public static string TryGetDottedNotation(byte[] Buffer, int InstanceCount)
+        public static string TryGetDottedNotation(this byte[] Buffer, int InstanceCount)
         {
             StringBuilder sbResult = new StringBuilder(Buffer.Length * 2);
 

@@ -605,7 +605,7 @@ namespace ralroRel
 
             if (telrtSessionStream != null)
             {
-              ralroRel.NativeCode.Wrapper.MediaCodec codec = NativeCode.Wrapper.MediaCodec.Unknown;
+              NativeCode.Wrapper.MediaCodec codec = NativeCode.Wrapper.MediaCodec.Unknown;
 
               // Media impact is judged only for the opus and g722 licences; other licences get no
               // media sentence.

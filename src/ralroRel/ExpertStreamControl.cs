@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace ralroRel
 {
-    public class ExpertStreamControl : UserControl
+    public partial class ExpertStreamControl : UserControl
     {
         /// <summary>
         /// Carries the linked stream that is to be opened in a new tab.

@@ -19,8 +19,8 @@ namespace ralroRel
         ContextMenuStrip m_TabContextMenu;
         int m_TabContextMenuPageIndex = -1;
 
-        StreamManager m_StreamManager;
-        SessionManager.SessionManager m_SessionManager;
+        Streams m_StreamManager;
+        SessionManager m_SessionManager;
         string m_ProductEndpointName;
         IResourceManager m_ResourceManager;
         ResultViewMode m_ResultViewMode;
@@ -163,7 +163,7 @@ namespace ralroRel
         /// Like the other shared settings below, the value is stored for pages added later and
         /// passed on to every existing page.
         /// </summary>
-        public StreamManager StreamManager
+        public Streams StreamManager
         {
             set
             {
@@ -179,7 +179,7 @@ namespace ralroRel
             }
         }
 
-        public SessionManager.SessionManager SessionManager
+        public SessionManager SessionManager
         {
             set
             {

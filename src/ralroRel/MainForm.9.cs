@@ -528,7 +528,7 @@ namespace ralroRel {
         /// when one is given. The item is disabled only when Disabled is true, and otherwise keeps
         /// its default enabled state.
         /// </summary>
-        private static ToolStripItem CreateContextMenuStripItem( string Text, Image Icon, ContextMenuTags Tag, bool Checked, bool Disabled )
+        private static ToolStripItem CreateContextMenuStripItem( string Text, Image Icon, ContextMenuTags Tag, bool Checked, bool Disabled = false )
         {
             ToolStripItem Item = new ToolStripMenuItem(Text);
             if (Item != null)

@@ -46,7 +46,7 @@ namespace ralroRel
 		private CustomControls.FlatTabControl MainTab;
 		private System.Windows.Forms.TabPage FileTab;
 		private CustomControls.ListViewMultiImage StreamsListView;
-		private ralroRel.CustomControls.TreeViewConfigObject ConfigObjectListView;
+		private CustomControls.TreeViewConfigObject ConfigObjectListView;
 		private CustomControls.ListViewMultiImage TransactionListView;
 		private System.Windows.Forms.Label LeftTreeDescription;
 		private System.Windows.Forms.Label LeftTreeSecondDescription;
