@@ -89,7 +89,7 @@ namespace CustomControls
 
 		#endregion
 
-		#region Event Args
+		#region Event Args and Handlers
 
 		/// <summary>
 		/// Asks the owner for the row of the node holding Tag. NodeExpanded tells whether the node is
@@ -129,6 +129,9 @@ namespace CustomControls
 			public string Name { get; set; }
 		}
 
+		public delegate void NodeRetrieveVirtualItemEventHandler(object sender, NodeRetrieveVirtualItemEventArgs e);
+		public delegate void NodeRetrieveSortItemsEventHandler(object sender, NodeRetrieveSortItemsEventArgs e);
+
 		#endregion
 
 		private const int m_ExpandBoxCellWidth = 16;
@@ -147,19 +150,19 @@ namespace CustomControls
 
 		[Category("Behavior")]
 		[Description("Occurs when the row of a node is needed")]
-		public event EventHandler<NodeRetrieveVirtualItemEventArgs> NodeRetrieveVirtualItem;
+		public event NodeRetrieveVirtualItemEventHandler NodeRetrieveVirtualItem;
 
 		[Category("Behavior")]
 		[Description("Occurs when the sort keys of a top-level node are needed")]
-		public event EventHandler<NodeRetrieveSortItemsEventArgs> NodeRetrieveSortItems;
+		public event NodeRetrieveSortItemsEventHandler NodeRetrieveSortItems;
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TreeNodeConfigObjectCollection Nodes { get; private set; }
 
 		/// <summary>
-		/// Whether the label column shows the objects' comments instead of their names. A click on
-		/// the last column's header switches it; the rows are then ordered anew.
+		/// Whether the label column shows the objects' comments instead of their names. Setting it
+		/// orders the rows anew.
 		/// </summary>
 		[Category("Appearance")]
 		[Description("Shows the comments instead of the names")]
@@ -392,17 +395,6 @@ namespace CustomControls
 				}
 			}
 			base.OnKeyDown(e);
-		}
-
-		/// <summary>
-		/// A click on the last column's header, the label column, switches between names and
-		/// comments.
-		/// </summary>
-		protected override void OnColumnClick(ColumnClickEventArgs e)
-		{
-			if (e.Column == Columns.Count - 1)
-				ObjectComment = !ObjectComment;
-			base.OnColumnClick(e);
 		}
 
 		#endregion
