@@ -25,8 +25,8 @@ namespace ralroRel
 
 			if(filterStreamControl != null)
 			{
-				// In Streams mode no type text is passed, so only the filter text applies.
-				m_Streams.SetFilterConfigObject(filterStreamControl.FilterText, (filterStreamControl.FilterType == FilterStreamControl.ObjectFilterMode.Streams) ? "" : filterStreamControl.FilterTypeText);
+				// With all object types chosen no type text is passed, so only the filter text applies.
+				m_Streams.SetFilterConfigObject(filterStreamControl.FilterText, (filterStreamControl.FilterType == m_ConfigObjectsShowAllTypes) ? "" : filterStreamControl.FilterTypeText);
 				ReloadConfigObjects();
 			}
 		}

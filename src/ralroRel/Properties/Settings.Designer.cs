@@ -15,6 +15,18 @@ namespace ralroRel.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string BlockedVersionWarnings {
+            get {
+                return ((string)(this["BlockedVersionWarnings"]));
+            }
+            set {
+                this["BlockedVersionWarnings"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int DetailsViewSplitterPercentage {
             get {
@@ -327,12 +339,36 @@ namespace ralroRel.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool SaveOptionsFlagsFile {
+            get {
+                return ((bool)(this["SaveOptionsFlagsFile"]));
+            }
+            set {
+                this["SaveOptionsFlagsFile"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool SaveOptionsFlagsLocal {
             get {
                 return ((bool)(this["SaveOptionsFlagsLocal"]));
             }
             set {
                 this["SaveOptionsFlagsLocal"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool SaveOptionsTabsFile {
+            get {
+                return ((bool)(this["SaveOptionsTabsFile"]));
+            }
+            set {
+                this["SaveOptionsTabsFile"] = value;
             }
         }
         
