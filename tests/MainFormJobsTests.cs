@@ -1,0 +1,147 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using CustomControls;
+using ralroRel.Properties;
+using Xunit;
+
+namespace ralroRel.Tests
+{
+    /// <summary>
+    /// The jobs that MainForm's handlers join, run through the form as the program builds it, on
+    /// the sample trace of stubs/ (two calls: +4930123456 answered, +4989765432 busy).
+    /// </summary>
+    public class MainFormJobsTests
+    {
+        [Fact]
+        public void TheOpenButtonLoadsTheChosenTrace()
+        {
+            using (MainFormRunner runner = new MainFormRunner(null))
+            {
+                runner.AnswerFile(MainFormRunner.Sample("sample.trace"));
+                runner.Call("OnFileOpenTraceFile", runner.Form, EventArgs.Empty);
+                runner.WaitLoaded();
+
+                Assert.Equal(2, runner.Invoke(() => runner.Get<ListView>("SessionListView").VirtualListSize));
+            }
+        }
+
+        [Fact]
+        public void AFilteredOpenLoadsOnlyTheCallsOfTheNumber()
+        {
+            using (MainFormRunner runner = new MainFormRunner(null))
+            {
+                runner.Answer<LoadFileFilterDialog>(dialog =>
+                {
+                    MainFormRunner.Get<ComboBox>(dialog, "ComboBoxOpenNames").Text = MainFormRunner.Sample("sample.trace");
+                    MainFormRunner.Get<ComboBox>(dialog, "ComboBoxNumber").SelectedIndex = 1;
+                    MainFormRunner.Get<TextBox>(dialog, "GroupFilterTextNumber").Text = "+4930123456";
+                });
+                runner.Call("OnFileOpenFiltered", runner.Form, EventArgs.Empty);
+                runner.WaitLoaded();
+
+                Assert.Equal(1, runner.Invoke(() => runner.Get<ListView>("SessionListView").VirtualListSize));
+                SessionManager sessions = runner.Get<SessionManager>("m_SessionMgr");
+                Assert.Equal("+4930123456", runner.Invoke(() => sessions.Sessions[0].IncomingRemoteNumber));
+            }
+        }
+
+        [Fact]
+        public void FlagsSavedWithTheTraceComeBackWhenItIsOpenedAgain()
+        {
+            string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xz");
+            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            {
+                Streams streams = runner.Get<Streams>("m_Streams");
+                string flagged = runner.Invoke(() =>
+                {
+                    Streams.IStream stream = runner.Get<SessionManager>("m_SessionMgr").Sessions[0].BaseStream;
+                    stream.Flag = Streams.StreamFlag.Blue;
+                    return stream.UniqueIdentifier;
+                });
+
+                runner.AnswerFile(saved);
+                runner.Call("OnFileSave", runner.Form, EventArgs.Empty);
+                runner.Call("OnStartCloseTrace", runner.Form, EventArgs.Empty);
+                Assert.Null(runner.Invoke(() => streams.GetStream(flagged)));
+
+                runner.Call("OpenFile", saved, false, null);
+                runner.WaitLoaded();
+                Assert.Equal(Streams.StreamFlag.Blue, runner.Invoke(() => streams.GetStream(flagged).Flag));
+            }
+            File.Delete(saved);
+        }
+
+        [Theory]
+        [InlineData("OnViewSystemInformation", "SystemTreeView")]
+        [InlineData("OnViewAnalyzeInformation", "TraceAnalyzeControl")]
+        [InlineData("OnViewRegistrationInformation", "RegistrationTreeView")]
+        [InlineData("OnViewRegistrationInformation", "RegistrarTreeView")]
+        [InlineData("OnViewMessageWaitingInformation", "MessageWaitingTreeView")]
+        [InlineData("OnViewFailuresInformation", "TransactionFailureTreeView")]
+        [InlineData("OnViewFailuresInformation", "InFilterFailureTreeView")]
+        [InlineData("OnViewSessionInformation", "SessionListView")]
+        [InlineData("OnViewDetailsInformation", "SessionTreeView")]
+        [InlineData("OnViewObjectsInformation", "ConfigObjectListView")]
+        [InlineData("OnViewTransactionssInformation", "TransactionListView")]
+        [InlineData("OnViewStreamsInformation", "StreamsListView")]
+        public void EachViewShowsItsListFilledFromTheTrace(string Handler, string List)
+        {
+            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            {
+                runner.Call(Handler, runner.Form, EventArgs.Empty);
+
+                Control list = runner.Get<Control>(List);
+                Assert.True(runner.Invoke(() => list.Visible));
+                Assert.True(runner.Invoke(() => Rows(list)) > 0);
+            }
+        }
+
+        static int Rows(Control List)
+        {
+            if (List is TreeView)
+                return ((TreeView)List).Nodes.Count;
+            if (List is AnalyzeControl)
+                return MainFormRunner.Get<ListView>(List, "ListViewAnalyzeItems").VirtualListSize;
+            return ((ListView)List).VirtualListSize;
+        }
+
+        [Fact]
+        public void TheLocalTimeZoneMovesTheShownTimesByTheTracesOffset()
+        {
+            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            {
+                ListView sessions = runner.Get<ListView>("SessionListView");
+                int column = runner.Invoke(() => sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime")));
+                Func<TimeSpan> startTime = () => runner.Invoke(() => TimeSpan.ParseExact(sessions.Items[0].SubItems[column].Text, @"hh\:mm\:ss\.fff", CultureInfo.InvariantCulture));
+
+                runner.Call("OnTimeZoneMenu", runner.Form, new RibbonControlButtonMenuEventArgs(TimezoneOption.UTC, MenuAction.Select));
+                TimeSpan utc = startTime();
+                runner.Call("OnTimeZoneMenu", runner.Form, new RibbonControlButtonMenuEventArgs(TimezoneOption.Local, MenuAction.Select));
+
+                int offset = runner.Get<Streams>("m_Streams").LocalFromUtc;
+                Assert.NotEqual(0, offset);
+                Assert.Equal(utc + TimeSpan.FromSeconds(offset), startTime());
+                Assert.Equal((int)TimezoneOption.Local, Settings.Default.TimezoneSelected);
+            }
+        }
+
+        [Fact]
+        public void TheOptionsDialogsValuesReachTheSettings()
+        {
+            using (MainFormRunner runner = new MainFormRunner(null))
+            {
+                runner.Answer<PropertiesDialog>(dialog =>
+                {
+                    MainFormRunner.Get<TextBox>(dialog, "TextBoxDiffProgram").Text = "/usr/bin/diff";
+                    MainFormRunner.Get<CheckBox>(dialog, "CheckBoxSaveOptionsFlagsFile").Checked = false;
+                });
+                runner.Call("OnFileOptions", runner.Form, EventArgs.Empty);
+
+                Assert.Equal("/usr/bin/diff", Settings.Default.DiffProgramCommand);
+                Assert.False(Settings.Default.SaveOptionsFlagsFile);
+            }
+        }
+    }
+}
