@@ -8,8 +8,9 @@
  * or a comma-separated list of them on a worker thread of the instance and delivers what passes the
  * load filters (SetFilter); SaveFile writes what was read back in the same format, with the stream
  * flags and the user settings it is given.
- * The live capture, media, SRTP, certificate, zip and eCall calls are exported and answer with a
- * failure until they are served.
+ * The live capture is in live_capture.c, which runs its worker on an instance through the hooks
+ * below (trace_live_*). The media, SRTP, certificate, zip and eCall calls are exported and answer
+ * with a failure until they are served.
  */
 
 #define _GNU_SOURCE
@@ -1263,6 +1264,7 @@ typedef struct
 	size_t EventCount;
 	StreamFlag *Flags;
 	size_t FlagCount;
+	void *Live;			/* the live capture's parameters (live_capture.c), one block */
 } Instance;
 
 static pthread_mutex_t GlobalLock = PTHREAD_MUTEX_INITIALIZER;
@@ -1662,6 +1664,104 @@ static int read_header(const char *Name, TraceHeaderData *Header)
 }
 
 /* ------------------------------------------------------------------------------------------------
+ * Hooks for the live capture (live_capture.c): it runs its own worker on the instance's thread and
+ * hands on each line that it receives in the text format.
+ * ------------------------------------------------------------------------------------------------ */
+
+/* The capture's parameters, one block that ReleaseInstance frees; kept for RestartCapture. */
+void **trace_live_parameters(void *Handle)
+{
+	return &((Instance *) Handle)->Live;
+}
+
+/* Stops what the instance did and runs Worker(Handle) on its thread with the callbacks (NULL: the
+ * ones it had); the worker waits in trace_live_gate until the caller has returned. */
+int trace_live_start(void *Handle, const GUICallbacks *Callbacks, void *(*Worker)(void *))
+{
+	Instance *I = Handle;
+
+	close_trace(I);
+	I->Stop = 0;
+	if (Callbacks)
+		I->Callbacks = *Callbacks;
+	I->Running = 1;
+	pthread_mutex_lock(&I->Gate);
+	if (pthread_create(&I->Thread, NULL, Worker, I) != 0)
+	{
+		pthread_mutex_unlock(&I->Gate);
+		I->Running = 0;
+		return TraceFailed;
+	}
+	I->HasThread = 1;
+	pthread_mutex_unlock(&I->Gate);
+	return TraceSuccess;
+}
+
+void trace_live_gate(void *Handle)
+{
+	pthread_mutex_lock(&((Instance *) Handle)->Gate);
+	pthread_mutex_unlock(&((Instance *) Handle)->Gate);
+}
+
+/* Set once CloseFile, ReleaseInstance or a new start stops the worker: no callback follows. */
+int trace_live_stopping(void *Handle)
+{
+	return ((Instance *) Handle)->Stop;
+}
+
+void trace_live_started(void *Handle)
+{
+	Instance *I = Handle;
+
+	if (I->Callbacks.Fn[CbTraceStarted])
+		((TraceStartedFn) I->Callbacks.Fn[CbTraceStarted])();
+}
+
+/* Reads one line and delivers its event, kept for SaveFile when Keep is set. Answers 1, 0 for a
+ * blank or comment line, -1 with Error for a line that can't be read. */
+int trace_live_line(void *Handle, const char *Line, int Keep, char *Error)
+{
+	Instance *I = Handle;
+	Event E = { 0 };
+	int Parsed = parse_line(Line, &E, Error);
+
+	if (Parsed <= 0)
+		return Parsed;
+	if (E.Type->Kind == KindHeaderFlag)
+	{
+		EvHeaderFlag *F = E.Rec;
+		char *Flag = strndup(F->Flag.Size ? (char *) F->Flag.Data : "", F->Flag.Size);
+		pthread_mutex_lock(&I->Lock);
+		set_flag(I, F->ID, F->StreamName.Size ? (char *) F->StreamName.Data : "", F->StreamName.Size, Flag);
+		pthread_mutex_unlock(&I->Lock);
+		free(Flag);
+	}
+	deliver(I, &E);
+	if (!Keep)
+	{
+		free_event(&E);
+		return 1;
+	}
+	E.Keep = 1;
+	pthread_mutex_lock(&I->Lock);
+	if (I->EventCount % 1024 == 0)
+		I->Events = realloc(I->Events, (I->EventCount + 1024) * sizeof(Event));
+	I->Events[I->EventCount++] = E;
+	pthread_mutex_unlock(&I->Lock);
+	return 1;
+}
+
+/* The worker's last call: TraceEnded, unless the worker was stopped. */
+void trace_live_ended(void *Handle, int Result, uint32_t Code, const char *Text)
+{
+	Instance *I = Handle;
+
+	I->Running = 0;
+	if (!I->Stop)
+		trace_ended(I, Result, Code, Text);
+}
+
+/* ------------------------------------------------------------------------------------------------
  * Entry points
  * ------------------------------------------------------------------------------------------------ */
 
@@ -1724,6 +1824,7 @@ EXPORT void ant_trace_release_instance(void *Handle)
 		return;
 	close_trace(I);
 	clear_filter(&I->Filter, NULL);
+	free(I->Live);
 	pthread_mutex_destroy(&I->Lock);
 	pthread_mutex_destroy(&I->Gate);
 	free(I);
@@ -1913,7 +2014,7 @@ EXPORT int32_t ant_trace_save_file(void *Handle, const char *DestinationFile, co
 
 	if (!I || !DestinationFile || !*DestinationFile)
 		return TraceInvalidParameter;
-	if (I->Running || !I->FileCount)
+	if ((I->Running || !I->FileCount) && !(I->Live && I->EventCount))
 		return TraceInvalidState;
 	Out = fopen(DestinationFile, "wb");
 	if (!Out)
@@ -1981,37 +2082,12 @@ EXPORT int32_t ant_trace_runtime_res_path(char *Buffer, int32_t BufferCapacity)
 
 /* Not served by this stand-in yet: they answer with the failure that fits them. */
 
-EXPORT int32_t ant_trace_start_capture(void *Handle, const char *AccessFile, const char *Url, int32_t Flags, const GUICallbacks *Callbacks)
-{
-	return Handle ? TraceConnectFailed : TraceInvalidParameter;
-}
-
 EXPORT int32_t ant_trace_start_capture_ws(void *Handle, const char *Url, const char *Username, const char *Password, const GUICallbacks *Callbacks)
 {
 	return Handle ? TraceConnectFailed : TraceInvalidParameter;
 }
 
 EXPORT int32_t ant_trace_prepare_restart_capture(void *Handle)
-{
-	return Handle ? TraceInvalidState : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_restart_capture(void *Handle)
-{
-	return Handle ? TraceInvalidState : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_can_restart_capture(void *Handle)
-{
-	return Handle ? TraceInvalidState : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_stop_capture(void *Handle)
-{
-	return Handle ? TraceInvalidState : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_control_terminate(void *Handle, const char *TerminateIdentifier)
 {
 	return Handle ? TraceInvalidState : TraceInvalidParameter;
 }

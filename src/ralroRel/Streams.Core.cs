@@ -197,7 +197,7 @@ namespace ralroRel
         private static readonly string m_PropertyAddressInAddress = "inAddress";
         private static readonly string m_PropertyAddressPort = "port";
         private static readonly string m_PropertyAddressTransport = "transport";
-        private static readonly string m_PropertyControlTerminateIdentifier = "controlTerminateIdentifier";
+        private static readonly string m_PropertyControlTerminateIdentifier = "csControlTerminateIdentifier";
         private static readonly string m_PropertyCsObjectRecordComment = StreamConstants.PropertyCsObjectRecordComment;
         private static readonly string m_PropertyCsObjectRecordName = "csObjectRecordName";
         private static readonly string m_PropertyCsObjectRecordObjectSort = "csObjectRecordObjectSort";
