@@ -484,7 +484,8 @@ namespace ralroRel
                 if (m_OpenTypeOnLoad == OpenType.HttpRequest)
                 {
                     DownloadLiveTrace form = new DownloadLiveTrace();
-                    if (form.Start( m_OpenFileOrUrlOnLoad ))
+                    // Start takes the request after the scheme ("//host/path"): it tries http, then https.
+                    if (form.Start( m_OpenFileOrUrlOnLoad.Substring( m_OpenFileOrUrlOnLoad.IndexOf( ':' ) + 1 ) ))
                     {
                         string filename = null;
                         try
