@@ -7,7 +7,8 @@
  * asked for GET /trace over HTTP) or a URL "ws:host:port/path" / "wss:host:port/path" (a websocket,
  * over TLS for wss). A worker of the instance connects: TraceStarted once the service answers, the
  * events line by line, TraceEnded(Success) when the service closes or StopCapture is called,
- * TraceEnded(ConnectFailed) when nothing answers. RestartCapture starts the same capture again;
+ * TraceEnded(ConnectFailed) when nothing answers. RestartCapture starts the same capture again
+ * (PrepareRestartCapture stops the running one first, without TraceEnded);
  * ControlTerminate posts a terminate identifier to the same service (POST /terminate).
  * TLS is OpenSSL's; the service's certificate is taken as it comes.
  */
@@ -669,6 +670,16 @@ EXPORT int32_t ant_trace_can_restart_capture(void *Handle)
 	if (!Handle)
 		return TraceInvalidParameter;
 	return *trace_live_parameters(Handle) ? TraceSuccess : TraceInvalidState;
+}
+
+/* Stops a running capture and waits for it, without TraceEnded, so that RestartCapture follows. */
+EXPORT int32_t ant_trace_prepare_restart_capture(void *Handle)
+{
+	int Result = ant_trace_can_restart_capture(Handle);
+
+	if (Result == TraceSuccess)
+		ant_trace_close_file(Handle);
+	return Result;
 }
 
 /* Starts the last capture again, with its callbacks; a running one stops first, without TraceEnded. */

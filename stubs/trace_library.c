@@ -2087,11 +2087,6 @@ EXPORT int32_t ant_trace_start_capture_ws(void *Handle, const char *Url, const c
 	return Handle ? TraceConnectFailed : TraceInvalidParameter;
 }
 
-EXPORT int32_t ant_trace_prepare_restart_capture(void *Handle)
-{
-	return Handle ? TraceInvalidState : TraceInvalidParameter;
-}
-
 EXPORT int32_t ant_trace_open_zip_file(void *Handle, const char *ZipFilename, const char *SelectedFiles, const GUICallbacks *Callbacks)
 {
 	return Handle ? TraceUnsupportedFormat : TraceInvalidParameter;
