@@ -8,8 +8,8 @@
  * or a comma-separated list of them on a worker thread of the instance and delivers what passes the
  * load filters (SetFilter); SaveFile writes what was read back in the same format, with the stream
  * flags and the user settings it is given.
- * The live capture, media, SRTP, certificate, zip and eCall calls are exported and answer with a
- * failure until they are served.
+ * media.c, certificate.c, zip.c and ecall.c serve the media, SRTP, certificate, zip and eCall calls;
+ * the live capture calls are exported and answer with a failure until they are served.
  */
 
 #define _GNU_SOURCE
@@ -24,17 +24,8 @@
 #include <string.h>
 #include <time.h>
 
+#include "trace_library.h"
 #include "trace_records.h"
-
-#define EXPORT __attribute__((visibility("default")))
-
-/* Wrapper.TraceResult */
-enum
-{
-	TraceSuccess, TraceFailed, TraceInvalidParameter, TraceInvalidState, TraceOpenFailed, TraceReadFailed,
-	TraceIllegalFormat, TraceUnsupportedFormat, TraceConnectFailed, TraceCopyFailed, TraceMultiSourceMismatch,
-	TraceReadDirectoryFailed, TraceCancelled
-};
 
 /* Wrapper.TraceFlags */
 enum { FlagIncluded, FlagExcluded, FlagUnknown };
@@ -1258,6 +1249,8 @@ typedef struct
 	GUICallbacks Callbacks;
 	char **Files;
 	int FileCount;
+	char **Contents;		/* the texts of the sources when they aren't files (zip entries) */
+	size_t *Lengths;
 	Filter Filter;
 	Event *Events;			/* what was read, with Keep set on what was delivered */
 	size_t EventCount;
@@ -1508,9 +1501,12 @@ static void *read_trace(void *Argument)
 
 	for (int f = 0; f < I->FileCount && Result == TraceSuccess && !I->Stop; f++)
 	{
-		size_t Length;
-		char *Data = read_file(I->Files[f], &Length), *Line, *Next;
+		size_t Length = I->Contents ? I->Lengths[f] : 0;
+		char *Data = I->Contents ? I->Contents[f] : read_file(I->Files[f], &Length), *Line, *Next;
 		int LineNumber = 0;
+
+		if (I->Contents)
+			I->Contents[f] = NULL;
 
 		if (!Data)
 		{
@@ -1620,17 +1616,23 @@ static void close_trace(Instance *I)
 	free(I->Flags);
 	I->Flags = NULL;
 	for (int f = 0; f < I->FileCount; f++)
+	{
 		free(I->Files[f]);
+		if (I->Contents)
+			free(I->Contents[f]);
+	}
 	free(I->Files);
-	I->Files = NULL;
+	free(I->Contents);
+	free(I->Lengths);
+	I->Files = I->Contents = NULL;
+	I->Lengths = NULL;
 	I->FileCount = 0;
 	pthread_mutex_unlock(&I->Lock);
 }
 
-/* The first event line of a file, if it is a header. */
-static int read_header(const char *Name, TraceHeaderData *Header)
+/* The first event line of a source, if it is a header. */
+static int read_header(FILE *In, TraceHeaderData *Header)
 {
-	FILE *In = fopen(Name, "rb");
 	char *Line = NULL;
 	size_t Capacity = 0;
 	int Found = 0;
@@ -1659,6 +1661,84 @@ static int read_header(const char *Name, TraceHeaderData *Header)
 	free(Line);
 	fclose(In);
 	return Found;
+}
+
+int32_t trace_visit_stream_events(void *Handle, int (*Visit)(void *Context, const TraceStreamEvent *Event), void *Context)
+{
+	Instance *I = Handle;
+	int Result = TraceSuccess;
+
+	if (!I || !Visit)
+		return TraceInvalidParameter;
+	pthread_mutex_lock(&I->Lock);
+	if (!I->Events)
+		Result = TraceInvalidState;
+	for (size_t i = 0; i < I->EventCount; i++)
+	{
+		const Event *E = &I->Events[i];
+		TraceStreamEvent V = { 0 };
+		const Buf *Name = NULL, *Data = NULL;
+
+		if (!E->Keep)
+			continue;
+		switch (E->Type->Kind)
+		{
+		case KindStreamBegin:
+			V.Kind = TraceEventBegin;
+			V.Timestamp = ((EvStreamBegin *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamBegin *) E->Rec)->ID;
+			Name = &((EvStreamBegin *) E->Rec)->Name;
+			break;
+		case KindStreamEnd:
+			V.Kind = TraceEventEnd;
+			V.Timestamp = ((EvStreamEnd *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamEnd *) E->Rec)->ID;
+			break;
+		case KindStreamLink:
+			V.Kind = TraceEventLink;
+			V.Timestamp = ((EvStreamLink *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamLink *) E->Rec)->SourceID;
+			V.DestinationID = ((EvStreamLink *) E->Rec)->DestinationID;
+			break;
+		case KindStreamMessage:
+			V.Kind = TraceEventMessage;
+			V.Timestamp = ((EvStreamMessage *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamMessage *) E->Rec)->ID;
+			Name = &((EvStreamMessage *) E->Rec)->Message;
+			Data = &((EvStreamMessage *) E->Rec)->Data;
+			break;
+		case KindStreamProperty:
+			V.Kind = TraceEventProperty;
+			V.Timestamp = ((EvStreamProperty *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamProperty *) E->Rec)->ID;
+			V.PropertyType = ((EvStreamProperty *) E->Rec)->Type;
+			Name = &((EvStreamProperty *) E->Rec)->PropertyName;
+			Data = &((EvStreamProperty *) E->Rec)->Value;
+			break;
+		case KindStreamClearProperty:
+			V.Kind = TraceEventClearProperty;
+			V.Timestamp = ((EvStreamClearProperty *) E->Rec)->Timestamp;
+			V.ID = ((EvStreamClearProperty *) E->Rec)->ID;
+			Name = &((EvStreamClearProperty *) E->Rec)->PropertyName;
+			break;
+		default:
+			continue;
+		}
+		if (Name)
+		{
+			V.Name = bytes(Name);
+			V.NameSize = Name->Size;
+		}
+		if (Data)
+		{
+			V.Data = bytes(Data);
+			V.DataSize = Data->Size;
+		}
+		if (!Visit(Context, &V))
+			break;
+	}
+	pthread_mutex_unlock(&I->Lock);
+	return Result;
 }
 
 /* ------------------------------------------------------------------------------------------------
@@ -1729,59 +1809,57 @@ EXPORT void ant_trace_release_instance(void *Handle)
 	free(I);
 }
 
-EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GUICallbacks *Callbacks)
+int32_t trace_open_sources(void *Handle, int Count, char *const *Names, char **Contents, const size_t *Lengths, const void *Callbacks)
 {
 	Instance *I = Handle;
 	TraceHeaderData First, Header;
-	char *List, *Name, *Save;
 	int Result = TraceSuccess, HaveFirst = 0;
 
-	if (!I || !TraceFile || !*TraceFile || !Callbacks)
+	if (!I || Count <= 0 || !Callbacks)
+	{
+		for (int f = 0; Contents && f < Count; f++)
+			free(Contents[f]);
 		return TraceInvalidParameter;
+	}
 	close_trace(I);
 	I->Stop = 0;
 
-	List = strdup(TraceFile);
-	for (Name = strtok_r(List, ",", &Save); Name; Name = strtok_r(NULL, ",", &Save))
+	I->Files = calloc((size_t) Count, sizeof(char *));
+	if (Contents)
 	{
-		int Found;
-		while (isspace((unsigned char) *Name))
-			Name++;
-		for (size_t n = strlen(Name); n > 0 && isspace((unsigned char) Name[n - 1]); n--)
-			Name[n - 1] = '\0';
-		if (!*Name)
-			continue;
-		Found = read_header(Name, &Header);
-		if (Found < 0)
+		I->Contents = calloc((size_t) Count, sizeof(char *));
+		I->Lengths = calloc((size_t) Count, sizeof(size_t));
+	}
+	for (int f = 0; f < Count; f++)
+	{
+		FILE *In = Contents ? fmemopen(Contents[f], Lengths[f] + 1, "rb") : fopen(Names[f], "rb");
+		int Found = read_header(In, &Header);
+
+		I->Files[I->FileCount++] = strdup(Names[f]);
+		if (Contents)
 		{
+			I->Contents[f] = Contents[f];
+			I->Lengths[f] = Lengths[f];
+		}
+		if (Found < 0 && Result == TraceSuccess)
 			Result = TraceOpenFailed;
-			break;
-		}
 		/* the parts of a multi-source trace come from the same product */
-		if (Found && HaveFirst && (strcmp(First.ProductName, Header.ProductName) ||
+		if (Found > 0 && HaveFirst && Result == TraceSuccess && (strcmp(First.ProductName, Header.ProductName) ||
 			First.VersionMajor != Header.VersionMajor || First.VersionMinor != Header.VersionMinor))
-		{
 			Result = TraceMultiSourceMismatch;
-			break;
-		}
-		if (Found && !HaveFirst)
+		if (Found > 0 && !HaveFirst)
 		{
 			First = Header;
 			HaveFirst = 1;
 		}
-		I->Files = realloc(I->Files, (size_t) (I->FileCount + 1) * sizeof(char *));
-		I->Files[I->FileCount++] = strdup(Name);
 	}
-	free(List);
-	if (Result == TraceSuccess && I->FileCount == 0)
-		Result = TraceOpenFailed;
 	if (Result != TraceSuccess)
 	{
 		close_trace(I);
 		return Result;
 	}
 
-	I->Callbacks = *Callbacks;
+	I->Callbacks = *(const GUICallbacks *) Callbacks;
 	I->Running = 1;
 	pthread_mutex_lock(&I->Gate);
 	if (pthread_create(&I->Thread, NULL, read_trace, I) != 0)
@@ -1794,6 +1872,37 @@ EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GU
 	I->HasThread = 1;
 	pthread_mutex_unlock(&I->Gate);
 	return TraceSuccess;
+}
+
+EXPORT int32_t ant_trace_open_file(void *Handle, const char *TraceFile, const GUICallbacks *Callbacks)
+{
+	char *List, *Name, *Save, **Names = NULL;
+	int Count = 0, Result;
+
+	if (!Handle || !TraceFile || !*TraceFile || !Callbacks)
+		return TraceInvalidParameter;
+	List = strdup(TraceFile);
+	for (Name = strtok_r(List, ",", &Save); Name; Name = strtok_r(NULL, ",", &Save))
+	{
+		while (isspace((unsigned char) *Name))
+			Name++;
+		for (size_t n = strlen(Name); n > 0 && isspace((unsigned char) Name[n - 1]); n--)
+			Name[n - 1] = '\0';
+		if (!*Name)
+			continue;
+		Names = realloc(Names, (size_t) (Count + 1) * sizeof(char *));
+		Names[Count++] = Name;
+	}
+	if (Count == 0)
+	{
+		close_trace(Handle);
+		Result = TraceOpenFailed;
+	}
+	else
+		Result = trace_open_sources(Handle, Count, Names, NULL, NULL, Callbacks);
+	free(Names);
+	free(List);
+	return Result;
 }
 
 EXPORT int32_t ant_trace_close_file(void *Handle)
@@ -2016,54 +2125,12 @@ EXPORT int32_t ant_trace_control_terminate(void *Handle, const char *TerminateId
 	return Handle ? TraceInvalidState : TraceInvalidParameter;
 }
 
-EXPORT int32_t ant_trace_open_zip_file(void *Handle, const char *ZipFilename, const char *SelectedFiles, const GUICallbacks *Callbacks)
-{
-	return Handle ? TraceUnsupportedFormat : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_get_zip_directory(const char *ZipFilename, void *ResultBuffer, int32_t ResultSize, int32_t *ResultLength)
-{
-	if (ResultLength)
-		*ResultLength = 0;
-	return TraceReadDirectoryFailed;
-}
-
-EXPORT void *ant_trace_start_media(void *Handle, int32_t MediaSessionCount, const void *MediaSessionIdentifier, int32_t RtpDelayThreshold, const void *Callbacks)
-{
-	return NULL;
-}
-
-EXPORT int32_t ant_trace_cancel_media(void *Handle, void *MediaInstance)
-{
-	return TraceInvalidParameter;
-}
-
 EXPORT int32_t ant_trace_save_config_file(void *Handle, const char *ConfigFile)
 {
 	return Handle ? TraceUnsupportedFormat : TraceInvalidParameter;
 }
 
-EXPORT int32_t ant_trace_decrypt_srtp(int32_t Received, const unsigned char *SrtpPacket, int32_t SrtpPacketLength, int32_t RolloverCounter,
-	const char *RtpSetupStore, const char *RtpSecSetupStore, unsigned char *RtpPacketBuffer, int32_t RtpPacketCapacity, int32_t *RtpPacketLength)
-{
-	if (RtpPacketLength)
-		*RtpPacketLength = 0;
-	return TraceUnsupportedFormat;
-}
-
 EXPORT int32_t ant_trace_trim_uri(const char *Uri, char *Buffer, int32_t BufferCapacity)
 {
-	return TraceUnsupportedFormat;
-}
-
-EXPORT int32_t ant_trace_decode_pem_certificate(const char *Pem, void *Result)
-{
-	return TraceUnsupportedFormat;
-}
-
-EXPORT int32_t ant_trace_convert_ecall_msd(const unsigned char *DataPacket, int32_t DataPacketLength, unsigned char *ResultBuffer, int32_t ResultSize, int32_t *ResultLength)
-{
-	if (ResultLength)
-		*ResultLength = 0;
 	return TraceUnsupportedFormat;
 }
