@@ -250,9 +250,11 @@ namespace ralroRel
 
         public AudioControl()
         {
+            // The list is there before InitializeComponent: Mono resizes the control in it, and
+            // OnResize reads the list.
+            m_WaveList = new List<WaveAudioControl>();
             InitializeComponent();
 
-            m_WaveList = new List<WaveAudioControl>();
             // The callbacks struct lives in a field so its delegates stay referenced for as long
             // as the native media trace may call them.
             m_Callbacks = new NativeCode.Wrapper.MediaCallbacks();
