@@ -16,7 +16,7 @@ namespace ralroRel.Tests
     /// The jobs that end in the trace library's other calls (stubs/media.c, certificate.c, zip.c), on
     /// the sample traces in stubs/.
     /// </summary>
-    public class TraceLibraryTests
+    public partial class TraceLibraryTests
     {
         static TraceLibraryTests()
         {
@@ -48,13 +48,14 @@ namespace ralroRel.Tests
         }
 
         /// <summary>
-        /// Reads a trace with the library into Streams, as MainForm's stream callbacks hand it on.
+        /// Reads a trace with the library into Streams (and the calls to OnSession), as MainForm's
+        /// callbacks hand it on. The instance stays open, for the media calls.
         /// </summary>
-        static Streams Load(string TraceFiles)
+        static IntPtr Load(string TraceFiles, Streams streams, Wrapper.SessionInfo OnSession = null)
         {
-            var streams = new Streams();
             var ended = new ManualResetEvent(false);
             var callbacks = new Wrapper.GUICallbacks();
+            callbacks.fnSessionInfo = OnSession;
             callbacks.fnStreamBegin = (t, id, n, ns, u, us) => streams.StreamBegin(t, id, Text(n, ns), Text(u, us));
             callbacks.fnStreamEnd = (t, id) => streams.StreamEnd(t, id);
             callbacks.fnStreamLink = (t, source, sink, sa, sas, da, das, type) =>
@@ -73,9 +74,8 @@ namespace ralroRel.Tests
             IntPtr instance = Wrapper.CreateInstance();
             Assert.Equal(Wrapper.TraceResult.Success, Wrapper.OpenFile(instance, TraceFiles, ref callbacks));
             Assert.True(ended.WaitOne(10000));
-            Wrapper.ReleaseInstance(instance);
             GC.KeepAlive(callbacks);
-            return streams;
+            return instance;
         }
 
         static List<Streams.IStreamItem> Packets(Streams StreamManager, string UniqueId)
@@ -86,7 +86,8 @@ namespace ralroRel.Tests
         [Fact]
         public void AnSrtpPacketOfTheSampleDecryptsToThePayloadItWasMadeFrom()
         {
-            Streams streams = Load(Stub("sample.trace") + "," + Stub("sample-2.trace"));
+            var streams = new Streams();
+            Wrapper.ReleaseInstance(Load(Stub("sample.trace") + "," + Stub("sample-2.trace"), streams));
             // Call 3 takes the carrier's SRTP (stream 177) on to the PBX as RTP (stream 168), payload unchanged.
             Streams.IStream carrier = streams.GetStream("5f0c2a8e.177.27005");
             List<Streams.IStreamItem> received = Packets(streams, "5f0c2a8e.177.27005");
