@@ -1630,39 +1630,6 @@ static void close_trace(Instance *I)
 	pthread_mutex_unlock(&I->Lock);
 }
 
-/* The first event line of a source, if it is a header. */
-static int read_header(FILE *In, TraceHeaderData *Header)
-{
-	char *Line = NULL;
-	size_t Capacity = 0;
-	int Found = 0;
-
-	if (!In)
-		return -1;
-	while (getline(&Line, &Capacity, In) > 0)
-	{
-		char Error[512];
-		Event E = { 0 };
-		int Parsed;
-
-		Line[strcspn(Line, "\r\n")] = '\0';
-		Parsed = parse_line(Line, &E, Error);
-		if (Parsed == 0)
-			continue;
-		if (Parsed > 0 && E.Type->Kind == KindHeader)
-		{
-			*Header = *(TraceHeaderData *) E.Rec;
-			Found = 1;
-		}
-		if (Parsed > 0)
-			free_event(&E);
-		break;
-	}
-	free(Line);
-	fclose(In);
-	return Found;
-}
-
 int32_t trace_visit_stream_events(void *Handle, int (*Visit)(void *Context, const TraceStreamEvent *Event), void *Context)
 {
 	Instance *I = Handle;
@@ -1739,6 +1706,39 @@ int32_t trace_visit_stream_events(void *Handle, int (*Visit)(void *Context, cons
 	}
 	pthread_mutex_unlock(&I->Lock);
 	return Result;
+}
+
+/* The first event line of a source, if it is a header. */
+static int read_header(FILE *In, TraceHeaderData *Header)
+{
+	char *Line = NULL;
+	size_t Capacity = 0;
+	int Found = 0;
+
+	if (!In)
+		return -1;
+	while (getline(&Line, &Capacity, In) > 0)
+	{
+		char Error[512];
+		Event E = { 0 };
+		int Parsed;
+
+		Line[strcspn(Line, "\r\n")] = '\0';
+		Parsed = parse_line(Line, &E, Error);
+		if (Parsed == 0)
+			continue;
+		if (Parsed > 0 && E.Type->Kind == KindHeader)
+		{
+			*Header = *(TraceHeaderData *) E.Rec;
+			Found = 1;
+		}
+		if (Parsed > 0)
+			free_event(&E);
+		break;
+	}
+	free(Line);
+	fclose(In);
+	return Found;
 }
 
 /* ------------------------------------------------------------------------------------------------
