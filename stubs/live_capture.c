@@ -30,26 +30,10 @@
 #include <openssl/rand.h>
 #include <openssl/ssl.h>
 
-#define EXPORT __attribute__((visibility("default")))
-
-/* Wrapper.TraceResult, as in trace_library.c */
-enum
-{
-	TraceSuccess, TraceFailed, TraceInvalidParameter, TraceInvalidState, TraceOpenFailed, TraceReadFailed,
-	TraceIllegalFormat, TraceUnsupportedFormat, TraceConnectFailed
-};
+#include "trace_library.h"
 
 #define TRACE_CAPTURE_FLAG_NO_TEMP_FILE 0x0004
 #define CONNECT_TIMEOUT_MS 10000
-
-/* trace_library.c's hooks */
-void **trace_live_parameters(void *Handle);
-int trace_live_start(void *Handle, const void *Callbacks, void *(*Worker)(void *));
-void trace_live_gate(void *Handle);
-int trace_live_stopping(void *Handle);
-void trace_live_started(void *Handle);
-int trace_live_line(void *Handle, const char *Line, int Keep, char *Error);
-void trace_live_ended(void *Handle, int Result, uint32_t Code, const char *Text);
 
 /* What a capture connects to, kept in the instance for RestartCapture and ControlTerminate. */
 typedef struct
