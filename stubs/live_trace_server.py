@@ -195,20 +195,22 @@ class Handler(socketserver.BaseRequestHandler):
         say("connected %s:%d" % self.client_address)
         start = time.monotonic()
         alive = True
-        for due, line in self.server.trace.events(flags):
-            while alive:
-                left = start + due / self.server.speed - time.monotonic()
-                if left <= 0:
+        try:
+            for due, line in self.server.trace.events(flags):
+                while alive:
+                    left = start + due / self.server.speed - time.monotonic()
+                    if left <= 0:
+                        break
+                    if self.wait_readable(left):
+                        alive = read() if read else bool(self.sock.recv(4096))
+                if not alive:
                     break
-                if self.wait_readable(left):
+                send(line)
+            while alive and self.server.hold:
+                if self.wait_readable(1.0):
                     alive = read() if read else bool(self.sock.recv(4096))
-            if not alive:
-                break
-            send(line)
-        while alive and self.server.hold:
-            if self.wait_readable(1.0):
-                alive = read() if read else bool(self.sock.recv(4096))
-        say("closed %s:%d" % self.client_address)
+        finally:
+            say("closed %s:%d" % self.client_address)
         return alive
 
 
