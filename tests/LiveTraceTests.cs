@@ -13,18 +13,18 @@ using Xunit;
 namespace ralroRel.Tests
 {
     /// <summary>
-    /// Live traces through MainForm (J10-J13), from the live trace service's stand-in
-    /// (stubs/live_trace_server.py) serving stubs/sample.trace on a free port of 127.0.0.1.
+    /// The program as the tests start it, and the user's settings afterwards as they were before:
+    /// MainForm saves them when it closes.
     /// </summary>
-    public class LiveTraceTests : IDisposable
+    public sealed class LiveTraceProgram : IDisposable
     {
-        static LiveTraceTests()
+        public LiveTraceProgram()
         {
             // MainForm reads the entry assembly, which the test host doesn't set: running the
             // program once, closed as soon as it idles, makes it the entry assembly
-            if (System.Reflection.Assembly.GetEntryAssembly() == null)
+            if (Assembly.GetEntryAssembly() == null)
             {
-                EventHandler close = (sender, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
+                EventHandler close = (sender, e) => { foreach (MainForm form in Application.OpenForms.OfType<MainForm>().ToList()) Close(form); };
                 Application.Idle += close;
                 AppDomain.CurrentDomain.ExecuteAssembly(typeof(MainForm).Assembly.Location);
                 Application.Idle -= close;
@@ -34,6 +34,28 @@ namespace ralroRel.Tests
             Properties.Settings.Default.BlockedVersionWarnings = "4.10";
         }
 
+        public void Dispose()
+        {
+            Properties.Settings.Default.Reset();
+        }
+
+        /// <summary>
+        /// Closes the form as the user closes the program, which stops and releases its capture,
+        /// and stops its display timer, which the program leaves to the end of the process.
+        /// </summary>
+        public static void Close(MainForm Form)
+        {
+            ((System.Windows.Forms.Timer)typeof(MainForm).GetField("m_DisplayUpdateTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form)).Stop();
+            Form.Close();
+        }
+    }
+
+    /// <summary>
+    /// Live traces through MainForm (J10-J13), from the live trace service's stand-in
+    /// (stubs/live_trace_server.py) serving stubs/sample.trace on a free port of 127.0.0.1.
+    /// </summary>
+    public class LiveTraceTests : IClassFixture<LiveTraceProgram>, IDisposable
+    {
         /// <summary>
         /// A dialog that the program opens (an error message) is closed and noted, so that a job
         /// that fails ends its test instead of waiting for a click.
@@ -54,20 +76,12 @@ namespace ralroRel.Tests
             m_DialogCloser.Start();
         }
 
-        /// <summary>
-        /// The forms a test showed are closed as the user closes the program, which stops and
-        /// releases the capture; their display timers, which the program leaves to the process's
-        /// end, are stopped.
-        /// </summary>
+        /// <summary>The forms a test showed, closed after it.</summary>
         readonly List<MainForm> m_Forms = new List<MainForm>();
 
         public void Dispose()
         {
-            foreach (MainForm form in m_Forms)
-            {
-                Field<System.Windows.Forms.Timer>(form, "m_DisplayUpdateTimer").Stop();
-                form.Close();
-            }
+            m_Forms.ForEach(LiveTraceProgram.Close);
             Application.DoEvents();
             m_DialogCloser.Dispose();
             Assert.Empty(m_Dialogs);
