@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -13,13 +14,42 @@ using Xunit;
 namespace ralroRel.Tests
 {
     /// <summary>
-    /// The program as the tests start it, and the user's settings afterwards as they were before:
-    /// MainForm saves them when it closes.
+    /// The program as the tests start it. MainForm saves the user's settings when it closes: while
+    /// the tests run they are kept in memory, so that no other test and no later run sees them.
     /// </summary>
     public sealed class LiveTraceProgram : IDisposable
     {
+        sealed class MemorySettings : SettingsProvider
+        {
+            public override string ApplicationName { get; set; }
+
+            public override SettingsPropertyValueCollection GetPropertyValues(SettingsContext Context, SettingsPropertyCollection Properties)
+            {
+                var values = new SettingsPropertyValueCollection();
+                foreach (SettingsProperty property in Properties)
+                    values.Add(new SettingsPropertyValue(property));
+                return values;
+            }
+
+            public override void SetPropertyValues(SettingsContext Context, SettingsPropertyValueCollection Values)
+            {
+            }
+        }
+
+        readonly Dictionary<SettingsProperty, SettingsProvider> m_Providers = new Dictionary<SettingsProperty, SettingsProvider>();
+
         public LiveTraceProgram()
         {
+            var memory = new MemorySettings();
+            memory.Initialize("MemorySettings", null);
+            Properties.Settings.Default.Providers.Add(memory);
+            foreach (SettingsProperty property in Properties.Settings.Default.Properties)
+            {
+                m_Providers[property] = property.Provider;
+                property.Provider = memory;
+            }
+            Properties.Settings.Default.Reload();
+
             // MainForm reads the entry assembly, which the test host doesn't set: running the
             // program once, closed as soon as it idles, makes it the entry assembly
             if (Assembly.GetEntryAssembly() == null)
@@ -36,7 +66,10 @@ namespace ralroRel.Tests
 
         public void Dispose()
         {
-            Properties.Settings.Default.Reset();
+            foreach (KeyValuePair<SettingsProperty, SettingsProvider> provider in m_Providers)
+                provider.Key.Provider = provider.Value;
+            Properties.Settings.Default.Providers.Remove("MemorySettings");
+            Properties.Settings.Default.Reload();
         }
 
         /// <summary>
