@@ -185,9 +185,10 @@ namespace ralroRel.Tests
             typeof(MainForm).GetMethod(Name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, Arguments);
         }
 
-        static string State(MainForm Form)
+        /// <summary>The live trace's state, MainForm's one field of its type.</summary>
+        static RemoteState State(MainForm Form)
         {
-            return typeof(MainForm).GetField("m_ConnectAnynodeState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form).ToString();
+            return (RemoteState)typeof(MainForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Single(f => f.FieldType == typeof(RemoteState)).GetValue(Form);
         }
 
         static string StatusText(MainForm Form)
@@ -225,15 +226,15 @@ namespace ralroRel.Tests
         /// Waits for the capture to be connected, then to end with the service's close: the states
         /// it went through.
         /// </summary>
-        static List<string> FollowCapture(MainForm Form)
+        static List<RemoteState> FollowCapture(MainForm Form)
         {
             // TraceStarted may come before OpenFile has returned, so Connecting may not be seen
-            var states = new List<string> { "Connecting" };
+            var states = new List<RemoteState> { RemoteState.Connecting };
             Wait(() =>
             {
                 if (states[states.Count - 1] != State(Form))
                     states.Add(State(Form));
-                return State(Form) == "Idle";
+                return State(Form) == RemoteState.Idle;
             });
             return states;
         }
@@ -248,7 +249,7 @@ namespace ralroRel.Tests
                 Call(form, "OpenFile", file, true, null);
                 File.Delete(file);
 
-                Assert.Equal(new List<string> { "Connecting", "Connected", "Idle" }, FollowCapture(form));
+                Assert.Equal(new List<RemoteState> { RemoteState.Connecting, RemoteState.Connected, RemoteState.Idle }, FollowCapture(form));
                 Assert.True(Wait(() => Sessions(form) == 2), "both calls of the trace are listed");
                 Assert.Equal(Properties.Resources.StatusDisconnected, StatusText(form));
             }
@@ -262,7 +263,7 @@ namespace ralroRel.Tests
             using (var service = new LiveTraceService())
             {
                 var form = Show(Scheme + "://127.0.0.1:" + service.Port + "/trace");
-                Assert.Equal(new List<string> { "Connecting", "Connected", "Idle" }, FollowCapture(form));
+                Assert.Equal(new List<RemoteState> { RemoteState.Connecting, RemoteState.Connected, RemoteState.Idle }, FollowCapture(form));
                 Assert.True(Wait(() => Sessions(form) == 2), "both calls of the trace are listed");
             }
         }
@@ -273,16 +274,16 @@ namespace ralroRel.Tests
             using (var service = new LiveTraceService("--hold"))
             {
                 var form = Show("def://http://127.0.0.1:" + service.Port + "/access");
-                Assert.True(Wait(() => State(form) == "Connected" && Sessions(form) == 2), "connected, with the calls");
+                Assert.True(Wait(() => State(form) == RemoteState.Connected && Sessions(form) == 2), "connected, with the calls");
 
                 Call(form, "OnFileConnect", form, EventArgs.Empty);
-                Assert.True(Wait(() => State(form) == "Idle"), "disconnected");
+                Assert.True(Wait(() => State(form) == RemoteState.Idle), "disconnected");
                 Assert.True(Wait(() => service.Output.FindAll(l => l.StartsWith("closed")).Count == 1), "the service saw the client go");
 
                 var reconnect = new ToolStripMenuItem { Tag = CustomControls.ContextMenuTags.StatusBarReconnect };
                 Call(form, "OnStatusBarStateTextMenuItemClicked", form, new ToolStripItemClickedEventArgs(reconnect));
                 Assert.Equal(0, Sessions(form));
-                Assert.True(Wait(() => State(form) == "Connected" && Sessions(form) == 2), "connected again, with the calls");
+                Assert.True(Wait(() => State(form) == RemoteState.Connected && Sessions(form) == 2), "connected again, with the calls");
                 Assert.Equal(2, service.Output.FindAll(l => l.StartsWith("connected")).Count);
             }
         }
@@ -294,7 +295,7 @@ namespace ralroRel.Tests
             {
                 var form = Show("def://" + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(AccessText(service.Port))).TrimEnd('=').Replace('+', '-').Replace('/', '_'));
                 Streams.IStream registration = null;
-                Assert.True(Wait(() => State(form) == "Connected" &&
+                Assert.True(Wait(() => State(form) == RemoteState.Connected &&
                     (registration = Field<Streams>(form, "m_Streams").GetRegistrationStream(31, false, false)) != null), "the registration arrived");
 
                 Call(form, "OnControlTerminate", form, new ControlTerminateEventArgs(registration.TerminateIdentifier));
@@ -316,7 +317,7 @@ namespace ralroRel.Tests
             Call(form, "OpenFile", file, true, null);
             File.Delete(file);
 
-            Assert.True(Wait(() => State(form) == "Idle"), "the capture ended");
+            Assert.True(Wait(() => State(form) == RemoteState.Idle), "the capture ended");
             Assert.StartsWith(Properties.Resources.StatusConnectFailed, StatusText(form));
         }
     }
