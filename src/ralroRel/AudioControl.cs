@@ -200,7 +200,7 @@ namespace ralroRel
         private PictureBox LoadingDataPictureBox;
         private System.Windows.Forms.Timer m_LoadTimer;
         private Int32 m_LoadImageIndex;
-        private List<WaveAudioControl> m_WaveList;
+        private List<WaveAudioControl> m_WaveList = new List<WaveAudioControl>();
         private FlatButton ButtonPlay;
         private FlatButton ButtonStop;
         private FlatButton ButtonPositionLeft;
@@ -252,7 +252,6 @@ namespace ralroRel
         {
             InitializeComponent();
 
-            m_WaveList = new List<WaveAudioControl>();
             // The callbacks struct lives in a field so its delegates stay referenced for as long
             // as the native media trace may call them.
             m_Callbacks = new NativeCode.Wrapper.MediaCallbacks();

@@ -2172,7 +2172,10 @@ namespace ralroRel
             ItemListHeaderImageLinkType.Width = m_ItemListImageColumnWidth;
             ItemListHeaderTime.Width = m_ItemListTimeColumnActiveWidth;
             ItemListHeaderStream.Width = m_MultiStreamMode ? m_ItemListStreamColumnWidth : 0;
-            ItemListHeaderMessage.Width = ItemListView.Width - ItemListView.Margin.Horizontal - ItemListHeaderImageNavigate.Width - ItemListHeaderImageFlag.Width - ItemListHeaderImageItem.Width - ItemListHeaderImageLinkType.Width - ItemListHeaderTime.Width - ItemListHeaderStream.Width - SCROLLBAR_WIDTH;
+            // The message column and the hex column below take no less than 0: Mono sizes a column
+            // of negative width from its items, which a virtual list can't hand out.
+            int MessageWidth = ItemListView.Width - ItemListView.Margin.Horizontal - ItemListHeaderImageNavigate.Width - ItemListHeaderImageFlag.Width - ItemListHeaderImageItem.Width - ItemListHeaderImageLinkType.Width - ItemListHeaderTime.Width - ItemListHeaderStream.Width - SCROLLBAR_WIDTH;
+            ItemListHeaderMessage.Width = (MessageWidth > 0 ? MessageWidth : 0);
 
             ItemDetailsTab.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel2.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             if (ItemDetailsTab.SelectedIndex != -1)
@@ -2202,7 +2205,8 @@ namespace ralroRel
             // The ASCII column keeps its width; only the hex column stretches.
             int DataWidth = DataListHeaderDataAscii.Width;
             DataListView.Size = new Size(ItemDataTabPage.Width - ItemDataTabPage.Margin.Horizontal, ItemDataTabPage.Height - ItemDataTabPage.Margin.Vertical);
-            DataListHeaderDataHex.Width = DataListView.Width - DataListView.Margin.Horizontal - DataListHeaderOffset.Width - DataWidth - SCROLLBAR_WIDTH;
+            int HexWidth = DataListView.Width - DataListView.Margin.Horizontal - DataListHeaderOffset.Width - DataWidth - SCROLLBAR_WIDTH;
+            DataListHeaderDataHex.Width = (HexWidth > 0 ? HexWidth : 0);
             DataListHeaderDataAscii.Width = DataWidth;
 
             DataAsciiPanel.Size = new Size(ItemDataAsciiTabPage.Width - ItemDataAsciiTabPage.Margin.Horizontal, ItemDataAsciiTabPage.Height - ItemDataAsciiTabPage.Margin.Vertical);

@@ -365,6 +365,7 @@ namespace ralroRel
 			// StartTabRibbon
 			// 
 			this.StartTabRibbon.BackColor = System.Drawing.SystemColors.Window;
+			this.StartTabRibbon.Dock = System.Windows.Forms.DockStyle.Top;
 			this.StartTabRibbon.EditMode = false;
 			this.StartTabRibbon.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			ribbonGroup1.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
@@ -431,7 +432,7 @@ namespace ralroRel
 				ribbonItem10};
 			ribbonGroup1.Name = "StartView";
 			ribbonGroup1.Text = "View";
-			ribbonGroup1.Width = 520;
+			ribbonGroup1.Width = 514;
 			ribbonGroup2.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
 			ribbonItem11.ButtonText = "SIP Flow";
 			ribbonItem11.Image = global::ralroRel.Properties.Resources.ViewSIPFLow;
@@ -466,7 +467,7 @@ namespace ralroRel
 				ribbonItem15};
 			ribbonGroup2.Name = "StartResultView";
 			ribbonGroup2.Text = "Result view";
-			ribbonGroup2.Width = 260;
+			ribbonGroup2.Width = 259;
 			ribbonGroup3.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
 			ribbonItem16.ButtonText = "Back";
 			ribbonItem16.Image = global::ralroRel.Properties.Resources.NavigateLeft;
@@ -483,19 +484,19 @@ namespace ralroRel
 				ribbonItem17};
 			ribbonGroup3.Name = "StartNavigate";
 			ribbonGroup3.Text = "Navigate";
-			ribbonGroup3.Width = 110;
+			ribbonGroup3.Width = 106;
 			ribbonGroup4.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
-			ribbonItem18.ButtonText = "Time Zone";
+			ribbonItem18.ButtonText = "Zone";
 			ribbonItem18.Image = global::ralroRel.Properties.Resources.Timezone;
 			ribbonItem18.Name = "StartTimeZone";
 			ribbonItem18.ToolTipText = "Time zone of the shown times";
 			ribbonItem18.Type = CustomControls.RibbonItem.ControlType.ButtonDropDownList;
-			ribbonItem19.ButtonText = "Time Type";
+			ribbonItem19.ButtonText = "Type";
 			ribbonItem19.Image = global::ralroRel.Properties.Resources.TimeType;
 			ribbonItem19.Name = "StartTimeType";
 			ribbonItem19.ToolTipText = "Kind of the shown times";
 			ribbonItem19.Type = CustomControls.RibbonItem.ControlType.ButtonDropDownList;
-			ribbonItem20.ButtonText = "Time Format";
+			ribbonItem20.ButtonText = "Format";
 			ribbonItem20.Image = global::ralroRel.Properties.Resources.TimeFormat;
 			ribbonItem20.Name = "StartTimeFormat";
 			ribbonItem20.ToolTipText = "Format of the shown times";
@@ -506,7 +507,7 @@ namespace ralroRel
 				ribbonItem20};
 			ribbonGroup4.Name = "StartTime";
 			ribbonGroup4.Text = "Time";
-			ribbonGroup4.Width = 160;
+			ribbonGroup4.Width = 157;
 			this.StartTabRibbon.Items = new CustomControls.RibbonGroup[] {
 				ribbonGroup1,
 				ribbonGroup2,

@@ -494,9 +494,12 @@ namespace ralroRel
       ListViewHexDisplay.Size = new Size(HorizontalSplitter.Width, HorizontalSplitter.Panel2.Height - ListViewHexDisplay.Location.Y);
 
       // The hex column takes whatever width is left after the offset column, the ASCII column, the
-      // margins and the scroll bar. The ASCII column keeps its width.
-      ListViewHexDisplayHeaderDataHex.Width = ListViewHexDisplay.Width - ListViewHexDisplay.Margin.Horizontal -
+      // margins and the scroll bar, and like the fill column above no less than 0: Mono sizes a
+      // column of negative width from its items, which this virtual list can't hand out. The ASCII
+      // column keeps its width.
+      int hexColumnWidth = ListViewHexDisplay.Width - ListViewHexDisplay.Margin.Horizontal -
         ListViewHexDisplayHeaderOffset.Width - rightColumnSize - m_ScrollBarWidth;
+      ListViewHexDisplayHeaderDataHex.Width = (hexColumnWidth > 0 ? hexColumnWidth : 0);
       ListViewHexDisplayHeaderDataAscii.Width = rightColumnSize;
 
       // Center label and picture box
