@@ -147,11 +147,11 @@ namespace ralroRel
             DetailsFilterNumber.Location = new Point(0, DetailsFilterFlags.Height - 1);
             DetailsFilterNumber.Size = new Size(DefaultLeftPaneWidth, DetailsFilterNumber.Height);
             SessionTreeView.Location = new Point(0, DetailsFilterNumber.Location.Y + DetailsFilterNumber.Height - 1);
-            SessionTreeView.Size = new Size(DefaultLeftPaneWidth, DetailsSplitContainer.Panel1.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height);
+            SessionTreeView.Size = new Size(DefaultLeftPaneWidth, DetailsSplitContainer.Panel1.ClientSize.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height);
 
             // left pane 2nd level - operation view
             OperationTreeView.Location = new Point(0, 0);
-            OperationTreeView.Size = new Size(DefaultLeftPaneWidth, DetailsSplitContainer.Panel2.Height);
+            OperationTreeView.Size = new Size(DefaultLeftPaneWidth, DetailsSplitContainer.Panel2.ClientSize.Height);
 
             // left pane system view            
             LeftTreeDescription.Location = new Point(0, 0);
@@ -206,7 +206,7 @@ namespace ralroRel
 
             // left pane system tab - load trace first time
             SystemTab.Location = new Point(0, 0);
-            SystemTab.Size = new Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
+            SystemTab.Size = new Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
             SystemTabPage.Size = new Size(SystemTab.Width - SystemTab.Margin.Horizontal - 2, SystemTab.Height - SystemTabPage.Location.Y - SystemTab.Margin.Bottom - 1);
 
             // left pane analyzer tab - load trace first time
@@ -215,7 +215,7 @@ namespace ralroRel
 
             // left pane result tab - analyze new data (aka physical sessions) first time
             ExpertResultTab.Location = new Point(0, 0);
-            ExpertResultTab.Size = new Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
+            ExpertResultTab.Size = new Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
 
             // left pane system tab detail view
             SystemListView.Location = new Point(0, 0);

@@ -167,8 +167,8 @@ namespace ralroRel
             DetailsSplitContainer.Size = new System.Drawing.Size(DetailsSplitContainer.Width, m_DetailsSplitPanelSize.Height + (c.Size.Height - m_MainFormSize.Height));
             // The session tree takes the top panel height minus the two filter controls stacked
             // above it, so it depends on the details container having been resized first.
-            SessionTreeView.Size = new System.Drawing.Size(SessionTreeView.Size.Width, (DetailsSplitContainer.Panel1.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height));
-            OperationTreeView.Size = new System.Drawing.Size(OperationTreeView.Size.Width, DetailsSplitContainer.Panel2.Height);
+            SessionTreeView.Size = new System.Drawing.Size(SessionTreeView.Size.Width, (DetailsSplitContainer.Panel1.ClientSize.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height));
+            OperationTreeView.Size = new System.Drawing.Size(OperationTreeView.Size.Width, DetailsSplitContainer.Panel2.ClientSize.Height);
             // - System
             SystemTreeView.Size = new System.Drawing.Size(SystemTreeView.Size.Width, m_SystemTreeViewSize.Height + (c.Size.Height - m_MainFormSize.Height));
             // - Streams
@@ -193,12 +193,12 @@ namespace ralroRel
             // registration trees, so that caption must be moved first.
             InFilterFailureTreeView.Location = new System.Drawing.Point(InFilterFailureTreeView.Location.X, LeftTreeSecondDescription.Location.Y + LeftTreeSecondDescription.Height - 1);
             InFilterFailureTreeView.Size = new System.Drawing.Size(InFilterFailureTreeView.Width, (MainSplitContainer.Height - LeftTreeDescription.Height - LeftTreeSecondDescription.Height - 2) / 2);
-            SystemTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
+            SystemTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
             // The system page is sized from the system tab, which was sized just before, so the
             // order of these two lines matters.
             SystemTabPage.Size = new System.Drawing.Size(SystemTab.Width - SystemTab.Margin.Horizontal - 2, SystemTab.Height - SystemTabPage.Location.Y - SystemTab.Margin.Bottom - 1);
             TraceAnalyzeControl.Size = new System.Drawing.Size(m_TraceAnalyzeControlSize.Width + (c.Size.Width - m_MainFormSize.Width), m_TraceAnalyzeControlSize.Height + (c.Size.Height - m_MainFormSize.Height));
-            ExpertResultTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
+            ExpertResultTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
             SystemListView.Size = new System.Drawing.Size(SystemTab.Size.Width - SystemTab.Margin.Horizontal, SystemTabPage.Height);
             this.ResumeLayout();
         }

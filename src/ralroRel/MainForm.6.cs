@@ -171,40 +171,40 @@ namespace ralroRel
         /// </summary>
         private void OnMainSplitterContainerMoved(object sender, SplitterEventArgs e)
         {
-            DetailsSplitContainer.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, DetailsSplitContainer.Height);
-            DetailsFilterFlags.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, DetailsFilterFlags.Height);
-            DetailsFilterNumber.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, DetailsFilterNumber.Height);
+            DetailsSplitContainer.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, DetailsSplitContainer.Height);
+            DetailsFilterFlags.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, DetailsFilterFlags.Height);
+            DetailsFilterNumber.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, DetailsFilterNumber.Height);
 
-            SessionTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, SessionTreeView.Height);
-            OperationTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, OperationTreeView.Height);
-            LeftTreeDescription.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, LeftTreeDescription.Height);
-            SystemTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, SystemTreeView.Height);
-            RegistrationTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, RegistrationTreeView.Height);
-            LeftTreeSecondDescription.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, LeftTreeSecondDescription.Height);
-            RegistrarTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, RegistrarTreeView.Height);
-            MessageWaitingTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, MessageWaitingTreeView.Height);
-            TransactionFailureTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, TransactionFailureTreeView.Height);
-            InFilterFailureTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, InFilterFailureTreeView.Height);
+            SessionTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, SessionTreeView.Height);
+            OperationTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, OperationTreeView.Height);
+            LeftTreeDescription.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, LeftTreeDescription.Height);
+            SystemTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, SystemTreeView.Height);
+            RegistrationTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, RegistrationTreeView.Height);
+            LeftTreeSecondDescription.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, LeftTreeSecondDescription.Height);
+            RegistrarTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, RegistrarTreeView.Height);
+            MessageWaitingTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, MessageWaitingTreeView.Height);
+            TransactionFailureTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, TransactionFailureTreeView.Height);
+            InFilterFailureTreeView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, InFilterFailureTreeView.Height);
 
-            LeftStreamFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, LeftStreamFilter.Height);
-            StreamsListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, StreamsListView.Height);
+            LeftStreamFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, LeftStreamFilter.Height);
+            StreamsListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, StreamsListView.Height);
             // The single name column fills what is left after the margins and a vertical
             // scrollbar, so no horizontal scrollbar appears.
             StreamNameListViewColumn.Width = StreamsListView.Width - StreamsListView.Margin.Left - StreamsListView.Margin.Right - m_ScrollBarWidth;
 
-            LeftTransactionFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, LeftTransactionFilter.Height);
-            TransactionListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, TransactionListView.Height);
+            LeftTransactionFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, LeftTransactionFilter.Height);
+            TransactionListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, TransactionListView.Height);
             // The response code column takes the remaining width after all the fixed columns and
             // the scrollbar; a panel narrower than their sum gives a negative width.
             TransactionRespCodeListViewColumn.Width = TransactionListView.Width - TransactionListView.Margin.Horizontal - TransactionNotableListViewColumn.Width - TransactionFlagsListViewColumn.Width - TransactionTypeListViewColumn.Width - TransactionReqTypeListViewColumn.Width - m_ScrollBarWidth;
 
-            LeftConfigObjectFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, LeftConfigObjectFilter.Height);
-            ConfigObjectListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.Width, ConfigObjectListView.Height);
+            LeftConfigObjectFilter.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, LeftConfigObjectFilter.Height);
+            ConfigObjectListView.Size = new System.Drawing.Size(MainSplitContainer.Panel1.ClientSize.Width, ConfigObjectListView.Height);
             // Same rule for config objects: the name column absorbs whatever width is left.
             ConfigObjectNameListViewColumn.Width = ConfigObjectListView.Width - ConfigObjectListView.Margin.Horizontal - ConfigObjectExpandListViewColumn.Width - ConfigObjectNotableListViewColumn.Width - ConfigObjectFlagsListViewColumn.Width - ConfigObjectSortListViewColumn.Width - m_ScrollBarWidth;
 
-            SystemTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
-            ExpertResultTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.Width, MainSplitContainer.Height);
+            SystemTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
+            ExpertResultTab.Size = new System.Drawing.Size(MainSplitContainer.Panel2.ClientSize.Width, MainSplitContainer.Height);
             SystemListView.Size = new System.Drawing.Size(SystemTab.Size.Width - SystemTab.Margin.Horizontal, SystemTabPage.Height);
         }
 
@@ -214,8 +214,8 @@ namespace ralroRel
         /// </summary>
         private void OnDetailsSplitterContainerMoved(object sender, SplitterEventArgs e)
         {
-            SessionTreeView.Size = new System.Drawing.Size(SessionTreeView.Size.Width, DetailsSplitContainer.Panel1.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height);
-            OperationTreeView.Size = new System.Drawing.Size(OperationTreeView.Size.Width, DetailsSplitContainer.Panel2.Height);
+            SessionTreeView.Size = new System.Drawing.Size(SessionTreeView.Size.Width, DetailsSplitContainer.Panel1.ClientSize.Height - DetailsFilterFlags.Height - DetailsFilterNumber.Height);
+            OperationTreeView.Size = new System.Drawing.Size(OperationTreeView.Size.Width, DetailsSplitContainer.Panel2.ClientSize.Height);
         }
 
         /// <summary>
