@@ -2165,7 +2165,7 @@ namespace ralroRel
             SuspendLayout();
             HorizontalSplitter.Size = new Size(Width - Margin.Horizontal, Height - Margin.Vertical);
 
-            ItemListView.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemListView.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             ItemListHeaderImageNavigate.Width = m_ItemListImageColumnWidth;
             ItemListHeaderImageFlag.Width = m_ItemListImageColumnWidth;
             ItemListHeaderImageItem.Width = m_ItemListImageColumnWidth;
@@ -2177,7 +2177,7 @@ namespace ralroRel
             int MessageWidth = ItemListView.Width - ItemListView.Margin.Horizontal - ItemListHeaderImageNavigate.Width - ItemListHeaderImageFlag.Width - ItemListHeaderImageItem.Width - ItemListHeaderImageLinkType.Width - ItemListHeaderTime.Width - ItemListHeaderStream.Width - SCROLLBAR_WIDTH;
             ItemListHeaderMessage.Width = (MessageWidth > 0 ? MessageWidth : 0);
 
-            ItemDetailsTab.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel2.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemDetailsTab.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel2.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             if (ItemDetailsTab.SelectedIndex != -1)
             {
                 // Every tab page gets the selected page's size, so hidden pages are already sized
@@ -2250,8 +2250,8 @@ namespace ralroRel
         /// </summary>
         private void OnHorizontalSplitterMoved(object sender, SplitterEventArgs e)
         {
-            ItemListView.Size = new Size(ItemListView.Width, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical);
-            ItemDetailsTab.Size = new Size(ItemDetailsTab.Width, HorizontalSplitter.Panel2.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemListView.Size = new Size(ItemListView.Width, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemDetailsTab.Size = new Size(ItemDetailsTab.Width, HorizontalSplitter.Panel2.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             if (ItemDetailsTab.SelectedIndex != -1)
             {
                 Size TabItemSize = ItemDetailsTab.TabPages[ItemDetailsTab.SelectedIndex].Size;

@@ -478,7 +478,7 @@ namespace ralroRel
     private void OnResize(object sender, EventArgs e)
     {
       HorizontalSplitter.Size = Size;
-      RtpSessionListView.Size = new Size(HorizontalSplitter.Width, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical - RtpSessionListView.Location.Y);
+      RtpSessionListView.Size = new Size(HorizontalSplitter.Width, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical - RtpSessionListView.Location.Y);
       GroupUpperSeparatorLine.Size = new Size(HorizontalSplitter.Width, GroupUpperSeparatorLine.Height);
 
       // To prevent horizontal scrolling, the last column always fills the remaining space
@@ -491,7 +491,7 @@ namespace ralroRel
       GroupTextSeparatorLine.Size = new Size(HorizontalSplitter.Width, GroupTextSeparatorLine.Height);
 
       int rightColumnSize = ListViewHexDisplayHeaderDataAscii.Width;
-      ListViewHexDisplay.Size = new Size(HorizontalSplitter.Width, HorizontalSplitter.Panel2.Height - ListViewHexDisplay.Location.Y);
+      ListViewHexDisplay.Size = new Size(HorizontalSplitter.Width, HorizontalSplitter.Panel2.ClientSize.Height - ListViewHexDisplay.Location.Y);
 
       // The hex column takes whatever width is left after the offset column, the ASCII column, the
       // margins and the scroll bar, and like the fill column above no less than 0: Mono sizes a
@@ -511,8 +511,8 @@ namespace ralroRel
 
     private void OnHorizontalSplitterMoved(object sender, SplitterEventArgs e)
     {
-      RtpSessionListView.Size = new Size(RtpSessionListView.Width, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical - RtpSessionListView.Location.Y);
-      ListViewHexDisplay.Size = new Size(ListViewHexDisplay.Width, HorizontalSplitter.Panel2.Height - ListViewHexDisplay.Location.Y);
+      RtpSessionListView.Size = new Size(RtpSessionListView.Width, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical - RtpSessionListView.Location.Y);
+      ListViewHexDisplay.Size = new Size(ListViewHexDisplay.Width, HorizontalSplitter.Panel2.ClientSize.Height - ListViewHexDisplay.Location.Y);
     }
 
     private void OnRtpSessionRetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e)
