@@ -200,7 +200,7 @@ namespace ralroRel
         private PictureBox LoadingDataPictureBox;
         private System.Windows.Forms.Timer m_LoadTimer;
         private Int32 m_LoadImageIndex;
-        private List<WaveAudioControl> m_WaveList = new List<WaveAudioControl>();
+        private List<WaveAudioControl> m_WaveList;
         private FlatButton ButtonPlay;
         private FlatButton ButtonStop;
         private FlatButton ButtonPositionLeft;
@@ -250,6 +250,9 @@ namespace ralroRel
 
         public AudioControl()
         {
+            // The list is there before InitializeComponent: Mono resizes the control in it, and
+            // OnResize reads the list.
+            m_WaveList = new List<WaveAudioControl>();
             InitializeComponent();
 
             // The callbacks struct lives in a field so its delegates stay referenced for as long
