@@ -35,15 +35,6 @@ namespace ralroRel
             public int Value { get; private set; }
         }
 
-        /// <summary>
-        /// FilterType values of the config object filter: Streams is the first entry, the one
-        /// that AddFilterTypes gets as ValueAll and that filters on the text alone.
-        /// </summary>
-        public static class ObjectFilterMode
-        {
-            public const int Streams = 0;
-        }
-
         #region Members
 
         #region Fields
