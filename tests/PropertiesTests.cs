@@ -10,12 +10,13 @@ namespace ralroRel.Tests
         [Fact]
         public void FreshSettingsUpgradeOnceAndFitTheControlsThatShowThem()
         {
-            var settings = new Settings();
+            // The defaults, not what an earlier run saved on this machine.
+            var defaults = new Settings().Properties;
             // OnLoad takes over the previous version's settings while this is set, then clears it.
-            Assert.True(settings.UpdateSettings);
+            Assert.True(Convert.ToBoolean(defaults["UpdateSettings"].DefaultValue));
             // StreamsGraph.LoadOptions hands these to NumericUpDowns that throw outside their range.
-            Assert.InRange(settings.GraphMaxResults, 100, 10000000);
-            Assert.True(settings.GraphMaxDepth >= 2);
+            Assert.InRange(Convert.ToDecimal(defaults["GraphMaxResults"].DefaultValue), 100, 10000000);
+            Assert.True(Convert.ToDecimal(defaults["GraphMaxDepth"].DefaultValue) >= 2);
         }
 
         [Fact]
