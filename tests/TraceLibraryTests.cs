@@ -23,7 +23,7 @@ namespace ralroRel.Tests
             Wrapper.Initialize();
         }
 
-        static string Stub(string Name)
+        internal static string Stub(string Name)
         {
             for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
             {
