@@ -216,6 +216,7 @@ namespace ralroRel
 			this.ExitButton.Text = "Exit";
 			this.ExitButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ExitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ExitButton.Click += new System.EventHandler(this.OnFileExit);
 			// 
 			// OptionsButton
 			// 
@@ -229,6 +230,7 @@ namespace ralroRel
 			this.OptionsButton.Text = "Options";
 			this.OptionsButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OptionsButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OptionsButton.Click += new System.EventHandler(this.OnFileOptions);
 			// 
 			// RecentFilesButton
 			// 
@@ -242,6 +244,7 @@ namespace ralroRel
 			this.RecentFilesButton.Text = "Recent files";
 			this.RecentFilesButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.RecentFilesButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.RecentFilesButton.Click += new System.EventHandler(this.OnFileRecentFiles);
 			// 
 			// ConnectButton
 			// 
@@ -255,6 +258,7 @@ namespace ralroRel
 			this.ConnectButton.Text = "Connect";
 			this.ConnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ConnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ConnectButton.Click += new System.EventHandler(this.OnFileConnect);
 			// 
 			// ReconnectButton
 			// 
@@ -268,6 +272,7 @@ namespace ralroRel
 			this.ReconnectButton.Text = "Reconnect";
 			this.ReconnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ReconnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ReconnectButton.Click += new System.EventHandler(this.OnFileReconnect);
 			// 
 			// SaveFileButton
 			// 
@@ -321,6 +326,7 @@ namespace ralroRel
 			this.OpenFileFilteredButton.Text = "Open with filter";
 			this.OpenFileFilteredButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OpenFileFilteredButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OpenFileFilteredButton.Click += new System.EventHandler(this.OnFileOpenFiltered);
 			// 
 			// FileOpenButton
 			// 
