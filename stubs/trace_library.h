@@ -1,7 +1,8 @@
 /*
  * Part of the stand-in for the native trace library (see trace_library.c): what its parts share.
  * trace_library.c reads and delivers the traces; media.c, certificate.c, zip.c and ecall.c serve
- * the library's other calls and reach the loaded trace only through the two calls below.
+ * the library's other calls and reach the loaded trace only through the two calls below;
+ * live_capture.c serves the live capture through the trace_live_* calls at the end.
  */
 
 #include <stddef.h>
@@ -51,3 +52,15 @@ int32_t trace_visit_stream_events(void *Handle, int (*Visit)(void *Context, cons
  * instance takes them over, each with a zero byte after its end).
  */
 int32_t trace_open_sources(void *Handle, int Count, char *const *Names, char **Contents, const size_t *Lengths, const void *Callbacks);
+
+/*
+ * For the live capture (live_capture.c), which runs its worker on the instance's thread and hands
+ * on each line that it receives in the text format (trace_library.c says more at each).
+ */
+void **trace_live_parameters(void *Handle);
+int trace_live_start(void *Handle, const void *Callbacks, void *(*Worker)(void *));
+void trace_live_gate(void *Handle);
+int trace_live_stopping(void *Handle);
+void trace_live_started(void *Handle);
+int trace_live_line(void *Handle, const char *Line, int Keep, char *Error);
+void trace_live_ended(void *Handle, int Result, uint32_t Code, const char *Text);
