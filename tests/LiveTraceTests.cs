@@ -162,7 +162,7 @@ namespace ralroRel.Tests
             }
         }
 
-        static bool Wait(Func<bool> Condition, int Milliseconds = 30000)
+        internal static bool Wait(Func<bool> Condition, int Milliseconds = 30000)
         {
             var watch = Stopwatch.StartNew();
             while (!Condition())
@@ -175,7 +175,7 @@ namespace ralroRel.Tests
             return true;
         }
 
-        static T Field<T>(MainForm Form, string Name)
+        internal static T Field<T>(MainForm Form, string Name)
         {
             return (T)typeof(MainForm).GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
         }

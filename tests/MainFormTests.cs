@@ -1,9 +1,6 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using ralroRel.Properties;
 using Xunit;
@@ -11,11 +8,9 @@ using Xunit;
 namespace ralroRel.Tests
 {
     /// <summary>
-    /// The program as it starts, on a sample trace given on the command line. It runs in an
-    /// application domain of its own, where Program.Main is the entry point that MainForm reads
-    /// its version from.
+    /// MainForm as the program starts it, on a sample trace given on the command line.
     /// </summary>
-    public class MainFormTests
+    public class MainFormTests : IClassFixture<LiveTraceProgram>
     {
         [Fact]
         public void TheOpenedTraceFillsTheSessionListTheStreamsListAndTheStatusBar()
@@ -26,78 +21,23 @@ namespace ralroRel.Tests
             string[] callers = lines.Where(l => l.StartsWith("SessionInfo ") && !l.Contains(" Update=1"))
                 .Select(l => Regex.Match(l, @"Members\[0\]\.TelRemoteNumber=(\S+)").Groups[1].Value).ToArray();
 
-            AppDomain domain = AppDomain.CreateDomain("Program", null, AppDomain.CurrentDomain.SetupInformation);
-            // A fault in the window ends the program instead of waiting in the error dialog.
-            domain.DoCallBack(() => Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException));
-            var program = new Thread(() =>
+            var form = new MainForm(new[] { trace });
+            try
             {
-                try
-                {
-                    domain.ExecuteAssembly(typeof(MainForm).Assembly.Location, new[] { trace });
-                }
-                catch (Exception)
-                {
-                }
-            });
-            program.SetApartmentState(ApartmentState.STA);
-            program.IsBackground = true;
-            program.Start();
-            domain.DoCallBack(ReadLoadedForm);
-            Assert.True(program.Join(TimeSpan.FromSeconds(30)));
+                form.Show();
+                // The counts follow the end of the load on the display timer's next tick.
+                Assert.True(LiveTraceTests.Wait(() => LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarStreamsCount").Text == Resources.StatusBarStreamsCount + streams), "the streams are counted");
 
-            Assert.Equal(callers, (string[])domain.GetData("SessionListCallers"));
-            Assert.Equal((object)streams, domain.GetData("StreamsListSize"));
-            Assert.Equal(Resources.StatusBarSessionCount + callers.Length, domain.GetData("StatusBarSessionCount"));
-            Assert.Equal(Resources.StatusBarStreamsCount + streams, domain.GetData("StatusBarStreamsCount"));
-            AppDomain.Unload(domain);
-        }
-
-        /// <summary>
-        /// Runs in the program's domain: waits for the load to end and the display timer to show
-        /// it, closes the version warning that the sample's product version brings, reads the
-        /// session list, the streams list and the status bar, and closes the program.
-        /// </summary>
-        static void ReadLoadedForm()
-        {
-            Form form = null;
-            Func<string, object> field = name => typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-            DateTime? ready = null;
-            // A window that stops answering ends the wait: the asserts then find no data.
-            Func<Action, bool> onForm = action => form.BeginInvoke(action).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10));
-            for (int i = 0; i < 200 && (ready == null || DateTime.Now - ready < TimeSpan.FromSeconds(2)); i++)
-            {
-                Thread.Sleep(100);
-                form = form ?? Application.OpenForms.OfType<MainForm>().FirstOrDefault();
-                if (form != null && form.IsHandleCreated && !onForm(() =>
-                    {
-                        foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
-                        {
-                            dialog.Close();
-                        }
-                        if (ready == null && ((ToolStripItem)field("StatusBarStateText")).Text == Resources.StatusReady)
-                        {
-                            ready = DateTime.Now;
-                        }
-                    }))
-                {
-                    return;
-                }
+                Assert.Equal(Resources.StatusReady, LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarStateText").Text);
+                var sessionList = LiveTraceTests.Field<ListView>(form, "SessionListView");
+                Assert.Equal(callers, Enumerable.Range(0, sessionList.VirtualListSize).Select(i => sessionList.Items[i].SubItems[14].Text));
+                Assert.Equal(Resources.StatusBarSessionCount + callers.Length, LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarSessionCount").Text);
+                Assert.Equal(streams, LiveTraceTests.Field<ListView>(form, "StreamsListView").VirtualListSize);
             }
-            onForm(() =>
+            finally
             {
-                try
-                {
-                    var sessionList = (ListView)field("SessionListView");
-                    AppDomain.CurrentDomain.SetData("SessionListCallers", Enumerable.Range(0, sessionList.VirtualListSize).Select(i => sessionList.Items[i].SubItems[14].Text).ToArray());
-                    AppDomain.CurrentDomain.SetData("StreamsListSize", ((ListView)field("StreamsListView")).VirtualListSize);
-                    AppDomain.CurrentDomain.SetData("StatusBarSessionCount", ((ToolStripItem)field("StatusBarSessionCount")).Text);
-                    AppDomain.CurrentDomain.SetData("StatusBarStreamsCount", ((ToolStripItem)field("StatusBarStreamsCount")).Text);
-                }
-                finally
-                {
-                    form.Close();
-                }
-            });
+                LiveTraceProgram.Close(form);
+            }
         }
     }
 }
