@@ -192,11 +192,11 @@ namespace ralroRel
 			this.ButtonPanel.Controls.Add(this.ExitButton);
 			this.ButtonPanel.Controls.Add(this.OptionsButton);
 			this.ButtonPanel.Controls.Add(this.RecentFilesButton);
-			this.ButtonPanel.Controls.Add(this.ConnectButton);
 			this.ButtonPanel.Controls.Add(this.ReconnectButton);
-			this.ButtonPanel.Controls.Add(this.SaveFileButton);
-			this.ButtonPanel.Controls.Add(this.ShowConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.ConnectButton);
 			this.ButtonPanel.Controls.Add(this.SaveConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.ShowConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.SaveFileButton);
 			this.ButtonPanel.Controls.Add(this.OpenFileFilteredButton);
 			this.ButtonPanel.Controls.Add(this.FileOpenButton);
 			this.ButtonPanel.Location = new System.Drawing.Point(0, 2);
@@ -216,6 +216,7 @@ namespace ralroRel
 			this.ExitButton.Text = "Exit";
 			this.ExitButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ExitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ExitButton.Click += new System.EventHandler(this.OnFileExit);
 			// 
 			// OptionsButton
 			// 
@@ -229,6 +230,7 @@ namespace ralroRel
 			this.OptionsButton.Text = "Options";
 			this.OptionsButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OptionsButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OptionsButton.Click += new System.EventHandler(this.OnFileOptions);
 			// 
 			// RecentFilesButton
 			// 
@@ -242,42 +244,45 @@ namespace ralroRel
 			this.RecentFilesButton.Text = "Recent files";
 			this.RecentFilesButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.RecentFilesButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.RecentFilesButton.Click += new System.EventHandler(this.OnFileRecentFiles);
 			// 
 			// ConnectButton
 			// 
 			this.ConnectButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.ConnectButton.Image = global::ralroRel.Properties.Resources.Connect;
 			this.ConnectButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.ConnectButton.Location = new System.Drawing.Point(0, 240);
+			this.ConnectButton.Location = new System.Drawing.Point(0, 200);
 			this.ConnectButton.Name = "ConnectButton";
 			this.ConnectButton.Size = new System.Drawing.Size(160, 40);
-			this.ConnectButton.TabIndex = 6;
+			this.ConnectButton.TabIndex = 5;
 			this.ConnectButton.Text = "Connect";
 			this.ConnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ConnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ConnectButton.Click += new System.EventHandler(this.OnFileConnect);
 			// 
 			// ReconnectButton
 			// 
 			this.ReconnectButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.ReconnectButton.Image = global::ralroRel.Properties.Resources.Connect;
 			this.ReconnectButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.ReconnectButton.Location = new System.Drawing.Point(0, 200);
+			this.ReconnectButton.Location = new System.Drawing.Point(0, 240);
 			this.ReconnectButton.Name = "ReconnectButton";
 			this.ReconnectButton.Size = new System.Drawing.Size(160, 40);
-			this.ReconnectButton.TabIndex = 5;
+			this.ReconnectButton.TabIndex = 6;
 			this.ReconnectButton.Text = "Reconnect";
 			this.ReconnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ReconnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ReconnectButton.Click += new System.EventHandler(this.OnFileReconnect);
 			// 
 			// SaveFileButton
 			// 
 			this.SaveFileButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.SaveFileButton.Image = global::ralroRel.Properties.Resources.SaveFile;
 			this.SaveFileButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.SaveFileButton.Location = new System.Drawing.Point(0, 160);
+			this.SaveFileButton.Location = new System.Drawing.Point(0, 80);
 			this.SaveFileButton.Name = "SaveFileButton";
 			this.SaveFileButton.Size = new System.Drawing.Size(160, 40);
-			this.SaveFileButton.TabIndex = 4;
+			this.SaveFileButton.TabIndex = 2;
 			this.SaveFileButton.Text = "Save";
 			this.SaveFileButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.SaveFileButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
@@ -301,10 +306,10 @@ namespace ralroRel
 			this.SaveConfigFileButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.SaveConfigFileButton.Image = global::ralroRel.Properties.Resources.SaveFile;
 			this.SaveConfigFileButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.SaveConfigFileButton.Location = new System.Drawing.Point(0, 80);
+			this.SaveConfigFileButton.Location = new System.Drawing.Point(0, 160);
 			this.SaveConfigFileButton.Name = "SaveConfigFileButton";
 			this.SaveConfigFileButton.Size = new System.Drawing.Size(160, 40);
-			this.SaveConfigFileButton.TabIndex = 2;
+			this.SaveConfigFileButton.TabIndex = 4;
 			this.SaveConfigFileButton.Text = "Save configuration";
 			this.SaveConfigFileButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.SaveConfigFileButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
@@ -321,6 +326,7 @@ namespace ralroRel
 			this.OpenFileFilteredButton.Text = "Open with filter";
 			this.OpenFileFilteredButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OpenFileFilteredButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OpenFileFilteredButton.Click += new System.EventHandler(this.OnFileOpenFiltered);
 			// 
 			// FileOpenButton
 			// 
