@@ -59,7 +59,9 @@ namespace ralroRel.Tests
                 AppDomain.CurrentDomain.ExecuteAssembly(typeof(MainForm).Assembly.Location);
                 Application.Idle -= close;
             }
-            // no dialogs in the way: the options dialog before a capture, the warning for the trace's version
+            // no dialogs in the way: the options dialog before a capture, the warning for the trace's version;
+            // and no upgrade on load, whose reload would bring the defaults back
+            Properties.Settings.Default.UpdateSettings = false;
             Properties.Settings.Default.LiveTraceShowOptions = false;
             Properties.Settings.Default.BlockedVersionWarnings = "4.10";
         }
