@@ -305,7 +305,7 @@ namespace ralroRel
                         {
                             // The connect button now offers to disconnect, matching the connecting
                             // state.
-                            m_ConnectAnynodeState = RemoteState.Connecting;
+                            m_ConnectZalvevanState = RemoteState.Connecting;
                             StatusBarStateText.Text = Properties.Resources.StatusConnecting;
                             StatusBarStateText.ForeColor = System.Drawing.SystemColors.ControlText;
                             ConnectButton.Image = Properties.Resources.Disconnect;

@@ -542,7 +542,7 @@ namespace ralroRel
                         menuItems |= ContextMenuItems.Flags;
 
                         // supported if connected and a single session is selected
-                        if (m_ConnectAnynodeState == RemoteState.Connected &&
+                        if (m_ConnectZalvevanState == RemoteState.Connected &&
                             session.BaseStream.TerminateIdentifier != null &&
                             SessionListView.SelectedIndices.Count == 1)
                         {
@@ -710,7 +710,7 @@ namespace ralroRel
 
                         // The && binds tighter than ||. The menu appears when the registration can
                         // be restarted while connected, or when PCAP export is possible.
-                        if (m_ConnectAnynodeState == RemoteState.Connected && stream.TerminateIdentifier != null || pcapSupported)
+                        if (m_ConnectZalvevanState == RemoteState.Connected && stream.TerminateIdentifier != null || pcapSupported)
                         {
                             ContextMenuItems menuItems = ContextMenuItems.None;
 
@@ -718,7 +718,7 @@ namespace ralroRel
                             // is cleared again after the click.
                             m_RegistrationTreeViewSelectedRegistration = ((RegistrationInfo)treeViewHitTestInfo.Node.Tag);
 
-                            if (m_ConnectAnynodeState == RemoteState.Connected && stream.TerminateIdentifier != null)
+                            if (m_ConnectZalvevanState == RemoteState.Connected && stream.TerminateIdentifier != null)
                                 menuItems |= ContextMenuItems.RestartRegistration;
 
                             if (pcapSupported)

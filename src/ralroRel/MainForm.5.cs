@@ -325,7 +325,7 @@ namespace ralroRel
 
 						// Terminate is offered only while connected and only for streams that
 						// carry a remote identifier.
-						if ((m_ConnectAnynodeState == RemoteState.Connected) && (((Streams.IStream)tag).TerminateIdentifier != null))
+						if ((m_ConnectZalvevanState == RemoteState.Connected) && (((Streams.IStream)tag).TerminateIdentifier != null))
 							state |= ContextMenuItems.TerminateInstance;
 					}
 				}

@@ -261,7 +261,7 @@ namespace ralroRel
                             selectedFlag = (Int32)((SessionManager.INodeTag)sel.Node.Tag).Session.BaseStream.Flag;
                             // Terminate is offered only while the live connection is up and the
                             // stream carries an identifier to pass to the native call.
-                            if ((m_ConnectAnynodeState == RemoteState.Connected) && (((SessionManager.INodeTag)sel.Node.Tag).Session.BaseStream.TerminateIdentifier != null))
+                            if ((m_ConnectZalvevanState == RemoteState.Connected) && (((SessionManager.INodeTag)sel.Node.Tag).Session.BaseStream.TerminateIdentifier != null))
                             {
                                 menuItems |= ContextMenuItems.TerminateSession;
                             }

@@ -233,7 +233,7 @@ namespace ralroRel {
                         // Connecting is set before StartCapture is called, so callbacks raised
                         // during the call already see this state. If the call fails, the state
                         // goes back to Idle.
-                        m_ConnectAnynodeState = RemoteState.Connecting;
+                        m_ConnectZalvevanState = RemoteState.Connecting;
 
                         if (Wrapper.StartCapture( m_TraceInstance, Filename, "", remoteTraceOptions, ref m_Callbacks) == Wrapper.TraceResult.Success)
                         {
@@ -276,7 +276,7 @@ namespace ralroRel {
                         }
                         else
                         {
-                            m_ConnectAnynodeState = RemoteState.Idle;
+                            m_ConnectZalvevanState = RemoteState.Idle;
 
                             StatusBarStateText.Text = Properties.Resources.StatusIdle;
                             StatusBarStateText.ForeColor = SystemColors.ControlText;
@@ -339,7 +339,7 @@ namespace ralroRel {
                         // m_LoadingFile stays true while the file loads, and the progress bar
                         // starts at 0 for that load.
                         m_LoadingFile                   = true;
-                        m_ConnectAnynodeState           = RemoteState.Idle;
+                        m_ConnectZalvevanState           = RemoteState.Idle;
 
                         // not connected (static file), so we could save this file
                         SaveFileButton.Enabled = true;
@@ -383,7 +383,7 @@ namespace ralroRel {
             m_TraceInstance = Wrapper.CreateInstance();
             if (m_TraceInstance != IntPtr.Zero)
             {
-                m_ConnectAnynodeState = RemoteState.Connecting;
+                m_ConnectZalvevanState = RemoteState.Connecting;
 
                 if (Wrapper.StartCapture( m_TraceInstance, "", (Secure ? "wss:" : "ws:") + m_OpenFileOrUrlOnLoad, 0, ref m_Callbacks ) == Wrapper.TraceResult.Success)
                 {
@@ -419,7 +419,7 @@ namespace ralroRel {
                 }
                 else
                 {
-                    m_ConnectAnynodeState = RemoteState.Idle;
+                    m_ConnectZalvevanState = RemoteState.Idle;
 
                     StatusBarStateText.Text = Properties.Resources.StatusIdle;
                     StatusBarStateText.ForeColor = SystemColors.ControlText;
@@ -513,7 +513,7 @@ namespace ralroRel {
         /// <summary>
         /// The product name is compared ordinally and ignores case, so "AnyNode" also matches.
         /// </summary>
-        private bool IsProductAnynode()
+        private bool IsProductZalvevan()
         {
             return "anynode".Equals( m_ProductName, StringComparison.OrdinalIgnoreCase);
         }

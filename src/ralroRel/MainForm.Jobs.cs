@@ -129,11 +129,11 @@ namespace ralroRel
 
             // A live trace started with the memory limit of the options dialog is stopped once the
             // machine uses that share of its memory.
-            if (m_LiveTraceMemoryManagementActive && m_ConnectAnynodeState == RemoteState.Connected &&
+            if (m_LiveTraceMemoryManagementActive && m_ConnectZalvevanState == RemoteState.Connected &&
                 Program.GetMemoryUsage() >= Settings.Default.LiveTraceMaxMemoryUsage)
             {
                 m_LiveTraceMemoryManagementActive = false;
-                m_ConnectAnynodeState = RemoteState.Disconnecting;
+                m_ConnectZalvevanState = RemoteState.Disconnecting;
                 Wrapper.StopCapture(m_TraceInstance);
                 MessageBox.Show(Resources.WarningMessageTraceStopped, Resources.MessageCaption);
             }
@@ -700,7 +700,7 @@ namespace ralroRel
             {
                 return;
             }
-            if (m_ConnectAnynodeState == RemoteState.Connecting || m_ConnectAnynodeState == RemoteState.Connected)
+            if (m_ConnectZalvevanState == RemoteState.Connecting || m_ConnectZalvevanState == RemoteState.Connected)
             {
                 MessageBox.Show(Resources.MessageDisconnectBeforeSave, Resources.MessageCaption);
                 return;
@@ -739,10 +739,10 @@ namespace ralroRel
         /// </summary>
         private void OnFileConnect(object sender, EventArgs e)
         {
-            if (m_ConnectAnynodeState == RemoteState.Connecting || m_ConnectAnynodeState == RemoteState.Connected)
+            if (m_ConnectZalvevanState == RemoteState.Connecting || m_ConnectZalvevanState == RemoteState.Connected)
             {
                 // OnProcessingEnded resets the button once the trace has ended.
-                m_ConnectAnynodeState = RemoteState.Disconnecting;
+                m_ConnectZalvevanState = RemoteState.Disconnecting;
                 Wrapper.StopCapture(m_TraceInstance);
                 return;
             }
@@ -771,7 +771,7 @@ namespace ralroRel
         {
             if (m_TraceInstance != IntPtr.Zero && Wrapper.CanRestartCapture(m_TraceInstance) == Wrapper.TraceResult.Success)
             {
-                m_ConnectAnynodeState = RemoteState.PrepareReconnect;
+                m_ConnectZalvevanState = RemoteState.PrepareReconnect;
                 Wrapper.PrepareRestartCapture(m_TraceInstance);
 
                 ToolStripItem reconnect = new ToolStripMenuItem();
@@ -889,7 +889,7 @@ namespace ralroRel
             lock (m_InFilterFailureList) m_InFilterFailureList.Clear();
             lock (m_StreamsContentChanged) m_StreamsContentChanged.Clear();
             m_LoadingFile = false;
-            m_ConnectAnynodeState = RemoteState.Idle;
+            m_ConnectZalvevanState = RemoteState.Idle;
             m_LiveTraceMemoryManagementActive = false;
             m_CheckVersionWarning = false;
             m_TraceFileIdentifier = null;

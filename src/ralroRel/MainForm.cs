@@ -310,7 +310,7 @@ namespace ralroRel
 		private RegistrationInfo								m_RegistrationTreeViewSelectedRegistration;						//Selected registration
 		private Streams.IStream									m_SystemTreeViewSelectedStream;									//Selected ethernet stream
 
-		private RemoteState										m_ConnectAnynodeState;											//The trace and connection state
+		private RemoteState										m_ConnectZalvevanState;											//The trace and connection state
 		private bool											m_SystemViewUpdateRequired;										//Indicates, that we must check for content change (resource monitor, certificates)
 		private ButtonViewState									m_SystemViewButtonState;										//To hold the the button state for the system view
 		private ButtonViewState									m_RegistrationViewButtonState;									//To hold the the button state for the registration view

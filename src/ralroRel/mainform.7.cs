@@ -16,7 +16,7 @@ namespace ralroRel
   {
     private void OnProcessingStarted()
     {
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         StatusBarStateText.Text = Properties.Resources.StatusConnected;
         ExpertResultTab.LiveTrace = true;
@@ -63,7 +63,7 @@ namespace ralroRel
 
       // Both the disconnect path and a failed live trace land here. The text is red only for an
       // unexpected drop while Connected; a user-started Disconnecting stays in the normal color.
-      if (m_ConnectAnynodeState == RemoteState.Connected || m_ConnectAnynodeState == RemoteState.Disconnecting)
+      if (m_ConnectZalvevanState == RemoteState.Connected || m_ConnectZalvevanState == RemoteState.Disconnecting)
       {
         StatusBarStateText.Text = Result == Wrapper.TraceResult.ConnectFailed ? Properties.Resources.StatusConnectFailed : Properties.Resources.StatusDisconnected;
 
@@ -74,7 +74,7 @@ namespace ralroRel
           StatusBarStateText.Text += " (" + ErrorCode + ")";
         }
 
-        if (m_ConnectAnynodeState == RemoteState.Connected)
+        if (m_ConnectZalvevanState == RemoteState.Connected)
         {
           StatusBarStateText.ForeColor = Color.Red;
         }
@@ -82,14 +82,14 @@ namespace ralroRel
         // The tooltip is cleared when no error text is present, so text from an earlier failure
         // does not stay.
         StatusBarStateText.ToolTipText = !string.IsNullOrEmpty(ErrorText) ? ErrorText : "";
-        m_ConnectAnynodeState = RemoteState.Idle;
+        m_ConnectZalvevanState = RemoteState.Idle;
         ExpertResultTab.LiveTrace = false;
         ConnectButton.Image = Properties.Resources.Connect;
         ConnectButton.Text = Properties.Resources.RemoteConnect;
         SaveFileButton.Enabled = Properties.Settings.Default.LiveTraceWriteTempFile;
         ReconnectButton.Enabled = false;
       }
-      else if (m_ConnectAnynodeState == RemoteState.Connecting)
+      else if (m_ConnectZalvevanState == RemoteState.Connecting)
       {
         StatusBarStateText.Text = Properties.Resources.StatusConnectFailed;
 
@@ -100,7 +100,7 @@ namespace ralroRel
 
         StatusBarStateText.ToolTipText = !string.IsNullOrEmpty(ErrorText) ? ErrorText : "";
         StatusBarStateText.ForeColor = Color.Red;
-        m_ConnectAnynodeState = RemoteState.Idle;
+        m_ConnectZalvevanState = RemoteState.Idle;
         ConnectButton.Image = Properties.Resources.Connect;
         ConnectButton.Text = Properties.Resources.RemoteConnect;
       }
@@ -151,9 +151,9 @@ namespace ralroRel
     private void OnTraceStarted()
     {
       // Only Connecting moves to Connected; loading a file leaves the remote state untouched.
-      if (m_ConnectAnynodeState == RemoteState.Connecting)
+      if (m_ConnectZalvevanState == RemoteState.Connecting)
       {
-        m_ConnectAnynodeState = RemoteState.Connected;
+        m_ConnectZalvevanState = RemoteState.Connected;
       }
 
       // Native trace callbacks run off the UI thread, so the state change happens here but every
@@ -294,7 +294,7 @@ namespace ralroRel
     {
       // While a reconnect is being prepared, the end of the old trace is ignored so the UI keeps
       // its connected state and shows no disconnect.
-      if (m_ConnectAnynodeState != RemoteState.PrepareReconnect)
+      if (m_ConnectZalvevanState != RemoteState.PrepareReconnect)
       {
         string errorText = null;
         // The optional error text is copied into a managed string here, so the queued UI handler
@@ -313,14 +313,14 @@ namespace ralroRel
           m_TransactionFailureList.AddRange(m_Streams.GetFinalTransactionFailures());
         }
 
-        if (m_LoadingFile || m_ConnectAnynodeState != RemoteState.PrepareReconnect)
+        if (m_LoadingFile || m_ConnectZalvevanState != RemoteState.PrepareReconnect)
         {
           m_LiveTraceMemoryManagementActive = false;
           m_SessionCountChanged = true;
           // The UTC timestamp is divided by 1000 before storing, the same scaling used for the
           // start times in OnStreamBegin.
           m_SystemMgr.EndTimeTrace = m_Streams.GetUtcTimeStamp(m_Streams.EndTimestamp) / 1000;
-          m_SystemMgr.UpdateEnded(IsProductAnynode());
+          m_SystemMgr.UpdateEnded(IsProductZalvevan());
           m_SystemViewUpdateRequired = true;
         }
 
@@ -430,7 +430,7 @@ namespace ralroRel
 
       // Changed stream IDs are collected only during a connected live trace. The UI reads the set
       // under the same lock.
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         lock (m_StreamsContentChanged)
         {
@@ -462,7 +462,7 @@ namespace ralroRel
       // empty byte array.
       m_Streams.OnStreamLink(Timestamp, SourceID, DestinationID, StringHelper.Utf8ToString(rawSrcAnnotation), StringHelper.Utf8ToString(rawDstAnnotation), linkType);
 
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         lock (m_StreamsContentChanged)
         {
@@ -497,7 +497,7 @@ namespace ralroRel
         m_Streams.OnStreamMessage(Timestamp, ID, StringHelper.Utf8ToString(rawMessage), null);
       }
 
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         lock (m_StreamsContentChanged)
         {
@@ -532,7 +532,7 @@ namespace ralroRel
         }
       }
 
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         lock (m_StreamsContentChanged)
         {
@@ -551,7 +551,7 @@ namespace ralroRel
         m_StreamsCountChanged = true;
       }
 
-      if (m_ConnectAnynodeState == RemoteState.Connected)
+      if (m_ConnectZalvevanState == RemoteState.Connected)
       {
         lock (m_StreamsContentChanged)
         {
