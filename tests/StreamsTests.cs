@@ -97,6 +97,19 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void AFailedTlsHandshakeIsAnAnalyzeFinding()
+        {
+            var s = new Streams();
+            s.StreamBegin(100, 50, "INS_TLS_CHANNEL", "u50");
+            s.OnStreamSetProperty(101, 50, "insTlsHandshakeSucceeded", "false", false);
+
+            AnalyzeInfo.IAnalyzeMessage finding = new AnalyzeInfo().ProcessStream(s.StreamEnd(102, 50), null, false);
+
+            Assert.NotNull(finding);
+            Assert.Equal(AnalyzeInfo.MessageCategory.TLS, finding.Category);
+        }
+
+        [Fact]
         public void TheTextFilterListsTheMatchingStreamsOnly()
         {
             Streams s = Call();
