@@ -12,18 +12,18 @@ namespace ralroRel.Tests
     /// The jobs that MainForm's handlers join, run through the form as the program builds it, on
     /// the sample trace of stubs/ (two calls: +4930123456 answered, +4989765432 busy).
     /// </summary>
-    public class MainFormJobsTests
+    public class MainFormJobsTests : IClassFixture<LiveTraceProgram>
     {
         [Fact]
         public void TheOpenButtonLoadsTheChosenTrace()
         {
             using (MainFormRunner runner = new MainFormRunner(null))
             {
-                runner.AnswerFile(MainFormRunner.Sample("sample.trace"));
+                runner.AnswerFile(TraceLibraryTests.Stub("sample.trace"));
                 runner.Call("OnFileOpenTraceFile", runner.Form, EventArgs.Empty);
                 runner.WaitLoaded();
 
-                Assert.Equal(2, runner.Invoke(() => runner.Get<ListView>("SessionListView").VirtualListSize));
+                Assert.Equal(2, runner.Get<ListView>("SessionListView").VirtualListSize);
             }
         }
 
@@ -34,16 +34,16 @@ namespace ralroRel.Tests
             {
                 runner.Answer<LoadFileFilterDialog>(dialog =>
                 {
-                    MainFormRunner.Get<ComboBox>(dialog, "ComboBoxOpenNames").Text = MainFormRunner.Sample("sample.trace");
+                    MainFormRunner.Get<ComboBox>(dialog, "ComboBoxOpenNames").Text = TraceLibraryTests.Stub("sample.trace");
                     MainFormRunner.Get<ComboBox>(dialog, "ComboBoxNumber").SelectedIndex = 1;
                     MainFormRunner.Get<TextBox>(dialog, "GroupFilterTextNumber").Text = "+4930123456";
                 });
                 runner.Call("OnFileOpenFiltered", runner.Form, EventArgs.Empty);
                 runner.WaitLoaded();
 
-                Assert.Equal(1, runner.Invoke(() => runner.Get<ListView>("SessionListView").VirtualListSize));
+                Assert.Equal(1, runner.Get<ListView>("SessionListView").VirtualListSize);
                 SessionManager sessions = runner.Get<SessionManager>("m_SessionMgr");
-                Assert.Equal("+4930123456", runner.Invoke(() => sessions.Sessions[0].IncomingRemoteNumber));
+                Assert.Equal("+4930123456", sessions.Sessions[0].IncomingRemoteNumber);
             }
         }
 
@@ -51,24 +51,21 @@ namespace ralroRel.Tests
         public void FlagsSavedWithTheTraceComeBackWhenItIsOpenedAgain()
         {
             string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xz");
-            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
             {
                 Streams streams = runner.Get<Streams>("m_Streams");
-                string flagged = runner.Invoke(() =>
-                {
-                    Streams.IStream stream = runner.Get<SessionManager>("m_SessionMgr").Sessions[0].BaseStream;
-                    stream.Flag = Streams.StreamFlag.Blue;
-                    return stream.UniqueIdentifier;
-                });
+                Streams.IStream stream = runner.Get<SessionManager>("m_SessionMgr").Sessions[0].BaseStream;
+                stream.Flag = Streams.StreamFlag.Blue;
+                string flagged = stream.UniqueIdentifier;
 
                 runner.AnswerFile(saved);
                 runner.Call("OnFileSave", runner.Form, EventArgs.Empty);
                 runner.Call("OnStartCloseTrace", runner.Form, EventArgs.Empty);
-                Assert.Null(runner.Invoke(() => streams.GetStream(flagged)));
+                Assert.Null(streams.GetStream(flagged));
 
                 runner.Call("OpenFile", saved, false, null);
                 runner.WaitLoaded();
-                Assert.Equal(Streams.StreamFlag.Blue, runner.Invoke(() => streams.GetStream(flagged).Flag));
+                Assert.Equal(Streams.StreamFlag.Blue, streams.GetStream(flagged).Flag);
             }
             File.Delete(saved);
         }
@@ -88,13 +85,13 @@ namespace ralroRel.Tests
         [InlineData("OnViewStreamsInformation", "StreamsListView")]
         public void EachViewShowsItsListFilledFromTheTrace(string Handler, string List)
         {
-            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
             {
                 runner.Call(Handler, runner.Form, EventArgs.Empty);
 
                 Control list = runner.Get<Control>(List);
-                Assert.True(runner.Invoke(() => list.Visible));
-                Assert.True(runner.Invoke(() => Rows(list)) > 0);
+                Assert.True(list.Visible);
+                Assert.True(Rows(list) > 0);
             }
         }
 
@@ -110,11 +107,11 @@ namespace ralroRel.Tests
         [Fact]
         public void TheLocalTimeZoneMovesTheShownTimesByTheTracesOffset()
         {
-            using (MainFormRunner runner = new MainFormRunner(MainFormRunner.Sample("sample.trace")))
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
             {
                 ListView sessions = runner.Get<ListView>("SessionListView");
-                int column = runner.Invoke(() => sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime")));
-                Func<TimeSpan> startTime = () => runner.Invoke(() => TimeSpan.ParseExact(sessions.Items[0].SubItems[column].Text, @"hh\:mm\:ss\.fff", CultureInfo.InvariantCulture));
+                int column = sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime"));
+                Func<TimeSpan> startTime = () => TimeSpan.ParseExact(sessions.Items[0].SubItems[column].Text, @"hh\:mm\:ss\.fff", CultureInfo.InvariantCulture);
 
                 runner.Call("OnTimeZoneMenu", runner.Form, new RibbonControlButtonMenuEventArgs(TimezoneOption.UTC, MenuAction.Select));
                 TimeSpan utc = startTime();

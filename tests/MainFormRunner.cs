@@ -1,73 +1,38 @@
 using System;
-using System.ComponentModel;
-using System.Configuration;
-using System.IO;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using ralroRel.Properties;
+using Xunit;
 
 namespace ralroRel.Tests
 {
     /// <summary>
-    /// Runs the program's MainForm on a UI thread of its own, as Program.Main does, optionally with
-    /// a sample trace of stubs/ on its command line, and waits until the trace is loaded and shown.
-    /// The tests reach the form's members by name, and answer the dialogs it shows from another
-    /// thread while it waits on them.
+    /// MainForm shown as the program shows it, optionally on a trace given on its command line,
+    /// on the test's thread (LiveTraceProgram keeps the settings in memory). It waits until the
+    /// trace is loaded and shown, and answers the dialogs the form opens from a timer that ticks
+    /// in their message loop.
     /// </summary>
     sealed class MainFormRunner : IDisposable
     {
         const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-        readonly Thread m_Thread;
-        Control m_Invoker;
+        readonly List<Timer> m_Answers = new List<Timer>();
         Exception m_Error;
 
-        public MainForm Form { get; private set; }
-
-        public static string Sample(string Name)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(MainFormRunner).Assembly.Location), "../../../../stubs", Name));
-        }
+        public readonly MainForm Form;
 
         public MainFormRunner(string Trace)
         {
-            // The defaults, without the local copy of flags and tabs, so that nothing of a trace
-            // opened before comes back; the version warning is blocked for the samples' series,
-            // and OnLoad's upgrade, which would read the saved settings again, is done.
-            ResetSettings();
+            // What the tests read back: no local copy of flags and tabs, so that nothing of a trace
+            // opened before comes back, and the flags saved with the file.
             Settings.Default.SaveOptionsFlagsLocal = false;
             Settings.Default.SaveOptionsTabsLocal = false;
-            Settings.Default.BlockedVersionWarnings = "4.10";
-            Settings.Default.UpdateSettings = false;
-            Settings.Default.Save();
+            Settings.Default.SaveOptionsFlagsFile = true;
 
-            ManualResetEvent created = new ManualResetEvent(false);
-            m_Thread = new Thread(() =>
-            {
-                // Calls go through a window of their own: Mono's Control.Invoke runs them on the
-                // calling thread while the form's window is being made again.
-                m_Invoker = new Control();
-                m_Invoker.CreateControl();
-                try
-                {
-                    Form = new MainForm(Trace == null ? new string[0] : new string[] { Trace });
-                }
-                catch (Exception e)
-                {
-                    m_Error = e;
-                }
-                created.Set();
-                if (Form == null)
-                    return;
-                Application.Run(Form);
-                m_Invoker.Dispose();
-            });
-            m_Thread.SetApartmentState(ApartmentState.STA);
-            m_Thread.Start();
-            created.WaitOne();
-            if (Form == null)
-                throw new TargetInvocationException(m_Error);
-            WaitFor(() => Form.IsHandleCreated && Get<bool>("m_OnLoadExecuted"));
+            Form = new MainForm(Trace == null ? new string[0] : new string[] { Trace });
+            Form.Show();
+            Assert.True(LiveTraceTests.Wait(() => Get<bool>("m_OnLoadExecuted")), "the form is loaded");
             if (Trace != null)
             {
                 WaitLoaded();
@@ -79,13 +44,8 @@ namespace ralroRel.Tests
         /// </summary>
         public void WaitLoaded()
         {
-            WaitFor(() => Invoke(() => Get<ToolStripStatusLabel>("StatusBarStateText").Text == Resources.StatusReady &&
-                                       !Get<bool>("m_SessionCountChanged") && !Get<bool>("m_StreamsCountChanged")));
-        }
-
-        public T Invoke<T>(Func<T> Function)
-        {
-            return (T)m_Invoker.Invoke(Function);
+            Assert.True(LiveTraceTests.Wait(() => Get<ToolStripStatusLabel>("StatusBarStateText").Text == Resources.StatusReady &&
+                                                  !Get<bool>("m_SessionCountChanged") && !Get<bool>("m_StreamsCountChanged")), "the trace is loaded");
         }
 
         public T Get<T>(string Member)
@@ -100,21 +60,18 @@ namespace ralroRel.Tests
                 FieldInfo field = type.GetField(Member, Members);
                 if (field != null)
                     return (T)field.GetValue(Target);
-                PropertyInfo property = type.GetProperty(Member, Members);
-                if (property != null)
-                    return (T)property.GetValue(Target);
             }
             throw new MissingMemberException(Target.GetType().Name, Member);
         }
 
         /// <summary>
-        /// Calls a method of the form on its UI thread, as its event would.
+        /// Calls a method of the form as its event would.
         /// </summary>
         public void Call(string Method, params object[] Args)
         {
-            Invoke(() => typeof(MainForm).GetMethod(Method, Members).Invoke(Form, Args));
+            typeof(MainForm).GetMethod(Method, Members).Invoke(Form, Args);
             if (m_Error != null)
-                throw m_Error;
+                throw new TargetInvocationException(m_Error);
         }
 
         /// <summary>
@@ -145,78 +102,37 @@ namespace ralroRel.Tests
 
         void Answer(Func<Form, bool> Match, Action<Form> Fill)
         {
-            new Thread(() =>
+            // The dialog is filled on the tick after the one that saw it shown, once it has set itself up.
+            Timer timer = new Timer { Interval = 200 };
+            Form seen = null;
+            timer.Tick += (sender, e) =>
             {
+                Form open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible && Match(f));
+                if (open == null || open != seen)
+                {
+                    seen = open;
+                    return;
+                }
+                timer.Stop();
                 try
                 {
-                    // The dialog is filled once it was seen shown before, when it has set itself up.
-                    Form seen = null;
-                    WaitFor(() => Invoke(() => FindAndFill(Match, Fill, ref seen)));
+                    Fill(open);
                 }
-                catch (Exception e)
+                catch (Exception error)
                 {
-                    m_Error = e;
+                    m_Error = error;
+                    open.Close();
                 }
-            }) { IsBackground = true }.Start();
-        }
-
-        bool FindAndFill(Func<Form, bool> Match, Action<Form> Fill, ref Form Seen)
-        {
-            foreach (Form open in Application.OpenForms)
-            {
-                if (open != Form && open.Visible && Match(open))
-                {
-                    if (open != Seen)
-                    {
-                        Seen = open;
-                        return false;
-                    }
-                    try
-                    {
-                        Fill(open);
-                    }
-                    catch (Exception e)
-                    {
-                        m_Error = e;
-                        open.Close();
-                    }
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        static void WaitFor(Func<bool> Condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!Condition())
-            {
-                if (DateTime.Now > end)
-                    throw new TimeoutException();
-                Thread.Sleep(100);
-            }
+            };
+            timer.Start();
+            m_Answers.Add(timer);
         }
 
         public void Dispose()
         {
-            Invoke(() => { Form.Close(); return true; });
-            m_Thread.Join();
-            ResetSettings();
-            Settings.Default.Save();
-        }
-
-        /// <summary>
-        /// Mono's Reset and Upgrade bring back what was saved, so the defaults are set one by one,
-        /// and saved where the form would read the saved ones.
-        /// </summary>
-        static void ResetSettings()
-        {
-            foreach (SettingsProperty property in Settings.Default.Properties)
-            {
-                string value = property.DefaultValue as string;
-                Settings.Default[property.Name] = (value == null || (value.Length == 0 && property.PropertyType != typeof(string))) ? null :
-                    TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(value);
-            }
+            m_Answers.ForEach(timer => timer.Dispose());
+            LiveTraceProgram.Close(Form);
+            Application.DoEvents();
         }
     }
 }

@@ -2165,16 +2165,19 @@ namespace ralroRel
             SuspendLayout();
             HorizontalSplitter.Size = new Size(Width - Margin.Horizontal, Height - Margin.Vertical);
 
-            ItemListView.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemListView.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             ItemListHeaderImageNavigate.Width = m_ItemListImageColumnWidth;
             ItemListHeaderImageFlag.Width = m_ItemListImageColumnWidth;
             ItemListHeaderImageItem.Width = m_ItemListImageColumnWidth;
             ItemListHeaderImageLinkType.Width = m_ItemListImageColumnWidth;
             ItemListHeaderTime.Width = m_ItemListTimeColumnActiveWidth;
             ItemListHeaderStream.Width = m_MultiStreamMode ? m_ItemListStreamColumnWidth : 0;
-            ItemListHeaderMessage.Width = ItemListView.Width - ItemListView.Margin.Horizontal - ItemListHeaderImageNavigate.Width - ItemListHeaderImageFlag.Width - ItemListHeaderImageItem.Width - ItemListHeaderImageLinkType.Width - ItemListHeaderTime.Width - ItemListHeaderStream.Width - SCROLLBAR_WIDTH;
+            // The message column and the hex column below take no less than 0: Mono sizes a column
+            // of negative width from its items, which a virtual list can't hand out.
+            int MessageWidth = ItemListView.Width - ItemListView.Margin.Horizontal - ItemListHeaderImageNavigate.Width - ItemListHeaderImageFlag.Width - ItemListHeaderImageItem.Width - ItemListHeaderImageLinkType.Width - ItemListHeaderTime.Width - ItemListHeaderStream.Width - SCROLLBAR_WIDTH;
+            ItemListHeaderMessage.Width = (MessageWidth > 0 ? MessageWidth : 0);
 
-            ItemDetailsTab.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel2.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemDetailsTab.Size = new Size(HorizontalSplitter.Width - HorizontalSplitter.Margin.Horizontal, HorizontalSplitter.Panel2.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             if (ItemDetailsTab.SelectedIndex != -1)
             {
                 // Every tab page gets the selected page's size, so hidden pages are already sized
@@ -2202,7 +2205,8 @@ namespace ralroRel
             // The ASCII column keeps its width; only the hex column stretches.
             int DataWidth = DataListHeaderDataAscii.Width;
             DataListView.Size = new Size(ItemDataTabPage.Width - ItemDataTabPage.Margin.Horizontal, ItemDataTabPage.Height - ItemDataTabPage.Margin.Vertical);
-            DataListHeaderDataHex.Width = DataListView.Width - DataListView.Margin.Horizontal - DataListHeaderOffset.Width - DataWidth - SCROLLBAR_WIDTH;
+            int HexWidth = DataListView.Width - DataListView.Margin.Horizontal - DataListHeaderOffset.Width - DataWidth - SCROLLBAR_WIDTH;
+            DataListHeaderDataHex.Width = (HexWidth > 0 ? HexWidth : 0);
             DataListHeaderDataAscii.Width = DataWidth;
 
             DataAsciiPanel.Size = new Size(ItemDataAsciiTabPage.Width - ItemDataAsciiTabPage.Margin.Horizontal, ItemDataAsciiTabPage.Height - ItemDataAsciiTabPage.Margin.Vertical);
@@ -2246,8 +2250,8 @@ namespace ralroRel
         /// </summary>
         private void OnHorizontalSplitterMoved(object sender, SplitterEventArgs e)
         {
-            ItemListView.Size = new Size(ItemListView.Width, HorizontalSplitter.Panel1.Height - HorizontalSplitter.Panel1.Margin.Vertical);
-            ItemDetailsTab.Size = new Size(ItemDetailsTab.Width, HorizontalSplitter.Panel2.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemListView.Size = new Size(ItemListView.Width, HorizontalSplitter.Panel1.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
+            ItemDetailsTab.Size = new Size(ItemDetailsTab.Width, HorizontalSplitter.Panel2.ClientSize.Height - HorizontalSplitter.Panel1.Margin.Vertical);
             if (ItemDetailsTab.SelectedIndex != -1)
             {
                 Size TabItemSize = ItemDetailsTab.TabPages[ItemDetailsTab.SelectedIndex].Size;

@@ -192,11 +192,11 @@ namespace ralroRel
 			this.ButtonPanel.Controls.Add(this.ExitButton);
 			this.ButtonPanel.Controls.Add(this.OptionsButton);
 			this.ButtonPanel.Controls.Add(this.RecentFilesButton);
-			this.ButtonPanel.Controls.Add(this.ConnectButton);
 			this.ButtonPanel.Controls.Add(this.ReconnectButton);
-			this.ButtonPanel.Controls.Add(this.SaveFileButton);
-			this.ButtonPanel.Controls.Add(this.ShowConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.ConnectButton);
 			this.ButtonPanel.Controls.Add(this.SaveConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.ShowConfigFileButton);
+			this.ButtonPanel.Controls.Add(this.SaveFileButton);
 			this.ButtonPanel.Controls.Add(this.OpenFileFilteredButton);
 			this.ButtonPanel.Controls.Add(this.FileOpenButton);
 			this.ButtonPanel.Location = new System.Drawing.Point(0, 2);
@@ -216,6 +216,7 @@ namespace ralroRel
 			this.ExitButton.Text = "Exit";
 			this.ExitButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ExitButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ExitButton.Click += new System.EventHandler(this.OnFileExit);
 			// 
 			// OptionsButton
 			// 
@@ -229,6 +230,7 @@ namespace ralroRel
 			this.OptionsButton.Text = "Options";
 			this.OptionsButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OptionsButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OptionsButton.Click += new System.EventHandler(this.OnFileOptions);
 			// 
 			// RecentFilesButton
 			// 
@@ -242,42 +244,45 @@ namespace ralroRel
 			this.RecentFilesButton.Text = "Recent files";
 			this.RecentFilesButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.RecentFilesButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.RecentFilesButton.Click += new System.EventHandler(this.OnFileRecentFiles);
 			// 
 			// ConnectButton
 			// 
 			this.ConnectButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.ConnectButton.Image = global::ralroRel.Properties.Resources.Connect;
 			this.ConnectButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.ConnectButton.Location = new System.Drawing.Point(0, 240);
+			this.ConnectButton.Location = new System.Drawing.Point(0, 200);
 			this.ConnectButton.Name = "ConnectButton";
 			this.ConnectButton.Size = new System.Drawing.Size(160, 40);
-			this.ConnectButton.TabIndex = 6;
+			this.ConnectButton.TabIndex = 5;
 			this.ConnectButton.Text = "Connect";
 			this.ConnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ConnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ConnectButton.Click += new System.EventHandler(this.OnFileConnect);
 			// 
 			// ReconnectButton
 			// 
 			this.ReconnectButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.ReconnectButton.Image = global::ralroRel.Properties.Resources.Connect;
 			this.ReconnectButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.ReconnectButton.Location = new System.Drawing.Point(0, 200);
+			this.ReconnectButton.Location = new System.Drawing.Point(0, 240);
 			this.ReconnectButton.Name = "ReconnectButton";
 			this.ReconnectButton.Size = new System.Drawing.Size(160, 40);
-			this.ReconnectButton.TabIndex = 5;
+			this.ReconnectButton.TabIndex = 6;
 			this.ReconnectButton.Text = "Reconnect";
 			this.ReconnectButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.ReconnectButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.ReconnectButton.Click += new System.EventHandler(this.OnFileReconnect);
 			// 
 			// SaveFileButton
 			// 
 			this.SaveFileButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.SaveFileButton.Image = global::ralroRel.Properties.Resources.SaveFile;
 			this.SaveFileButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.SaveFileButton.Location = new System.Drawing.Point(0, 160);
+			this.SaveFileButton.Location = new System.Drawing.Point(0, 80);
 			this.SaveFileButton.Name = "SaveFileButton";
 			this.SaveFileButton.Size = new System.Drawing.Size(160, 40);
-			this.SaveFileButton.TabIndex = 4;
+			this.SaveFileButton.TabIndex = 2;
 			this.SaveFileButton.Text = "Save";
 			this.SaveFileButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.SaveFileButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
@@ -301,10 +306,10 @@ namespace ralroRel
 			this.SaveConfigFileButton.Dock = System.Windows.Forms.DockStyle.Top;
 			this.SaveConfigFileButton.Image = global::ralroRel.Properties.Resources.SaveFile;
 			this.SaveConfigFileButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.SaveConfigFileButton.Location = new System.Drawing.Point(0, 80);
+			this.SaveConfigFileButton.Location = new System.Drawing.Point(0, 160);
 			this.SaveConfigFileButton.Name = "SaveConfigFileButton";
 			this.SaveConfigFileButton.Size = new System.Drawing.Size(160, 40);
-			this.SaveConfigFileButton.TabIndex = 2;
+			this.SaveConfigFileButton.TabIndex = 4;
 			this.SaveConfigFileButton.Text = "Save configuration";
 			this.SaveConfigFileButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.SaveConfigFileButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
@@ -321,6 +326,7 @@ namespace ralroRel
 			this.OpenFileFilteredButton.Text = "Open with filter";
 			this.OpenFileFilteredButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.OpenFileFilteredButton.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+			this.OpenFileFilteredButton.Click += new System.EventHandler(this.OnFileOpenFiltered);
 			// 
 			// FileOpenButton
 			// 
@@ -365,6 +371,7 @@ namespace ralroRel
 			// StartTabRibbon
 			// 
 			this.StartTabRibbon.BackColor = System.Drawing.SystemColors.Window;
+			this.StartTabRibbon.Dock = System.Windows.Forms.DockStyle.Top;
 			this.StartTabRibbon.EditMode = false;
 			this.StartTabRibbon.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			ribbonGroup1.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
@@ -431,7 +438,7 @@ namespace ralroRel
 				ribbonItem10};
 			ribbonGroup1.Name = "StartView";
 			ribbonGroup1.Text = "View";
-			ribbonGroup1.Width = 520;
+			ribbonGroup1.Width = 514;
 			ribbonGroup2.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
 			ribbonItem11.ButtonText = "SIP Flow";
 			ribbonItem11.Image = global::ralroRel.Properties.Resources.ViewSIPFLow;
@@ -466,7 +473,7 @@ namespace ralroRel
 				ribbonItem15};
 			ribbonGroup2.Name = "StartResultView";
 			ribbonGroup2.Text = "Result view";
-			ribbonGroup2.Width = 260;
+			ribbonGroup2.Width = 259;
 			ribbonGroup3.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
 			ribbonItem16.ButtonText = "Back";
 			ribbonItem16.Image = global::ralroRel.Properties.Resources.NavigateLeft;
@@ -483,19 +490,19 @@ namespace ralroRel
 				ribbonItem17};
 			ribbonGroup3.Name = "StartNavigate";
 			ribbonGroup3.Text = "Navigate";
-			ribbonGroup3.Width = 110;
+			ribbonGroup3.Width = 106;
 			ribbonGroup4.Alignment = CustomControls.RibbonGroup.AlignmentType.Left;
-			ribbonItem18.ButtonText = "Time Zone";
+			ribbonItem18.ButtonText = "Zone";
 			ribbonItem18.Image = global::ralroRel.Properties.Resources.Timezone;
 			ribbonItem18.Name = "StartTimeZone";
 			ribbonItem18.ToolTipText = "Time zone of the shown times";
 			ribbonItem18.Type = CustomControls.RibbonItem.ControlType.ButtonDropDownList;
-			ribbonItem19.ButtonText = "Time Type";
+			ribbonItem19.ButtonText = "Type";
 			ribbonItem19.Image = global::ralroRel.Properties.Resources.TimeType;
 			ribbonItem19.Name = "StartTimeType";
 			ribbonItem19.ToolTipText = "Kind of the shown times";
 			ribbonItem19.Type = CustomControls.RibbonItem.ControlType.ButtonDropDownList;
-			ribbonItem20.ButtonText = "Time Format";
+			ribbonItem20.ButtonText = "Format";
 			ribbonItem20.Image = global::ralroRel.Properties.Resources.TimeFormat;
 			ribbonItem20.Name = "StartTimeFormat";
 			ribbonItem20.ToolTipText = "Format of the shown times";
@@ -506,7 +513,7 @@ namespace ralroRel
 				ribbonItem20};
 			ribbonGroup4.Name = "StartTime";
 			ribbonGroup4.Text = "Time";
-			ribbonGroup4.Width = 160;
+			ribbonGroup4.Width = 157;
 			this.StartTabRibbon.Items = new CustomControls.RibbonGroup[] {
 				ribbonGroup1,
 				ribbonGroup2,
