@@ -250,6 +250,48 @@ namespace ralroRel
             }
         }
 
+        /// <summary>
+        /// Empties every manager, list, filter, tree and button state of the last trace, so that
+        /// the data of a new trace or connection never mixes with it.
+        /// </summary>
+        private void ResetTraceViews()
+        {
+            m_SystemMgr.Clear();
+            m_SessionMgr.Clear();
+            m_Streams.Clear();
+            SessionListView.VirtualListSize = 0;
+            LeftStreamFilter.Reset();
+            LeftTransactionFilter.Reset();
+            TransactionListView.VirtualListSize = 0;
+            LeftConfigObjectFilter.Reset();
+            ConfigObjectListView.Nodes.Clear();
+            StreamsListView.VirtualListSize = 0;
+            SessionTreeView.Nodes.Clear();
+            OperationTreeView.Nodes.Clear();
+            SessionFilterFlags.Reset();
+            SessionFilterNumber.FilterText = "";
+            DetailsFilterFlags.Reset();
+            DetailsFilterNumber.FilterText = "";
+            DefaultSystemTreeNode();
+            DefaultAnalyzeView();
+            RegistrationTreeView.Clear();
+            RegistrarTreeView.Clear();
+            MessageWaitingTreeView.Clear();
+            TransactionFailureTreeView.Clear();
+            InFilterFailureTreeView.Clear();
+            ExpertResultTab.Clear();
+            ClearStatusBar();
+            SaveFileButton.Enabled = false;
+            SaveConfigFileButton.Enabled = false;
+            ShowConfigFileButton.Enabled = false;
+            StartTabRibbon.SetItemEnableState(m_StartTabRibbonPreviousButton, false);
+            StartTabRibbon.SetItemEnableState(m_StartTabRibbonNextButton, false);
+            StartTabRibbon.SetButtonImage(m_StartTabRibbonSystemButton, Properties.Resources.ViewSystem);
+            m_SystemViewButtonState = ButtonViewState.Normal;
+            StartTabRibbon.SetButtonImage(m_StartTabRibbonRegistrationButton, Properties.Resources.ViewRegistrations);
+            m_RegistrationViewButtonState = ButtonViewState.Normal;
+        }
+
         void OnStatusBarStateTextMenuItemClicked(object sender, System.Windows.Forms.ToolStripItemClickedEventArgs e)
         {
             if (((e.ClickedItem != null) && (e.ClickedItem.Tag != null)))
@@ -261,40 +303,7 @@ namespace ralroRel
                         // Reconnecting starts from nothing: every manager, list, filter, tree and
                         // button state is reset before the capture is restarted, so data from the
                         // old connection never mixes with the new one.
-                        m_SystemMgr.Clear();
-                        m_SessionMgr.Clear();
-                        m_Streams.Clear();
-                        SessionListView.VirtualListSize = 0;
-                        LeftStreamFilter.Reset();
-                        LeftTransactionFilter.Reset();
-                        TransactionListView.VirtualListSize = 0;
-                        LeftConfigObjectFilter.Reset();
-                        ConfigObjectListView.Nodes.Clear();
-                        StreamsListView.VirtualListSize = 0;
-                        SessionTreeView.Nodes.Clear();
-                        OperationTreeView.Nodes.Clear();
-                        SessionFilterFlags.Reset();
-                        SessionFilterNumber.FilterText = "";
-                        DetailsFilterFlags.Reset();
-                        DetailsFilterNumber.FilterText = "";
-                        DefaultSystemTreeNode();
-                        DefaultAnalyzeView();
-                        RegistrationTreeView.Clear();
-                        RegistrarTreeView.Clear();
-                        MessageWaitingTreeView.Clear();
-                        TransactionFailureTreeView.Clear();
-                        InFilterFailureTreeView.Clear();
-                        ExpertResultTab.Clear();
-                        ClearStatusBar();
-                        SaveFileButton.Enabled = false;
-                        SaveConfigFileButton.Enabled = false;
-                        ShowConfigFileButton.Enabled = false;
-                        StartTabRibbon.SetItemEnableState(m_StartTabRibbonPreviousButton, false);
-                        StartTabRibbon.SetItemEnableState(m_StartTabRibbonNextButton, false);
-                        StartTabRibbon.SetButtonImage(m_StartTabRibbonSystemButton, Properties.Resources.ViewSystem);
-                        m_SystemViewButtonState = ButtonViewState.Normal;
-                        StartTabRibbon.SetButtonImage(m_StartTabRibbonRegistrationButton, Properties.Resources.ViewRegistrations);
-                        m_RegistrationViewButtonState = ButtonViewState.Normal;
+                        ResetTraceViews();
                         // The UI is only switched to connecting once the restart succeeded; on
                         // failure the cleared views stay empty and an error is shown.
                         if (((m_TraceInstance != System.IntPtr.Zero) && (NativeCode.Wrapper.RestartCapture(m_TraceInstance) != NativeCode.Wrapper.TraceResult.Success)))

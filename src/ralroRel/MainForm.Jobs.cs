@@ -898,45 +898,12 @@ namespace ralroRel
             m_UserSettingsProcessed = false;
             m_ProductName = null;
 
-            m_SystemMgr.Clear();
-            m_SessionMgr.Clear();
-            m_Streams.Clear();
-            SessionListView.VirtualListSize = 0;
-            LeftStreamFilter.Reset();
-            LeftTransactionFilter.Reset();
-            TransactionListView.VirtualListSize = 0;
-            LeftConfigObjectFilter.Reset();
-            ConfigObjectListView.Nodes.Clear();
-            StreamsListView.VirtualListSize = 0;
-            SessionTreeView.Nodes.Clear();
-            OperationTreeView.Nodes.Clear();
-            SessionFilterFlags.Reset();
-            SessionFilterNumber.FilterText = "";
-            DetailsFilterFlags.Reset();
-            DetailsFilterNumber.FilterText = "";
-            DefaultSystemTreeNode();
-            DefaultAnalyzeView();
-            RegistrationTreeView.Clear();
-            RegistrarTreeView.Clear();
-            MessageWaitingTreeView.Clear();
-            TransactionFailureTreeView.Clear();
-            InFilterFailureTreeView.Clear();
-            ExpertResultTab.Clear();
+            ResetTraceViews();
             ExpertResultTab.LiveTrace = false;
-            ClearStatusBar();
             UpdateTitle(null, false);
-            SaveFileButton.Enabled = false;
-            SaveConfigFileButton.Enabled = false;
-            ShowConfigFileButton.Enabled = false;
             ReconnectButton.Enabled = false;
             ConnectButton.Image = Resources.Connect;
             ConnectButton.Text = Resources.RemoteConnect;
-            StartTabRibbon.SetItemEnableState(m_StartTabRibbonPreviousButton, false);
-            StartTabRibbon.SetItemEnableState(m_StartTabRibbonNextButton, false);
-            StartTabRibbon.SetButtonImage(m_StartTabRibbonSystemButton, Resources.ViewSystem);
-            m_SystemViewButtonState = ButtonViewState.Normal;
-            StartTabRibbon.SetButtonImage(m_StartTabRibbonRegistrationButton, Resources.ViewRegistrations);
-            m_RegistrationViewButtonState = ButtonViewState.Normal;
         }
 
         #endregion
