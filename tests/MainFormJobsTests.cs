@@ -58,8 +58,10 @@ namespace ralroRel.Tests
                 stream.Flag = Streams.StreamFlag.Blue;
                 string flagged = stream.UniqueIdentifier;
 
-                runner.AnswerFile(saved);
+                // Typed without its extension: the dialog's filter adds it.
+                runner.AnswerFile(Path.ChangeExtension(saved, null));
                 runner.Call("OnFileSave", runner.Form, EventArgs.Empty);
+                Assert.True(File.Exists(saved));
                 runner.Call("OnStartCloseTrace", runner.Form, EventArgs.Empty);
                 Assert.Null(streams.GetStream(flagged));
 

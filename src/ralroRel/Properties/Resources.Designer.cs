@@ -1713,7 +1713,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.*).
+        ///   Looks up a localized string similar to *.*.
         /// </summary>
         internal static string FileFilterExtensionAllFiles {
             get {
@@ -1722,7 +1722,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.bin).
+        ///   Looks up a localized string similar to *.bin.
         /// </summary>
         internal static string FileFilterExtensionBinary {
             get {
@@ -1731,7 +1731,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.exe;*.com).
+        ///   Looks up a localized string similar to *.exe;*.com.
         /// </summary>
         internal static string FileFilterExtensionExecutableFiles {
             get {
@@ -1740,7 +1740,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.cap).
+        ///   Looks up a localized string similar to *.cap.
         /// </summary>
         internal static string FileFilterExtensionPcap {
             get {
@@ -1758,7 +1758,7 @@ namespace ralroRel.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to (*.rawrtp).
+        ///   Looks up a localized string similar to *.rawrtp.
         /// </summary>
         internal static string FileFilterExtensionRtpRaw {
             get {
@@ -1767,7 +1767,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.wav).
+        ///   Looks up a localized string similar to *.wav.
         /// </summary>
         internal static string FileFilterExtensionWave {
             get {
@@ -1776,7 +1776,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.xzaccess).
+        ///   Looks up a localized string similar to *.xzaccess.
         /// </summary>
         internal static string FileFilterExtensionXzaccess {
             get {
@@ -1785,7 +1785,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.xzconf).
+        ///   Looks up a localized string similar to *.xzconf.
         /// </summary>
         internal static string FileFilterExtensionXZConfig {
             get {
@@ -1794,7 +1794,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.xz,*.pem).
+        ///   Looks up a localized string similar to *.xzt.
         /// </summary>
         internal static string FileFilterExtensionXZT {
             get {
@@ -1803,7 +1803,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to (*.xz).
+        ///   Looks up a localized string similar to *.xz.
         /// </summary>
         internal static string FileFilterExtensionXZTrace {
             get {
