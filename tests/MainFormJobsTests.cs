@@ -142,5 +142,36 @@ namespace ralroRel.Tests
                 Assert.False(Settings.Default.SaveOptionsFlagsFile);
             }
         }
+
+        [Fact]
+        public void CompareStartsTheDiffProgramWithBothSelections()
+        {
+            // A diff program by its whole path, in a folder that isn't on PATH: it copies both files.
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string program = Path.Combine(Directory.CreateDirectory(folder).FullName, "diff-program");
+            string output = Path.Combine(folder, "compared");
+            File.WriteAllText(program, "#!/bin/sh\ncat \"$2\" \"$4\" > \"" + output + ".part\" && mv \"" + output + ".part\" \"" + output + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + program).WaitForExit();
+            string command = Settings.Default.DiffProgramCommand, arguments = Settings.Default.DiffProgramArguments;
+            Settings.Default.DiffProgramCommand = program;
+            Settings.Default.DiffProgramArguments = "--left %1 --right %2";
+            try
+            {
+                using (MainFormRunner runner = new MainFormRunner(null))
+                {
+                    runner.Call("OnDifferenceViewerAction", runner.Form, new DifferenceViewerEventArgs(true, "Data ASCII", "left block\n", null));
+                    runner.Call("OnDifferenceViewerAction", runner.Form, new DifferenceViewerEventArgs(false, "Data ASCII", "right block\n", null));
+
+                    Assert.True(LiveTraceTests.Wait(() => File.Exists(output)), "the diff program ran");
+                    Assert.Equal("left block\nright block\n", File.ReadAllText(output));
+                }
+            }
+            finally
+            {
+                Settings.Default.DiffProgramCommand = command;
+                Settings.Default.DiffProgramArguments = arguments;
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

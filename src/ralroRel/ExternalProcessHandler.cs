@@ -102,9 +102,8 @@ namespace ralroRel
         public void Start(string Program, string Args)
         {
             var ProcInfo = new ProcessStartInfo();
-            // The tool path is split so it is started by file name from its own directory as
-            // working directory.
-            ProcInfo.FileName         = Path.GetFileName(Program);
+            // The tool is started by its whole path, with its own directory as working directory.
+            ProcInfo.FileName         = Program;
             ProcInfo.WorkingDirectory = Path.GetDirectoryName(Program);
             ProcInfo.Arguments        = Args;
 
