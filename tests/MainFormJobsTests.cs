@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CustomControls;
 using ralroRel.Properties;
@@ -141,6 +142,42 @@ namespace ralroRel.Tests
                 Assert.Equal("/usr/bin/diff", Settings.Default.DiffProgramCommand);
                 Assert.False(Settings.Default.SaveOptionsFlagsFile);
             }
+        }
+
+        [Fact]
+        public void PrintingTheSipFlowPutsItsNodesLabelsAndMessagesOnThePages()
+        {
+            // The printer is the CUPS PDF printer (README), which writes each job into HOME/PDF.
+            string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            DateTime started = DateTime.Now;
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
+                TreeViewMultiSelect sessions = runner.Get<TreeViewMultiSelect>("SessionTreeView");
+                sessions.SelectNode = sessions.Nodes[0];
+                runner.Call("OnResultViewSipMessageFlow", runner.Form, EventArgs.Empty);
+
+                runner.Answer(open => open is PrintDialog, open =>
+                {
+                    MainFormRunner.Get<ComboBox>(open, "ComboBoxPrinter").SelectedItem = "PDF";
+                    typeof(PrintDialog).GetMethod("OnButtonPrint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(open, new object[] { open, EventArgs.Empty });
+                });
+                runner.Call("OnPrintRequest", runner.Form, new PrintRequestEventArgs(true, true));
+            }
+
+            string text = null;
+            Assert.True(LiveTraceTests.Wait(() =>
+            {
+                FileInfo printed = Directory.Exists(folder) ? new DirectoryInfo(folder).GetFiles("*.pdf").FirstOrDefault(file => file.LastWriteTime >= started.AddSeconds(-1)) : null;
+                if (printed == null)
+                    return false;
+                var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + printed.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                text = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return process.ExitCode == 0;
+            }), "the PDF printer wrote the job");
+            foreach (string shown in new[] { "Carrier", "This system", "PBX", "100 Trying", "180 Ringing", "Call-ID: 7a1c9e02@198.51.100.20" })
+                Assert.Contains(shown, text);
         }
 
         [Fact]

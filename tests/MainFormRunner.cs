@@ -100,7 +100,7 @@ namespace ralroRel.Tests
             });
         }
 
-        void Answer(Func<Form, bool> Match, Action<Form> Fill)
+        public void Answer(Func<Form, bool> Match, Action<Form> Fill)
         {
             // The dialog is filled on the tick after the one that saw it shown, once it has set itself up.
             Timer timer = new Timer { Interval = 200 };

@@ -206,9 +206,13 @@ namespace ralroRel
                 return;
             }
 
+            // Mono's printer graphics draws text and line caps in points whatever the page unit,
+            // so the page is drawn in points, its bounds turned from 1/100 inch into points.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            Func<Rectangle, Rectangle> InPoints = Bounds => new Rectangle(Bounds.X * 72 / 100, Bounds.Y * 72 / 100, Bounds.Width * 72 / 100, Bounds.Height * 72 / 100);
             m_Args.Graphics = e.Graphics;
-            m_Args.MarginBounds = e.MarginBounds;
-            m_Args.PageBounds = e.PageBounds;
+            m_Args.MarginBounds = InPoints(e.MarginBounds);
+            m_Args.PageBounds = InPoints(e.PageBounds);
 
             Invoke(new OnPrintPageHandler(OnPrintPage));
 
