@@ -180,6 +180,77 @@ namespace ralroRel.Tests
                 Assert.Contains(shown, text);
         }
 
+        // The filters and result tabs (J30, J33, J34).
+
+        [Fact]
+        public void TheTransactionFilterListsTheTransactionsOfTheTypedMethod()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewTransactionssInformation", runner.Form, EventArgs.Empty);
+                ListView transactions = runner.Get<ListView>("TransactionListView");
+                int all = transactions.VirtualListSize;
+
+                FilterStreamControl filter = runner.Get<FilterStreamControl>("LeftTransactionFilter");
+                MainFormRunner.Get<FilterTextBox>(filter, "StreamFilterText").FilterText = "INVITE";
+                runner.Call("OnLeftFilterTransactionTextChanged", filter, EventArgs.Empty);
+
+                Assert.InRange(transactions.VirtualListSize, 1, all - 1);
+            }
+        }
+
+        [Fact]
+        public void AStreamFilterAppliedWhileScrolledDownShowsItsRows()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewStreamsInformation", runner.Form, EventArgs.Empty);
+                ListView streams = runner.Get<ListView>("StreamsListView");
+                streams.EnsureVisible(streams.VirtualListSize - 1);
+
+                FilterStreamControl filter = runner.Get<FilterStreamControl>("LeftStreamFilter");
+                MainFormRunner.Get<FilterTextBox>(filter, "StreamFilterText").FilterText = "INS_TLS";
+                runner.Call("OnLeftFilterStreamTextChanged", filter, EventArgs.Empty);
+                Assert.True(LiveTraceTests.Wait(() => !filter.ShowProgress), "the filter ran");
+
+                Assert.Equal(1, streams.VirtualListSize);
+                Assert.True(streams.Items[0].Bounds.IntersectsWith(streams.ClientRectangle));
+            }
+        }
+
+        [Fact]
+        public void MergeAllOfSeveralSelectedStreamsShowsThemAllInTheTab()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewStreamsInformation", runner.Form, EventArgs.Empty);
+                // The first call's IN_UDP_CHANNEL and SIPTP_FLOW, which link to further streams.
+                ListView streams = runner.Get<ListView>("StreamsListView");
+                streams.SelectedIndices.Add(8);
+                streams.SelectedIndices.Add(9);
+
+                ExpertTabControl tabs = runner.Get<ExpertTabControl>("ExpertResultTab");
+                Control page = MainFormRunner.Get<TabControl>(tabs, "m_ExpertTab").SelectedTab;
+                ExpertStreamControl shown = MainFormRunner.Get<ExpertStreamControl>(page, "m_StreamControl");
+                MainFormRunner.Get<ListView>(shown, "ItemListView").SelectedIndices.Add(0);
+                typeof(ExpertStreamControl).GetMethod("OnItemListViewMenuItemClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(shown, new object[] { shown, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = ContextMenuTags.MergeAllStreams }) });
+
+                Assert.True(tabs.Streams != null && tabs.Streams.Count > 2, "the tab shows the merged streams");
+            }
+        }
+
+        [Fact]
+        public void TheStreamGraphsOptionsButtonStaysInItsWindow()
+        {
+            using (StreamsGraph graph = new StreamsGraph())
+            {
+                graph.Show();
+                graph.Size = new System.Drawing.Size(700, 500);
+                Assert.True(graph.ClientRectangle.Contains(MainFormRunner.Get<Button>(graph, "ButtonOptionsShowHide").Bounds));
+            }
+        }
+
         [Fact]
         public void CompareStartsTheDiffProgramWithBothSelections()
         {

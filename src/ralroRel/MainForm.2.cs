@@ -423,6 +423,7 @@ namespace ralroRel
                 }
             }
             LeftStreamFilter.Reset();
+            LeftTransactionFilter.Reset();
 
             DefaultSystemTreeNode();
             DefaultAnalyzeView();

@@ -887,17 +887,18 @@ namespace ralroRel
 			StartTabRibbon.SetItemEnableState(m_StartTabRibbonNextButton, ExpertResultTab.NextStream);
 			UpdateResultViewButtonState(ExpertResultTab.ActiveResultViewMode);
 
-			// Restore selection
-			if (StreamsListView.SelectedIndices.Count != 0)
+			// Restore selection. Rows are deselected one at a time, each with its flag, as Mono
+			// raises SelectedIndexChanged for every deselected row.
+			while (StreamsListView.SelectedIndices.Count != 0)
 			{
 				m_StreamListViewIgnoreSelectedIndexChanged = true;
-				StreamsListView.SelectedIndices.Clear();
+				StreamsListView.SelectedIndices.Remove(StreamsListView.SelectedIndices[0]);
 			}
 
-			if (TransactionListView.SelectedIndices.Count != 0)
+			while (TransactionListView.SelectedIndices.Count != 0)
 			{
 				m_TransactionListViewIgnoreSelectedIndexChanged = true;
-				TransactionListView.SelectedIndices.Clear();
+				TransactionListView.SelectedIndices.Remove(TransactionListView.SelectedIndices[0]);
 			}
 
 			if (ExpertResultTab.Streams != null)

@@ -438,6 +438,10 @@ namespace ralroRel
             {
                 LeftStreamFilter.ShowProgress = false;
                 StreamsListView.VirtualListSize = m_Streams.Count;
+                // Mono keeps the scroll offset of the longer list, which can leave every row above
+                // the view: the list starts at its top, and the selection is then brought into view.
+                if (StreamsListView.VirtualListSize > 0)
+                    StreamsListView.EnsureVisible(0);
                 UpdateStatusBarStreamsCount();
                 StreamListViewRestoreSelectedItems();
             }

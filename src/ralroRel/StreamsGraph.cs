@@ -365,8 +365,13 @@ namespace ralroRel
         {
             // change size
             TreeViewStreamsGraph.Size = new Size(ClientSize.Width, ClientSize.Height - TreeViewStreamsGraph.Location.Y);
-            ButtonOptionsShowHide.Location = new Point(Size.Width - m_ButtonShowHideOffset, ButtonOptionsShowHide.Location.Y);
-            LabelOptionsText.Location = new Point(Size.Width - m_LabelOptionsOffset, LabelOptionsText.Location.Y);
+            // Mono scales the form inside InitializeComponent, before the constructor measures the
+            // offsets: until then the button and label keep their place.
+            if (m_ButtonShowHideOffset != 0)
+            {
+                ButtonOptionsShowHide.Location = new Point(Size.Width - m_ButtonShowHideOffset, ButtonOptionsShowHide.Location.Y);
+                LabelOptionsText.Location = new Point(Size.Width - m_LabelOptionsOffset, LabelOptionsText.Location.Y);
+            }
             // Centers the waiting note: with ClientSize 616x527 and a 200x19 label it sits at
             // (208, 254).
             LabelLoadingData.Location = new Point((this.ClientSize.Width - LabelLoadingData.Width) / 2, (this.ClientSize.Height - LabelLoadingData.Height) / 2);
