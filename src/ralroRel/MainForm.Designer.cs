@@ -1074,6 +1074,7 @@ namespace ralroRel
 			// 
 			// SystemListView
 			// 
+			this.SystemListView.ForeColorErrorRows = System.Drawing.Color.Red;
 			this.SystemListView.FullRowSelect = true;
 			this.SystemListView.HideSelection = false;
 			this.SystemListView.Location = new System.Drawing.Point(0, 0);
@@ -1390,6 +1391,7 @@ namespace ralroRel
 				this.StatusBarTraceMarkedText});
 			this.MainStatusBar.Location = new System.Drawing.Point(0, 739);
 			this.MainStatusBar.Name = "MainStatusBar";
+			this.MainStatusBar.ShowItemToolTips = true;
 			this.MainStatusBar.Size = new System.Drawing.Size(1184, 22);
 			this.MainStatusBar.TabIndex = 1;
 			// 

@@ -961,12 +961,13 @@ namespace ralroRel
         }
 
         /// <summary>
-        /// The stream timestamp of a time given in milliseconds since 1970 UTC.
+        /// The stream timestamp of a time given in milliseconds since 1970 UTC; a time before the
+        /// trace's tick origin gives the earliest timestamp, 0.
         /// </summary>
         public ulong GetStreamTimeStamp(ulong UtcMilliseconds)
         {
             decimal Milliseconds = (decimal)UtcMilliseconds + m_UtcDiffMilliseconds - m_ReferenceMilliseconds;
-            return (ulong)((decimal)m_ReferenceTicks + Milliseconds * m_TicksPerDay / 86400000m);
+            return (ulong)Math.Max(0m, (decimal)m_ReferenceTicks + Milliseconds * m_TicksPerDay / 86400000m);
         }
 
         /// <summary>

@@ -40,7 +40,8 @@ namespace ralroRel
       get {
         // Each call builds a new list, so callers can change it without touching m_Items. The
         // items themselves are shared.
-        return new List<ISystemInfoItem>(from o in m_Items select (o as ISystemInfoItem));
+        lock (m_Items)
+          return new List<ISystemInfoItem>(from o in m_Items select (o as ISystemInfoItem));
       }
     }
 
@@ -670,14 +671,17 @@ namespace ralroRel
     /// state, so repeated updates never add duplicate rows.
     /// </summary>
     private void Add(string Name, string Value, SystemInfoItem.ItemState State) {
-      foreach(SystemInfoItem o in m_Items) {
-        if (o.IsName(Name)) {
-          o.Value = Value;
-          o.State = State;
-          return;
+      // The trace's thread and the form's both write rows, as the node rows do under this lock.
+      lock (m_Items) {
+        foreach(SystemInfoItem o in m_Items) {
+          if (o.IsName(Name)) {
+            o.Value = Value;
+            o.State = State;
+            return;
+          }
         }
+        m_Items.Add(new SystemInfoItem(Name, Value, State));
       }
-      m_Items.Add(new SystemInfoItem(Name, Value, State));
     }
   }
 }
