@@ -1877,23 +1877,14 @@ EXPORT void *ant_trace_create_instance(void)
 	return I;
 }
 
-static void clear_filter(Filter *Fl, const char *Name)
+static void clear_filter(Filter *Fl)
 {
-	int All = !Name || !*Name;
-
-	if (All || !strcmp(Name, "StartDateTime"))
-		Fl->HasFrom = 0;
-	if (All || !strcmp(Name, "EndDateTime"))
-		Fl->HasUntil = 0;
-	if (All || !strcmp(Name, "Result"))
-		Fl->Results = 0;
-	if (All || !strcmp(Name, "Number") || !strcmp(Name, "Any") || !strcmp(Name, "IncomingLocal"))
-	{
-		free(Fl->Number);
-		Fl->Number = NULL;
-	}
-	if (All || !strcmp(Name, "RTP"))
-		Fl->Rtp = RtpKeep;
+	Fl->HasFrom = 0;
+	Fl->HasUntil = 0;
+	Fl->Results = 0;
+	free(Fl->Number);
+	Fl->Number = NULL;
+	Fl->Rtp = RtpKeep;
 }
 
 EXPORT void ant_trace_release_instance(void *Handle)
@@ -1903,7 +1894,7 @@ EXPORT void ant_trace_release_instance(void *Handle)
 	if (!I)
 		return;
 	close_trace(I);
-	clear_filter(&I->Filter, NULL);
+	clear_filter(&I->Filter);
 	free(I->Live);
 	pthread_mutex_destroy(&I->Lock);
 	pthread_mutex_destroy(&I->Gate);
@@ -2077,14 +2068,6 @@ EXPORT int32_t ant_trace_set_filter(void *Handle, const char *FilterName, const 
 	return TraceInvalidParameter;
 }
 
-EXPORT int32_t ant_trace_clear_filter(void *Handle, const char *FilterName)
-{
-	if (!Handle)
-		return TraceInvalidParameter;
-	clear_filter(&((Instance *) Handle)->Filter, FilterName);
-	return TraceSuccess;
-}
-
 EXPORT int32_t ant_trace_set_stream_flag(void *Handle, int32_t StreamId, const char *StreamName, const char *Flag)
 {
 	Instance *I = Handle;
@@ -2187,21 +2170,4 @@ EXPORT int32_t ant_trace_runtime_res_path(char *Buffer, int32_t BufferCapacity)
 	memcpy(Buffer, Info.dli_fname, Length);
 	Buffer[Length] = '\0';
 	return TraceSuccess;
-}
-
-/* Not served by this stand-in yet: they answer with the failure that fits them. */
-
-EXPORT int32_t ant_trace_start_capture_ws(void *Handle, const char *Url, const char *Username, const char *Password, const GUICallbacks *Callbacks)
-{
-	return Handle ? TraceConnectFailed : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_save_config_file(void *Handle, const char *ConfigFile)
-{
-	return Handle ? TraceUnsupportedFormat : TraceInvalidParameter;
-}
-
-EXPORT int32_t ant_trace_trim_uri(const char *Uri, char *Buffer, int32_t BufferCapacity)
-{
-	return TraceUnsupportedFormat;
 }

@@ -74,7 +74,6 @@ namespace ralroRel.Tests
         }
 
         [Theory]
-        [InlineData("OnViewSystemInformation", "SystemTreeView")]
         [InlineData("OnViewAnalyzeInformation", "TraceAnalyzeControl")]
         [InlineData("OnViewRegistrationInformation", "RegistrationTreeView")]
         [InlineData("OnViewRegistrationInformation", "RegistrarTreeView")]

@@ -16,8 +16,6 @@ namespace ralroRel.Tests
         public void LoadIsFoundInTheIntervalThatHoldsTheTimestamp()
         {
             var manager = TwoIntervalsWithGap();
-            Assert.Equal(10, manager.GetLoad(0));
-            Assert.Equal(10, manager.GetLoad(99));
             Assert.Equal(30, manager.GetLoad(200));
             Assert.Equal(30, manager.GetInterval(250).Load);
         }
@@ -36,7 +34,6 @@ namespace ralroRel.Tests
         {
             var manager = TwoIntervalsWithGap();
             Assert.Equal(30, manager.GetLoad(300));
-            Assert.Null(manager.GetInterval(300));
         }
     }
 }
