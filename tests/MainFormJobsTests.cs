@@ -250,21 +250,17 @@ namespace ralroRel.Tests
             }
         }
 
-        [Fact]
-        public void ACallThatBeganBeforeTheTracesTimeOriginIsListed()
+        /// <summary>
+        /// Runs the form on the sample trace with one text of it replaced.
+        /// </summary>
+        static void WithSampleChanged(string Old, string New, Action<MainFormRunner> Test)
         {
-            // The answered call starts ten seconds before the trace's reference time (08:00:00 UTC).
             string trace = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xz");
-            File.WriteAllText(trace, File.ReadAllText(TraceLibraryTests.Stub("sample.trace")).Replace("Members[0].StartTime=1714982405000", "Members[0].StartTime=1714982390000"));
+            File.WriteAllText(trace, File.ReadAllText(TraceLibraryTests.Stub("sample.trace")).Replace(Old, New));
             try
             {
                 using (MainFormRunner runner = new MainFormRunner(trace))
-                {
-                    ListView sessions = runner.Get<ListView>("SessionListView");
-                    int column = sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime"));
-                    Assert.Equal(2, sessions.VirtualListSize);
-                    Assert.EndsWith(":59:50.000", sessions.Items[0].SubItems[column].Text);
-                }
+                    Test(runner);
             }
             finally
             {
@@ -273,30 +269,34 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void ACallThatBeganBeforeTheTracesTimeOriginIsListed()
+        {
+            // The answered call starts ten seconds before the trace's reference time (08:00:00 UTC).
+            WithSampleChanged("Members[0].StartTime=1714982405000", "Members[0].StartTime=1714982390000", runner =>
+            {
+                ListView sessions = runner.Get<ListView>("SessionListView");
+                int column = sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime"));
+                Assert.Equal(2, sessions.VirtualListSize);
+                Assert.EndsWith(":59:50.000", sessions.Items[0].SubItems[column].Text);
+            });
+        }
+
+        [Fact]
         public void TheSystemViewShowsADownInterfacesStatusAsAnError()
         {
-            string trace = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xz");
-            File.WriteAllText(trace, File.ReadAllText(TraceLibraryTests.Stub("sample.trace")).Replace("NetworkUnicastAddresses=10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=1", "NetworkUnicastAddresses=10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=0"));
-            try
+            WithSampleChanged("10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=1", "10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=0", runner =>
             {
-                using (MainFormRunner runner = new MainFormRunner(trace))
-                {
-                    runner.Call("OnViewSystemInformation", runner.Form, EventArgs.Empty);
-                    TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SystemTreeView");
-                    Func<TreeNodeCollection, TreeNode> find = null;
-                    find = nodes => nodes.Cast<TreeNode>().Select(node => node.Text == "PBX LAN" ? node : find(node.Nodes)).FirstOrDefault(node => node != null);
-                    tree.SelectNode = find(tree.Nodes);
-                    runner.Call("OnSystemTreeViewSelectionChanged", tree, EventArgs.Empty);
+                runner.Call("OnViewSystemInformation", runner.Form, EventArgs.Empty);
+                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SystemTreeView");
+                Func<TreeNodeCollection, TreeNode> find = null;
+                find = nodes => nodes.Cast<TreeNode>().Select(node => node.Text == "PBX LAN" ? node : find(node.Nodes)).FirstOrDefault(node => node != null);
+                tree.SelectNode = find(tree.Nodes);
+                runner.Call("OnSystemTreeViewSelectionChanged", tree, EventArgs.Empty);
 
-                    ListViewItem status = runner.Get<ListView>("SystemListView").Items.Cast<ListViewItem>().Single(item => item.Text == Resources.InfoNetworkStatus);
-                    Assert.Equal(Resources.NetworkStatusDown, status.SubItems[1].Text);
-                    Assert.NotEqual(runner.Get<ListView>("SystemListView").ForeColor, status.ForeColor);
-                }
-            }
-            finally
-            {
-                File.Delete(trace);
-            }
+                ListViewItem status = runner.Get<ListView>("SystemListView").Items.Cast<ListViewItem>().Single(item => item.Text == Resources.InfoNetworkStatus);
+                Assert.Equal(Resources.NetworkStatusDown, status.SubItems[1].Text);
+                Assert.NotEqual(runner.Get<ListView>("SystemListView").ForeColor, status.ForeColor);
+            });
         }
 
         [Fact]
