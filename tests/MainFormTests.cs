@@ -21,22 +21,14 @@ namespace ralroRel.Tests
             string[] callers = lines.Where(l => l.StartsWith("SessionInfo ") && !l.Contains(" Update=1"))
                 .Select(l => Regex.Match(l, @"Members\[0\]\.TelRemoteNumber=(\S+)").Groups[1].Value).ToArray();
 
-            var form = new MainForm(new[] { trace });
-            try
+            using (MainFormRunner runner = new MainFormRunner(trace))
             {
-                form.Show();
-                // The counts follow the end of the load on the display timer's next tick.
-                Assert.True(LiveTraceTests.Wait(() => LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarStreamsCount").Text == Resources.StatusBarStreamsCount + streams), "the streams are counted");
-
-                Assert.Equal(Resources.StatusReady, LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarStateText").Text);
-                var sessionList = LiveTraceTests.Field<ListView>(form, "SessionListView");
+                Assert.Equal(Resources.StatusReady, runner.Get<ToolStripStatusLabel>("StatusBarStateText").Text);
+                Assert.Equal(Resources.StatusBarStreamsCount + streams, runner.Get<ToolStripStatusLabel>("StatusBarStreamsCount").Text);
+                var sessionList = runner.Get<ListView>("SessionListView");
                 Assert.Equal(callers, Enumerable.Range(0, sessionList.VirtualListSize).Select(i => sessionList.Items[i].SubItems[14].Text));
-                Assert.Equal(Resources.StatusBarSessionCount + callers.Length, LiveTraceTests.Field<ToolStripStatusLabel>(form, "StatusBarSessionCount").Text);
-                Assert.Equal(streams, LiveTraceTests.Field<ListView>(form, "StreamsListView").VirtualListSize);
-            }
-            finally
-            {
-                LiveTraceProgram.Close(form);
+                Assert.Equal(Resources.StatusBarSessionCount + callers.Length, runner.Get<ToolStripStatusLabel>("StatusBarSessionCount").Text);
+                Assert.Equal(streams, runner.Get<ListView>("StreamsListView").VirtualListSize);
             }
         }
     }

@@ -339,7 +339,7 @@ namespace ralroRel {
                         // m_LoadingFile stays true while the file loads, and the progress bar
                         // starts at 0 for that load.
                         m_LoadingFile                   = true;
-                        m_ConnectZalvevanState           = RemoteState.Idle;
+                        m_ConnectZalvevanState          = RemoteState.Idle;
 
                         // not connected (static file), so we could save this file
                         SaveFileButton.Enabled = true;
