@@ -199,6 +199,27 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void AColourFlagFilterListsTheFlaggedTransactionsAndOffListsAllAgain()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewTransactionssInformation", runner.Form, EventArgs.Empty);
+                ListView transactions = runner.Get<ListView>("TransactionListView");
+                int all = transactions.VirtualListSize;
+                Streams streams = runner.Get<Streams>("m_Streams");
+                Streams.IStream flagged = streams.GetTransaction(1).Stream;
+                flagged.Flag = Streams.StreamFlag.Blue;
+
+                runner.Call("OnFilterFlagBlue", runner.Form, EventArgs.Empty);
+                Assert.True(LiveTraceTests.Wait(() => transactions.VirtualListSize == 1), "the list shows the flagged transaction alone");
+                Assert.Same(flagged, streams.GetTransaction(0).Stream);
+
+                runner.Call("OnFilterFlagBlue", runner.Form, EventArgs.Empty);
+                Assert.True(LiveTraceTests.Wait(() => transactions.VirtualListSize == all), "the list shows all transactions again");
+            }
+        }
+
+        [Fact]
         public void AStreamFilterAppliedWhileScrolledDownShowsItsRows()
         {
             using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))

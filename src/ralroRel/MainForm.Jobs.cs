@@ -61,6 +61,13 @@ namespace ralroRel
                 UpdateStatusBarStreamsCount();
             }
 
+            if (m_Streams.TransactionStreamListChanged)
+            {
+                m_Streams.TransactionStreamListChanged = false;
+                TransactionListView.VirtualListSize = m_Streams.TransactionStreamCount;
+                TransactionListView.Invalidate();
+            }
+
             lock (m_StreamsContentChanged)
             {
                 if (m_StreamsContentChanged.Count != 0)

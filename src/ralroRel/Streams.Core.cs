@@ -442,6 +442,15 @@ namespace ralroRel
             }
         }
 
+        /// <summary>
+        /// Set when the shown transactions changed (a new one, a filter run); the display timer clears it.
+        /// </summary>
+        public bool TransactionStreamListChanged
+        {
+            get { return m_TransactionStreamListChanged; }
+            set { m_TransactionStreamListChanged = value; }
+        }
+
         public List<IConfigObject> ConfigObjectList
         {
             get { return (m_FilteredConfigObjectList != null) ? m_FilteredConfigObjectList : m_ConfigObjectList; }
