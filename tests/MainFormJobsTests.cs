@@ -177,6 +177,10 @@ namespace ralroRel.Tests
             }), "the PDF printer wrote the job");
             foreach (string shown in new[] { "Carrier", "This system", "PBX", "100 Trying", "180 Ringing", "Call-ID: 7a1c9e02@198.51.100.20" })
                 Assert.Contains(shown, text);
+            // The flow's labels, longer than their arrows, are printed from their start; the
+            // details below hold the whole request lines.
+            foreach (string method in new[] { "INVITE", "ACK", "BYE" })
+                Assert.Matches("(?m)^" + method + @" sip:0241555100@[0-9.]*$", text);
         }
 
         // The filters and result tabs (J30, J33, J34).
@@ -257,6 +261,17 @@ namespace ralroRel.Tests
                     .Invoke(shown, new object[] { shown, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = ContextMenuTags.MergeAllStreams }) });
 
                 Assert.True(tabs.Streams != null && tabs.Streams.Count > 2, "the tab shows the merged streams");
+            }
+        }
+
+        [Fact]
+        public void TheSessionsViewsNumberFilterStartsAfterTheTypeFilterButton()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                FilterFlagControl flags = runner.Get<FilterFlagControl>("SessionFilterFlags");
+                Control type = MainFormRunner.Get<Control>(flags, "ButtonFilter");
+                Assert.True(runner.Get<Control>("SessionFilterNumber").Left >= flags.Left + type.Right, "the type filter button is not covered");
             }
         }
 

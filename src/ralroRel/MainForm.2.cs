@@ -197,7 +197,9 @@ namespace ralroRel
             ConfigObjectNameListViewColumn.Width = ConfigObjectListView.Width - ConfigObjectListView.Margin.Horizontal - ConfigObjectExpandListViewColumn.Width - ConfigObjectNotableListViewColumn.Width - ConfigObjectFlagsListViewColumn.Width - ConfigObjectSortListViewColumn.Width - m_ScrollBarWidth;
             TransactionRespCodeListViewColumn.Width = TransactionListView.Width - TransactionListView.Margin.Horizontal - TransactionNotableListViewColumn.Width - TransactionFlagsListViewColumn.Width - TransactionTypeListViewColumn.Width - TransactionReqTypeListViewColumn.Width - m_ScrollBarWidth;
 
-            // overall container layout - right pane with session list view
+            // overall container layout - right pane with session list view; the flag control is as
+            // wide as its buttons, which scale with its font
+            SessionFilterFlags.Width = SessionFilterFlags.PreferredSize.Width;
             SessionFilterFlags.Location = mainTabRect.Location;
             SessionFilterNumber.Location = new Point( mainTabRect.Location.X + SessionFilterFlags.Width - 1, mainTabRect.Location.Y );
             SessionFilterNumber.Size = new Size( mainTabRect.Width - (SessionFilterFlags.Width - 1), SessionFilterFlags.Height );

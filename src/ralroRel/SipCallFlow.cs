@@ -937,7 +937,6 @@ namespace ralroRel
             using (Pen LifelinePen = new Pen(Color.Gray))
             using (Pen MarkerPen = new Pen(Color.Red))
             {
-                LabelFormat.Alignment = StringAlignment.Center;
                 LabelFormat.Trimming = StringTrimming.EllipsisCharacter;
                 MarkerPen.DashStyle = DashStyle.Dash;
 
@@ -983,7 +982,11 @@ namespace ralroRel
                                 G.DrawString(Delay, Font, bSelected ? TextBrush : Brushes.Red, Area.X + TEXT_INDENT, Y + 2 + TextHeight);
                             }
                         }
-                        G.DrawString(GetLabel(Message), Font, TextBrush, new RectangleF(Math.Min(From, To), Y + 2, Math.Abs(To - From), TextHeight + 3), LabelFormat);
+                        // A label longer than its arrow starts at the arrow's left end, so that its
+                        // start stays readable where the trimming isn't done (Mono).
+                        string Label = GetLabel(Message);
+                        LabelFormat.Alignment = G.MeasureString(Label, Font).Width > Math.Abs(To - From) ? StringAlignment.Near : StringAlignment.Center;
+                        G.DrawString(Label, Font, TextBrush, new RectangleF(Math.Min(From, To), Y + 2, Math.Abs(To - From), TextHeight + 3), LabelFormat);
                         ArrowPen.CustomEndCap = new AdjustableArrowCap(ARROW_SIZE, ARROW_SIZE);
                         G.DrawLine(ArrowPen, From, Y + RowHeight - ARROW_SIZE, To, Y + RowHeight - ARROW_SIZE);
                     }
