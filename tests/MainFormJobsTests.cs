@@ -314,6 +314,14 @@ namespace ralroRel.Tests
                 int column = sessions.Columns.IndexOf(runner.Get<ColumnHeader>("SessionHeaderColumnStartTime"));
                 Assert.Equal(2, sessions.VirtualListSize);
                 Assert.EndsWith(":59:50.000", sessions.Items[0].SubItems[column].Text);
+
+                // Its flow holds the first leg too, whose messages lie before the origin's window.
+                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
+                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
+                tree.SelectNode = tree.Nodes[0];
+                runner.Call("OnResultViewSipMessageFlow", runner.Form, EventArgs.Empty);
+                Control page = MainFormRunner.Get<TabControl>(runner.Get<ExpertTabControl>("ExpertResultTab"), "m_ExpertTab").SelectedTab;
+                Assert.Contains("INVITE sip:0241555100@192.0.2.10", MainFormRunner.Get<SipCallFlow>(page, "m_SipCallFlow").GetMessageFlowText());
             });
         }
 

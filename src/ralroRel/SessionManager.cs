@@ -1884,8 +1884,8 @@ namespace ralroRel
                     m_Duration = Instance.Duration;
                     // Member 0 gets a window start 10 lower than the mapped start time, and the
                     // other members get the mapped value unchanged. Example: a mapped value of
-                    // 5000 gives 4990 for member 0 and 5000 for the others.
-                    m_StartTimeStreamTimestamp = (m_MemberId > 0) ? StreamManager.GetStreamTimeStamp(m_StartTime) : StreamManager.GetStreamTimeStamp(m_StartTime) - 10;
+                    // 5000 gives 4990 for member 0 and 5000 for the others; one below 10 gives 0.
+                    m_StartTimeStreamTimestamp = (m_MemberId > 0) ? StreamManager.GetStreamTimeStamp(m_StartTime) : Math.Max(StreamManager.GetStreamTimeStamp(m_StartTime), 10UL) - 10;
                     // The window end is the mapped end time plus 100. An end time of 0 gives 0
                     // here. Example: a mapped value of 8000 gives 8100.
                     m_EndTimeStreamTimestamp = (UInt64)((m_EndTime != 0) ? StreamManager.GetStreamTimeStamp(m_EndTime) + 100 : 0);
@@ -2018,7 +2018,7 @@ namespace ralroRel
                     m_ConnectTimezoneSeconds = Instance.ConnectTimezoneSeconds;
                     m_EndTimezoneSeconds = Instance.EndTimezoneSeconds;
                     m_Duration = Instance.Duration;
-                    m_StartTimeStreamTimestamp = (m_MemberId > 0) ? StreamManager.GetStreamTimeStamp(m_StartTime) : StreamManager.GetStreamTimeStamp(m_StartTime) - 10;
+                    m_StartTimeStreamTimestamp = (m_MemberId > 0) ? StreamManager.GetStreamTimeStamp(m_StartTime) : Math.Max(StreamManager.GetStreamTimeStamp(m_StartTime), 10UL) - 10;
                     m_EndTimeStreamTimestamp = (UInt64)((m_EndTime != 0) ? StreamManager.GetStreamTimeStamp(m_EndTime) + 100 : 0);
                     m_Result = (NativeCode.Wrapper.TelEndStatus)Instance.Result;
                     m_Node = CustomControls.StringHelper.Utf8ToString(Instance.Node);
