@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -29,6 +30,24 @@ namespace ralroRel.Tests
                 Assert.Equal(callers, Enumerable.Range(0, sessionList.VirtualListSize).Select(i => sessionList.Items[i].SubItems[14].Text));
                 Assert.Equal(Resources.StatusBarSessionCount + callers.Length, runner.Get<ToolStripStatusLabel>("StatusBarSessionCount").Text);
                 Assert.Equal(streams, runner.Get<ListView>("StreamsListView").VirtualListSize);
+            }
+        }
+
+        [Fact]
+        public void AClearedNumberFilterLeavesTheSessionCountWithoutTheFilteredTooltip()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                FilterNumberControl number = runner.Get<FilterNumberControl>("SessionFilterNumber");
+                ToolStripStatusLabel count = runner.Get<ToolStripStatusLabel>("StatusBarSessionCount");
+                // The number box raises its change for typed text only.
+                Action<string> type = text => { number.FilterText = text; runner.Call("OnFilterNumberChanged", MainFormRunner.Get<TextBox>(number, "TextBoxFilterNumber"), EventArgs.Empty); };
+                type("+4930123456");
+                Assert.Equal(string.Format(Resources.StatusBarSessionCountToolTip, 2, 1), count.ToolTipText);
+
+                type("");
+                Assert.Equal(Resources.StatusBarSessionCount + 2, count.Text);
+                Assert.True(string.IsNullOrEmpty(count.ToolTipText), count.ToolTipText);
             }
         }
     }

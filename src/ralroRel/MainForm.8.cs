@@ -975,7 +975,7 @@ namespace ralroRel
         /// <summary>
         /// When some streams are hidden by filtering, the bar shows the total and the visible count
         /// together with a tooltip, for example 10 and 4. When nothing is hidden, it shows a single
-        /// number and leaves the tooltip as it was.
+        /// number without a tooltip.
         /// </summary>
         private void UpdateStatusBarStreamsCount()
         {
@@ -990,6 +990,7 @@ namespace ralroRel
             else
             {
                 StatusBarStreamsCount.Text = Properties.Resources.StatusBarStreamsCount + Count;
+                StatusBarStreamsCount.ToolTipText = "";
             }
         }
 
@@ -1016,6 +1017,7 @@ namespace ralroRel
             else
             {
                 StatusBarSessionCount.Text = Properties.Resources.StatusBarSessionCount + SessionTotal;
+                StatusBarSessionCount.ToolTipText = "";
             }
 
             if (ProxyTransactionTotal != ProxyTransactionCount)
@@ -1026,6 +1028,7 @@ namespace ralroRel
             else
             {
                 StatusBarProxyTransactionCount.Text = Properties.Resources.StatusBarProxyTransactionCount + ProxyTransactionTotal;
+                StatusBarProxyTransactionCount.ToolTipText = "";
             }
             StatusBarProxyTransactionCount.Visible = (ProxyTransactionTotal != 0);
 

@@ -1466,7 +1466,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Multiple files found matching the selected event index..
+        ///   Looks up a localized string similar to The files don't belong to one trace (different product or version)..
         /// </summary>
         internal static string ErrorMultiSourceMatch {
             get {
@@ -1740,7 +1740,7 @@ namespace ralroRel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to *.cap.
+        ///   Looks up a localized string similar to *.pcap.
         /// </summary>
         internal static string FileFilterExtensionPcap {
             get {
