@@ -307,6 +307,34 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void ATransactionsNewResponseCodeIsShownWhileTheListIsLeftAlone()
+        {
+            string trace = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".trace");
+            File.WriteAllLines(trace, new[]
+            {
+                File.ReadLines(TraceLibraryTests.Stub("sample.trace")).First(l => l.StartsWith("TraceHeaderInfo ")),
+                "StreamBegin Timestamp=1000 ID=1 Name=SIPTA_SERVER_TRANSACTION UniqueId=t.1.1000",
+                "StreamProperty Timestamp=1000 ID=1 PropertyName=siptaServerTransactionMethod Value=INVITE",
+                "StreamProperty Timestamp=1001 ID=1 PropertyName=siptaServerTransactionStatusCode Value=100",
+                "StreamProperty Timestamp=20000 ID=1 PropertyName=siptaServerTransactionStatusCode Value=200",
+            });
+            using (var service = new LiveTraceService("--trace", trace, "--hold"))
+            {
+                var form = Show();
+                Call(form, "OnViewTransactionssInformation", form, EventArgs.Empty);
+                var shown = new List<string>();
+                Field<ListView>(form, "TransactionListView").RetrieveVirtualItem += (sender, e) => shown.Add(e.Item.SubItems[4].Text);
+                string file = AccessFile(service.Port);
+                Call(form, "OpenFile", file, true, null);
+                File.Delete(file);
+
+                Assert.True(Wait(() => shown.Contains("100")), "the transaction is shown with its first response");
+                Assert.True(Wait(() => shown.Contains("200")), "the list shows the new response untouched");
+            }
+            File.Delete(trace);
+        }
+
+        [Fact]
         public void ConnectingWhereNothingListensShowsTheConnectFailure()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -61,9 +61,10 @@ namespace ralroRel
                 UpdateStatusBarStreamsCount();
             }
 
-            if (m_Streams.TransactionStreamListChanged)
+            if (m_Streams.TransactionStreamListChanged || m_Streams.TransactionStreamItemChanged)
             {
                 m_Streams.TransactionStreamListChanged = false;
+                m_Streams.TransactionStreamItemChanged = false;
                 TransactionListView.VirtualListSize = m_Streams.TransactionStreamCount;
                 TransactionListView.Invalidate();
             }

@@ -451,6 +451,15 @@ namespace ralroRel
             set { m_TransactionStreamListChanged = value; }
         }
 
+        /// <summary>
+        /// Set when a transaction's method or response code changed; the display timer clears it.
+        /// </summary>
+        public bool TransactionStreamItemChanged
+        {
+            get { return m_TransactionStreamItemChanged; }
+            set { m_TransactionStreamItemChanged = value; }
+        }
+
         public List<IConfigObject> ConfigObjectList
         {
             get { return (m_FilteredConfigObjectList != null) ? m_FilteredConfigObjectList : m_ConfigObjectList; }
