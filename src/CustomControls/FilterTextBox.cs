@@ -225,7 +225,7 @@ namespace CustomControls
         {
             m_HasFocus = false;
             // When the hint is empty, leaving keeps the typed text and the filter as they are.
-            if (!m_TextEmpty.Equals(""))
+            if (!String.IsNullOrEmpty(m_TextEmpty))
             {
                 if (((TextBox)(sender)).Text.Equals(""))
                 {
@@ -259,6 +259,8 @@ namespace CustomControls
             windowGraph.DrawLine(pen, 0, Height - 2, Width - 1, Height - 2);
             // show
             windowGraph.DrawLine(System.Drawing.Pens.Black, m_ProgressOffset, Height - 2, m_ProgressOffset + m_ProgressWidth, Height - 2);
+            pen.Dispose();
+            windowGraph.Dispose();
             // Advances by half the line width, so successive segments overlap; it wraps to zero
             // once the line would pass the right edge.
             m_ProgressOffset += m_ProgressWidth / 2;
