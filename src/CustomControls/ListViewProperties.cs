@@ -788,6 +788,8 @@ namespace CustomControls
         {
              // Only direct children are inserted here. InsertIndex then points at the first
              // child's row.
+             if (Item.Expanded)
+                 Collapse(Item, InsertIndex, Item.Indent);
              Expand(Item, InsertIndex);
              ++InsertIndex;
 
@@ -796,6 +798,7 @@ namespace CustomControls
                 Item.Expanded = true;
 
             // Loop through subitems
+            if (Item.SubItems != null)
             foreach (PropertyItemTag SubItem in Item.SubItems)
             {
                 // insert extra item
@@ -821,13 +824,16 @@ namespace CustomControls
                 // insert extra item
                 if (ContainsFilter(SubItem, FilterTokens))
                 {
-                    // This runs inside the loop, so the parent is expanded again for every
-                    // matching child. Each extra match inserts another copy of the child rows.
-                    Expand(Item, InsertIndex);
-                    // This advance assumes the inserted block is exactly SubItems.Count rows. The
-                    // recursive call below then inserts at that point rather than beneath the
-                    // matching child's row.
-                    InsertIndex += Item.SubItems.Count;
+                    // The parent is expanded only once, on the first matching child.
+                    if (!Item.Expanded)
+                    {
+                        Expand(Item, InsertIndex);
+                        Item.Expanded = true;
+                    }
+                    // The recursive call below inserts beneath the matching child's row.
+                    foreach (ListViewItem MyItem in Items)
+                        if (MyItem.Tag == SubItem)
+                            InsertIndex = MyItem.Index + 1;
 
                     // Check if expanded.
                     if (SubItem.HasSubItems)
