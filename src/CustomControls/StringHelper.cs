@@ -374,7 +374,7 @@ namespace CustomControls
                             selectionStart = TextBox.GetFirstCharIndexFromLine(nMatchingLine - (nDisplayLineCount / 3));
                         }
 
-                        TextBox.Select(selectionStart, selectionStart + 1);
+                        TextBox.Select(selectionStart, 1);
                         TextBox.ScrollToCaret();
                         TextBox.Select(SelectionStart, SelectionLength);
                     }
@@ -698,6 +698,10 @@ namespace CustomControls
                 long nOffset = m_Offset;
                 for (long nIndex = 0; nIndex < nLength; nIndex++)
                 {
+                    if (nOffset >= m_Buffer.Length)
+                    {
+                        return false;
+                    }
                     if ((m_Buffer[nOffset] & 0x80) == 0)
                     {
                         Utf8[nCount] = m_Buffer[nOffset];
