@@ -65,7 +65,7 @@ namespace CustomControls
 		public void Add(TreeNodeVirtual Item)
 		{
 			// Root collections have a null Owner, so nodes added here get a null Parent and Level
-			// 0. Insert and the indexer do not set Parent.
+			// 0. The indexer does not set Parent.
 			Item.Parent = this.Owner;
 			this.m_Nodes.Add(Item);
 		}
@@ -116,6 +116,7 @@ namespace CustomControls
 
 		public void Insert(int index, TreeNodeVirtual item)
 		{
+			item.Parent = this.Owner;
 			m_Nodes.Insert(index, item);
 		}
 
