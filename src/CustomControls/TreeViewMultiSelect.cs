@@ -280,6 +280,7 @@ namespace CustomControls
 					{
 						m_SelectedNodes.Remove(e.Node);
 						e.Cancel = true;
+						Invalidate();
 						if (m_SelectionChanged != null)
 							m_SelectionChanged(this, EventArgs.Empty);
 					}
