@@ -393,7 +393,7 @@ public class
 		if( WndMsg.Msg == /* WM_CONTEXTMENU */ 0x7B )
 		{
 			int XY = WndMsg.LParam.ToInt32();
-			int X = ( XY & 0xffff );
+			int X = (short)( XY & 0xffff );
 			int Y = ( XY >> 16 );
 
 			Point Location = new Point( X, Y );
