@@ -323,9 +323,9 @@ public class
 		// Check if the sum is below the client area
 		if( Width + m_LastColumnWidth < AvailWidth )
 		{
-			// Both branches reduce to AvailWidth minus the other columns. With others totalling
-			// 300 and AvailWidth 476, that is 176. The second branch also shrinks a stretched
-			// column when space is lost.
+			// This reduces to AvailWidth minus the other columns. With others totalling 300 and
+			// AvailWidth 476, that is 176. The second branch sets a stretched column back to its
+			// base width when space is lost.
 			m_UpdateLastColumnPending = true;
 			Columns[ Columns.Count - 1 ].Width =
 				m_LastColumnWidth + ( AvailWidth - ( Width + m_LastColumnWidth ) );
@@ -334,7 +334,7 @@ public class
 		{
 			m_UpdateLastColumnPending = true;
 			Columns[ Columns.Count - 1 ].Width =
-				m_LastColumnWidth + ( AvailWidth - ( Width + m_LastColumnWidth ) );
+				m_LastColumnWidth;
 		}
 	}
 

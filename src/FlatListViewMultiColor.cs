@@ -251,7 +251,7 @@ internal class
 		{
 			m_UpdateLastColumnPending = true;
 			Columns[ Columns.Count - 1 ].Width =
-				m_LastColumnWidth + ( AvailWidth - ( Width + m_LastColumnWidth ) );
+				m_LastColumnWidth;
 		}
 	}
 
