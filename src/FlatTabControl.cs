@@ -264,6 +264,9 @@ internal class
 	private void
 		OnMouseMove( object sender, MouseEventArgs e )
 	{
+		// The hover fill follows the pointer whether or not close images are set.
+		Invalidate();
+
 		if(
 			m_CloseImage != null &&
 			m_CloseImageOver != null &&
@@ -279,6 +282,17 @@ internal class
 				}
 			}
 		}
+	}
+
+	////////////////////////////////////////////////////////////////////////////
+
+	protected override void
+		OnMouseLeave( EventArgs e )
+	{
+		base.OnMouseLeave( e );
+
+		// Clears the hover fill once the pointer leaves the tab strip.
+		Invalidate();
 	}
 
 	////////////////////////////////////////////////////////////////////////////
