@@ -121,8 +121,8 @@ namespace XTest
 			{
 				return m_TimerInterval;
 			}
-			// The value is clamped to the range 50 to 1000 ms. The running timer's Interval is not
-			// updated from it here.
+			// The value is clamped to the range 50 to 1000 ms and applied to the timer's
+			// Interval.
 			set
 			{
 				m_TimerInterval = value;
@@ -130,6 +130,7 @@ namespace XTest
 					m_TimerInterval = 50;
 				if (m_TimerInterval > 1000)
 					m_TimerInterval = 1000;
+				this.m_DisplayTimer.Interval = m_TimerInterval;
 			}
 		}
 
@@ -197,15 +198,18 @@ namespace XTest
 				// Percentage to pixels. For example, 50% of a 200-pixel-wide control puts the ball
 				// at x = 100.
 				CurrentX = (int) (this.Width * Pos / 100);
-				e.Graphics.FillEllipse(new LinearGradientBrush(
+				using (LinearGradientBrush BallBrush = new LinearGradientBrush(
 										new Point(CurrentX, CurrentY),
 										new Point(CurrentX + CircleSize, Height - 2),
 										this.m_GradientColor1,
-										this.m_GradientColor2),
+										this.m_GradientColor2))
+				{
+					e.Graphics.FillEllipse(BallBrush,
 								CurrentX,
 								CurrentY,
 								CircleSize,
 								CircleSize);
+				}
 			}
 
 			// The frame advances on every paint, including repaints not caused by the timer, so
