@@ -153,7 +153,11 @@ namespace ralroRel
       Boolean SetHandCursor = false;
       if ( HitTestInfo.SubItem != null && HitTestInfo.SubItem.Tag != null && HitTestInfo.SubItem.Tag is AnalyzeInfo.IAnalyzeLinkInfo )
       {
-        SizeF Size = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ).MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
+        SizeF Size;
+        using ( Graphics Gfx = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ) )
+        {
+          Size = Gfx.MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
+        }
         // The hand cursor appears only over the measured text, not over the blank rest of the
         // cell.
         if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < Size.Width )
