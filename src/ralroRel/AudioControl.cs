@@ -1508,6 +1508,17 @@ namespace ralroRel
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                // Playback and native loading must end before the handle goes, as both post work
+                // to this control from other threads.
+                m_SoundPlayer.Stop();
+                if (m_MediaTraceHandle != IntPtr.Zero)
+                {
+                    NativeCode.Wrapper.CancelMedia(m_TraceHandle, m_MediaTraceHandle);
+                    m_MediaTraceHandle = IntPtr.Zero;
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
