@@ -1819,7 +1819,7 @@ namespace ralroRel
                             {
                                 if (StreamItem.IsLinkSink || StreamItem.IsLinkSource)
                                 {
-                                    if (StreamItem.LinkedStream != null && !ContainsStream(m_Streams.Streams, StreamItem.LinkedStream))
+                                    if (StreamItem.LinkedStream != null && !ContainsStream(m_Streams.Streams, StreamItem.LinkedStream) && !Streams.Contains(StreamItem.LinkedStream))
                                     {
                                         Streams.Add(StreamItem.LinkedStream);
                                     }
