@@ -21,18 +21,18 @@ namespace ralroRel
 
                 String ArgsString = Arguments;
                 // Only the first "%1" is replaced; with none, the path is appended after a space,
-                // unquoted.
+                // quoted.
                 Int32 pos = ArgsString.IndexOf("%1");
                 if (pos >= 0)
                 {
                     ArgsString = ArgsString.Substring(0, pos)
-                                 + this.m_FirstFilename
+                                 + "\"" + this.m_FirstFilename + "\""
                                  + ArgsString.Substring(pos + 2);
                 }
                 else
                 {
                     ArgsString = ArgsString
-                                 + " " + this.m_FirstFilename;
+                                 + " \"" + this.m_FirstFilename + "\"";
                 }
 
                 // Runs on the already substituted string, so a "%2" inside the first temp path
@@ -41,13 +41,13 @@ namespace ralroRel
                 if (pos >= 0)
                 {
                     ArgsString = ArgsString.Substring(0, pos)
-                                 + this.m_SecondFilename
+                                 + "\"" + this.m_SecondFilename + "\""
                                  + ArgsString.Substring(pos + 2);
                 }
                 else
                 {
                     ArgsString = ArgsString
-                                 + " " + this.m_SecondFilename;
+                                 + " \"" + this.m_SecondFilename + "\"";
                 }
 
                 this.Start(Program, ArgsString);
@@ -74,7 +74,7 @@ namespace ralroRel
                 {
                     ArgsString = ArgsString
                                  .Substring(0, pos)
-                                 + this.m_FirstFilename
+                                 + "\"" + this.m_FirstFilename + "\""
                                  + ArgsString.Substring(pos + 2);
 
                     // "%2" is only looked at when "%1" was present; here it takes the selected
@@ -90,8 +90,8 @@ namespace ralroRel
                 else
                 {
                     // Without "%1" the whole argument line is dropped and only the file path is
-                    // passed.
-                    ArgsString = this.m_FirstFilename;
+                    // passed, quoted.
+                    ArgsString = "\"" + this.m_FirstFilename + "\"";
                 }
 
                 this.Start(Program, ArgsString);
