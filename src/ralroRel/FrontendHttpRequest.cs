@@ -265,6 +265,10 @@ namespace ralroRel
                 {
                     bResult = false;
                 }
+                catch (IOException)
+                {
+                    bResult = false;
+                }
                 finally
                 {
                     if (HttpWebResponse != null)
