@@ -189,7 +189,8 @@ namespace ralroRel
 					return true;
 
 				case Keys.Return:
-					OnButtonConnect(this, System.EventArgs.Empty);
+					if (ButtonConnect.Enabled)
+						OnButtonConnect(this, System.EventArgs.Empty);
 					return true;
 			} 
 			return base.ProcessCmdKey(ref Msg, KeyData);
