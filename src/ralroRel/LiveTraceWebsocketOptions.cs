@@ -516,9 +516,12 @@ namespace ralroRel
       }
       else if (KeyData == Keys.Enter)
       {
-        // Enter builds the URL and closes the dialog directly. Returning true keeps the key from
-        // being processed further.
-        OnButtonConnect(this, EventArgs.Empty);
+        // While Connect is enabled, Enter builds the URL and closes the dialog directly. Returning
+        // true keeps the key from being processed further.
+        if (ButtonConnect.Enabled)
+        {
+          OnButtonConnect(this, EventArgs.Empty);
+        }
         return true;
       }
 
