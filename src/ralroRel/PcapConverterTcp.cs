@@ -124,16 +124,17 @@ namespace ralroRel
 
                                             while (BytesWritten < SingleItem.Buffer.Length)
                                             {
-                                                // Each packet still holds the whole buffer, but only
-                                                // CurrentLength is added to the sequence number; a
-                                                // buffer larger than MaxMTUSize repeats the full
-                                                // buffer in every packet.
-                                                int CurrentLength = SingleItem.Buffer.Length <= MaxMTUSize ? SingleItem.Buffer.Length : MaxMTUSize;
+                                                // Each packet holds the next CurrentLength bytes of the
+                                                // buffer, and CurrentLength is added to the sequence number.
+                                                int RemainingLength = SingleItem.Buffer.Length - BytesWritten;
+                                                int CurrentLength = RemainingLength <= MaxMTUSize ? RemainingLength : MaxMTUSize;
+                                                byte[] Chunk = new byte[CurrentLength];
+                                                Array.Copy(SingleItem.Buffer, BytesWritten, Chunk, 0, CurrentLength);
 
                                                 if (RemoteReceive)
                                                 {
                                                     byte[] TcpHeader = CreateTcpPacketHeader(RemoteAddress.Port, LocalAddress.Port, m_RemoteSequenceNumber);
-                                                    Packet = CreatePacket(RemoteAddress, LocalAddress, TcpHeader, SingleItem.Buffer, StreamManager.GetTimeStamp(SingleItem.Timestamp),SingleItem.OrderId, (SingleItem == SelectedItem));
+                                                    Packet = CreatePacket(RemoteAddress, LocalAddress, TcpHeader, Chunk, StreamManager.GetTimeStamp(SingleItem.Timestamp),SingleItem.OrderId, (SingleItem == SelectedItem));
                                                     PacketList.Add(Packet);
                                                     // The uint sequence number wraps after 4 GiB, just
                                                     // as TCP sequence numbers do.
@@ -142,7 +143,7 @@ namespace ralroRel
                                                 else
                                                 {
                                                     byte[] TcpHeader = CreateTcpPacketHeader(LocalAddress.Port, RemoteAddress.Port, m_LocalSequenceNumber);
-                                                    Packet = CreatePacket(LocalAddress, RemoteAddress, TcpHeader, SingleItem.Buffer, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
+                                                    Packet = CreatePacket(LocalAddress, RemoteAddress, TcpHeader, Chunk, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
                                                     PacketList.Add(Packet);
                                                     m_LocalSequenceNumber += (uint)CurrentLength;
                                                 }
