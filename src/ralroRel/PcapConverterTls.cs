@@ -134,19 +134,21 @@ namespace ralroRel
 
                                             while (BytesWritten < SingleItem.Buffer.Length)
                                             {
-                                                int CurrentLength = SingleItem.Buffer.Length <= MaxMTUSize ? SingleItem.Buffer.Length : MaxMTUSize;
+                                                int CurrentLength = (SingleItem.Buffer.Length - BytesWritten) <= MaxMTUSize ? (SingleItem.Buffer.Length - BytesWritten) : MaxMTUSize;
+                                                byte[] Chunk = new byte[CurrentLength];
+                                                Array.Copy(SingleItem.Buffer, BytesWritten, Chunk, 0, CurrentLength);
 
                                                 if (RemoteReceive)
                                                 {
                                                     byte[] TcpHeader = CreateTcpPacketHeader(RemoteAddress.Port, LocalAddress.Port, m_RemoteSequenceNumber);
-                                                    Packet = CreatePacket(RemoteAddress, LocalAddress, TcpHeader, SingleItem.Buffer, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
+                                                    Packet = CreatePacket(RemoteAddress, LocalAddress, TcpHeader, Chunk, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
                                                     PacketList.Add(Packet);
                                                     m_RemoteSequenceNumber += (uint)CurrentLength;
                                                 }
                                                 else
                                                 {
                                                     byte[] TcpHeader = CreateTcpPacketHeader(LocalAddress.Port, RemoteAddress.Port, m_LocalSequenceNumber);
-                                                    Packet = CreatePacket(LocalAddress, RemoteAddress, TcpHeader, SingleItem.Buffer, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
+                                                    Packet = CreatePacket(LocalAddress, RemoteAddress, TcpHeader, Chunk, StreamManager.GetTimeStamp(SingleItem.Timestamp), SingleItem.OrderId, (SingleItem == SelectedItem));
                                                     PacketList.Add(Packet);
                                                     m_LocalSequenceNumber += (uint)CurrentLength;
                                                 }
