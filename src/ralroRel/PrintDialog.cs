@@ -65,7 +65,10 @@ namespace ralroRel
                 }
             }
 
-            ComboBoxPrinter.SelectedIndex = SelectedPrinter >= 0 ? SelectedPrinter : 0;
+            if (ComboBoxPrinter.Items.Count > 0)
+            {
+                ComboBoxPrinter.SelectedIndex = SelectedPrinter >= 0 ? SelectedPrinter : 0;
+            }
 
             ComboBoxOrientation.Items.Add(Resources.PrinterOrientationPortrait);
             ComboBoxOrientation.Items.Add(Resources.PrinterOrientationLandscape);
@@ -115,8 +118,12 @@ namespace ralroRel
         private void OnButtonCancel(object sender, EventArgs e)
         {
             // OnPrintThreadPage checks this flag at the start of the next page and cancels the
-            // job; the page being drawn finishes first.
+            // job; the page being drawn finishes first. While printing, the worker closes the dialog.
             m_Canceled = true;
+            if (m_PrintThread != null && m_PrintThread.IsAlive)
+            {
+                return;
+            }
             this.DialogResult = DialogResult.Cancel;
             this.Close();
         }
@@ -189,7 +196,14 @@ namespace ralroRel
             // Blocks until the last page or a cancel, then the dialog closes.
             m_PrintDocument.Print();
 
-            Close();
+            BeginInvoke(new OnPrintPageHandler(() =>
+            {
+                if (m_Canceled)
+                {
+                    this.DialogResult = DialogResult.Cancel;
+                }
+                Close();
+            }));
         }
 
         private delegate void OnPrintPageHandler();
