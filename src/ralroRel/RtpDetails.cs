@@ -1536,9 +1536,10 @@ namespace ralroRel
         }
 
         /// <summary>
-        /// The loops have no break and scan from the last entry to the first, so the value kept is
-        /// from the lowest index whose timestamp is not after Timestamp. A rollover counter that
-        /// fails to parse is skipped and leaves the earlier result, or 0. Always returns true.
+        /// The loops scan from the last entry to the first and stop at the first entry whose
+        /// timestamp is not after Timestamp, so the latest setup in effect is kept. A rollover
+        /// counter that fails to parse is skipped and the scan goes on to earlier entries, or 0.
+        /// Always returns true.
         /// </summary>
         public bool Get(ulong Timestamp, out string RtpSetup, out string RtpSecSetup, out int RolloverCounter)
         {
@@ -1551,6 +1552,7 @@ namespace ralroRel
             if (Timestamp >= m_RtpSetupList[i].Timestamp)
             {
               RtpSetup = m_RtpSetupList[i].PropertyValue;
+              break;
             }
           }
 
@@ -1559,6 +1561,7 @@ namespace ralroRel
             if (Timestamp >= m_RtpSecSetupList[i].Timestamp)
             {
               RtpSecSetup = m_RtpSecSetupList[i].PropertyValue;
+              break;
             }
           }
 
@@ -1569,6 +1572,7 @@ namespace ralroRel
               try
               {
                 RolloverCounter = Convert.ToInt32(m_RolloverCounterList[i].PropertyValue);
+                break;
               }
               catch (FormatException)
               {
@@ -1658,7 +1662,8 @@ namespace ralroRel
 
     /// <summary>
     /// Merges the selected nodes on a background thread and collects the indices of notable
-    /// packets. The handler is called at most once, and never after Cancel.
+    /// packets. The handler is called at most once; a call already under way when Cancel runs may
+    /// still arrive.
     /// </summary>
     private class LoadThread
     {
@@ -1675,8 +1680,8 @@ namespace ralroRel
       }
 
       /// <summary>
-      /// Sets the flag under the lock that Run also holds while it calls the handler. Once Cancel
-      /// returns, the handler is never invoked for this thread. Cancel does not wait for the thread
+      /// Sets the flag under the lock that Run also holds while it reads the handler. A handler
+      /// already read by Run may still be invoked once. Cancel does not wait for the thread
       /// to end; Run only notices the flag between nodes and before each later phase.
       /// </summary>
       public void Cancel()
@@ -1855,19 +1860,25 @@ namespace ralroRel
           }
         }
 
-        // The handler is read and called under the lock, so this cannot race with Cancel clearing
-        // it.
+        // The handler is read under the lock, so this cannot race with Cancel clearing it. It is
+        // called outside the lock.
+        LoadFinshedEvent handler = null;
         lock (m_LockObject)
         {
-          if (!m_Cancelled && m_LoadFinishedHandler != null)
+          if (!m_Cancelled)
           {
-            // Directions that none of the selected nodes cover are reported as -1, and the view
-            // shows them as "NI". Merging more than one stream node sets CounterMayBeInconsistent,
-            // which hides the packet counter group.
-            m_LoadFinishedHandler(this, new LoadFinishedEventArgs(results, PacketLossIndices, PacketDelayedIndices, PacketComfortNoiseIndices, PacketTelephoneEventIndices, PacketMarkerIndices,
-              (bIncomingSend ? countIncomingSend : -1), (bIncomingReceive ? countIncomingReceive : -1), (bOutgoingSend ? countOutgoingSend : -1), (bOutgoingReceive ? countOutgoingReceive : -1),
-              (indexStream > 1), firstPacketInTimeWindow));
+            handler = m_LoadFinishedHandler;
           }
+        }
+
+        if (handler != null)
+        {
+          // Directions that none of the selected nodes cover are reported as -1, and the view
+          // shows them as "NI". Merging more than one stream node sets CounterMayBeInconsistent,
+          // which hides the packet counter group.
+          handler(this, new LoadFinishedEventArgs(results, PacketLossIndices, PacketDelayedIndices, PacketComfortNoiseIndices, PacketTelephoneEventIndices, PacketMarkerIndices,
+            (bIncomingSend ? countIncomingSend : -1), (bIncomingReceive ? countIncomingReceive : -1), (bOutgoingSend ? countOutgoingSend : -1), (bOutgoingReceive ? countOutgoingReceive : -1),
+            (indexStream > 1), firstPacketInTimeWindow));
         }
       }
 
