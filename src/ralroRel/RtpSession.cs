@@ -115,8 +115,8 @@ namespace ralroRel
                 Padding, CRCCount, Extension, Marker, PacketLoss, Secure, Stream, StreamItem, OutOfTime);
             int i = 0;
 
-            // The list and the flags are changed under this lock. GetPacket takes the same lock.
-            // GetPackets and PacketCount do not.
+            // The list and the flags are changed under this lock. GetPacket and GetPackets take the
+            // same lock. PacketCount does not.
             lock (m_PacketList)
             {
                 if (PacketLoss)
@@ -187,7 +187,10 @@ namespace ralroRel
 
         public List<IRtpPacket> GetPackets()
         {
-            return new List<IRtpPacket>(m_PacketList.Cast<IRtpPacket>());
+            lock (m_PacketList)
+            {
+                return new List<IRtpPacket>(m_PacketList.Cast<IRtpPacket>());
+            }
         }
 
         public IRtpPacket GetPacket(int ListIndex)
@@ -614,15 +617,17 @@ namespace ralroRel
                 m_bIncoming = bIncoming;
                 m_FrameRate = 8000;
 
-                // The frame rate is the number after the first '/'. "PCMU/8000" gives 8000.
-                // "opus/48000/2" fails to parse, so it stays at 8000. A name without a slash keeps
-                // 8000.
+                // The frame rate is the number after the first '/', up to any second '/'.
+                // "PCMU/8000" gives 8000 and "opus/48000/2" gives 48000. A name without a slash
+                // keeps 8000.
                 try
                 {
                     int Slash = DisplayName.IndexOf('/');
                     if (Slash > 0)
                     {
-                        m_FrameRate = Convert.ToUInt32(DisplayName.Substring(Slash + 1));
+                        int End = DisplayName.IndexOf('/', Slash + 1);
+                        m_FrameRate = Convert.ToUInt32(End > Slash ?
+                            DisplayName.Substring(Slash + 1, End - Slash - 1) : DisplayName.Substring(Slash + 1));
                     }
                 }
                 catch
