@@ -159,9 +159,10 @@ namespace ralroRel
 			{
 				// Gap from the bottom of the credentials group to the bottom of the configuration
 				// group. With designer values, 278 + 55 - (154 + 122) = 57 px is cut from the
-				// buttons and the form height.
+				// warning panel position, the buttons and the form height.
 				int groupConfigurationHeight = this.GroupListViewConfiguration.Height + this.GroupListViewConfiguration.Location.Y - (this.GroupListViewCredentials.Location.Y + this.GroupListViewCredentials.Height);
 				this.GroupListViewConfiguration.Visible = false;
+				this.PanelWarning.Location = new Point(this.PanelWarning.Location.X, this.PanelWarning.Location.Y - groupConfigurationHeight);
 				this.OK.Location = new Point(this.OK.Location.X, this.OK.Location.Y - groupConfigurationHeight);
 				this.Cancel.Location = new Point(this.Cancel.Location.X, this.Cancel.Location.Y - groupConfigurationHeight);
 				this.Size = new Size(this.Width, this.Height - groupConfigurationHeight);
@@ -225,7 +226,10 @@ namespace ralroRel
 			}
 			else if (KeyData == Keys.Enter)
 			{
-				this.OnOK(this, EventArgs.Empty);
+				if (this.OK.Enabled)
+				{
+					this.OnOK(this, EventArgs.Empty);
+				}
 				return true;
 			}
 			return base.ProcessCmdKey(ref Msg, KeyData);
@@ -428,7 +432,7 @@ namespace ralroRel
 			this.PanelWarning.BackColor = SystemColors.Window;
 			this.PanelWarning.BorderStyle = BorderStyle.FixedSingle;
 			this.PanelWarning.Controls.Add(this.LabelWarning);
-			this.PanelWarning.Location = new Point(10, 280);
+			this.PanelWarning.Location = new Point(10, 336);
 			this.PanelWarning.Name = "DataAsciiPanel";
 			this.PanelWarning.Size = new Size(532, 40);
 			this.PanelWarning.TabIndex = 0;
