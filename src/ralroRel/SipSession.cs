@@ -258,7 +258,7 @@ namespace ralroRel
                                     int ind = val.Substring(boundaryStartIndex).IndexOf(';');
                                     // Parts are split by the boundary with a leading "--", as in
                                     // multipart MIME.
-                                    boundaryLine = "--" + (ind > 0 ? val.Substring(boundaryStartIndex, ind - boundaryStartIndex) : val.Substring(boundaryStartIndex));
+                                    boundaryLine = "--" + (ind > 0 ? val.Substring(boundaryStartIndex, ind) : val.Substring(boundaryStartIndex));
                                 }
                             }
                             else if(val.Equals("application/ISUP", StringComparison.OrdinalIgnoreCase) || val.Equals("application/EmergencyCallData.eCall.MSD", StringComparison.OrdinalIgnoreCase)) 
@@ -388,7 +388,7 @@ namespace ralroRel
                                     {
                                         b = RawData.Length - 1;
                                     }
-                                    int contentLength2 = b - index;
+                                    int contentLength2 = Math.Max(b - index, 0);
                                     // A binary part without a valid Content-Length uses its span
                                     // up to the boundary, less the CRLF that comes before the
                                     // boundary. Spans of 2 bytes or less are left alone, so the
@@ -420,9 +420,8 @@ namespace ralroRel
                                     {
                                         // Print the decoded ecall data
                                         byte[] input = new byte[msdLength];
-                                        // Fixed output buffer for the decoded text. The whole
-                                        // buffer is turned into a string, so any unused zero bytes
-                                        // after the text end up in the string as well.
+                                        // Fixed output buffer for the decoded text. Only the
+                                        // reported output length is turned into a string.
                                         byte[] buffer = new byte[10000];
                                         int outDataLength = 0;
 
@@ -434,7 +433,7 @@ namespace ralroRel
                                         // an output length is reported.
                                         if(result == 0)
                                         {
-                                            string outData = Encoding.UTF8.GetString(buffer);
+                                            string outData = Encoding.UTF8.GetString(buffer, 0, outDataLength);
                                             lines.Add("--------- Begin decoded ecall msd data -------------------");
                                             lines.AddRange(outData.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList());
                                             lines.Add("--------- End decoded ecall msd data ---------------------");
@@ -442,7 +441,7 @@ namespace ralroRel
                                         }
                                         else if(outDataLength != 0)
                                         {
-                                            string outData =Encoding.UTF8.GetString(buffer);
+                                            string outData =Encoding.UTF8.GetString(buffer, 0, outDataLength);
                                             lines.Add("--------- Begin FAILED decode ecall msd data -------------------");
                                             lines.AddRange(outData.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList());
                                             lines.Add("--------- End FAILED decode ecall msd data ---------------------");
