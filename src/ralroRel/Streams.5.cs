@@ -218,8 +218,8 @@ namespace ralroRel
                             {
                                 // The master and slave links are read in item order. The slave
                                 // session that supplies the destination must appear before the
-                                // link to the BRC transfer stream, or Destination is looked up
-                                // from null.
+                                // link to the BRC transfer stream, or Destination is left
+                                // empty.
                                 if (TransferOutgoingL.LinkedStream == this && m_LinkAnnotationTelUcmaMasterSession.Equals(TransferOutgoingL.Annotation))
                                 {
                                     bTransfer = true;
@@ -234,7 +234,7 @@ namespace ralroRel
                             // to" message.
                             if (bTransfer && TransferOutgoingL.IsLinkSink && TransferOutgoingL.LinkedStream != null && m_TelBrcTransferOutgoingStreamName.Equals(TransferOutgoingL.LinkedStream.Name))
                             {
-                                string Destination = GetDestinationFromTelUcmaSession(OriginalTelUcmaSession);
+                                string Destination = OriginalTelUcmaSession != null ? GetDestinationFromTelUcmaSession(OriginalTelUcmaSession) : "";
                                 Instance.AddMessage(TransferOutgoingL.Timestamp, TransferOutgoingL.OrderId, MemberId, false, Encoding.ASCII.GetBytes("Transfer to " + Destination), "tls", RemoteAddress, RemotePort, LocalAddress, LocalPort, TelUcmaSession, TransferOutgoingL, NodeName, null, false, false);
                                 foreach (XzwoStreamItem TelBrcTransferOutgoing in TransferOutgoingL.LinkedStream.Items)
                                 {
