@@ -839,6 +839,7 @@ namespace ralroRel
       if (xStream != null)
       {
         xStream.OnEnded(Timestamp, m_NextOrderId++);
+        lock (m_StreamList)
         if (m_FilteredStreamList != null)
         {
           if (m_FilterStreamMode == StreamMode.NotClosed)
