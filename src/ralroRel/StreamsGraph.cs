@@ -147,6 +147,7 @@ namespace ralroRel
                 // start thread
                 m_Thread = new Thread(new ParameterizedThreadStart(GetHierarchyThread));
                 m_Thread.Name = "GetHierarchyThread";
+                m_Thread.IsBackground = true;
                 m_Thread.Start(Parameter);
             }
         }
@@ -198,22 +199,6 @@ namespace ralroRel
                 // sink stream
                 if (Error)
                 {
-                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.SourceError;
-                }
-                else if (ContainsError)
-                {
-                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.SourceContainsError;
-                }
-                else
-                {
-                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.Source;
-                }
-            }
-            else
-            {
-                // source stream
-                if (Error)
-                {
                     NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.SinkError;
                 }
                 else if (ContainsError)
@@ -223,6 +208,22 @@ namespace ralroRel
                 else
                 {
                     NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.Sink;
+                }
+            }
+            else
+            {
+                // source stream
+                if (Error)
+                {
+                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.SourceError;
+                }
+                else if (ContainsError)
+                {
+                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.SourceContainsError;
+                }
+                else
+                {
+                    NewNode.ImageIndex = NewNode.SelectedImageIndex = (int)ImageIndex.Source;
                 }
             }
             NewNode.Tag = Tag;
@@ -382,6 +383,13 @@ namespace ralroRel
         /// </summary>
         private void OnClosed(object sender, FormClosedEventArgs e)
         {
+            // stop running load thread
+            if ((m_Thread != null) && (m_Thread.IsAlive))
+            {
+                m_ThreadInterrupt = true;
+                m_Thread.Join(10000);
+            }
+
             // notify user
             if (ClosedHandler != null)
             {
@@ -473,6 +481,28 @@ namespace ralroRel
             LabelLoadingData.Visible = false;
             m_LoadTimer.Enabled = false;
 
+            // start add
+            AddStart();
+
+            // for all sessions
+            if (Streams != null)
+            {
+                // add
+                foreach (var Item in Streams)
+                {
+                    // Notable marks the node itself as erroneous, WasNotable marks errors
+                    // among its children; the stream object becomes the node's Tag.
+                    Add(Item.Stream.Name,
+                        Item.Indent,
+                        Item.Sink,
+                        Item.Stream.Notable,
+                        Item.Stream.WasNotable,
+                        Item.Stream,
+                        Item.RemovedRedundant,
+                        (Item.LoopTo != null) ? Item.LoopTo.Name : null);
+                }
+            }
+
             // add streams
             AddFinished(SpecialStreamHandling);
         }
@@ -531,29 +561,7 @@ namespace ralroRel
                 // update
                 if (!m_ThreadInterrupt)
                 {
-                    // start add
-                    AddStart();
-
-                    // for all sessions
-                    if (Streams != null)
-                    {
-                        // add
-                        foreach (var Item in Streams)
-                        {
-                            // Notable marks the node itself as erroneous, WasNotable marks errors
-                            // among its children; the stream object becomes the node's Tag.
-                            Add(Item.Stream.Name,
-                                Item.Indent,
-                                Item.Sink,
-                                Item.Stream.Notable,
-                                Item.Stream.WasNotable,
-                                Item.Stream,
-                                Item.RemovedRedundant,
-                                (Item.LoopTo != null) ? Item.LoopTo.Name : null);
-                        }
-                    }
-
-                    // load finished
+                    // load finished; nodes are added on the UI thread
                     BeginInvoke(new OnLoadFinishedHandler(OnLoadFinished), new object[] { Streams, SpecialStreamHandling });
                 }
             }
