@@ -226,7 +226,7 @@ namespace ralroRel
                         SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkInterface, Data.NetworkInterface, Data.NetworkInterface.Equals("") ? SystemInfoItem.ItemState.Error : SystemInfoItem.ItemState.Normal);
                         SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkDescription, Data.NetworkDescription, SystemInfoItem.ItemState.Normal);
                         SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkTxSpeed, SystemInfo.FormatNetworkSpeed(Data.NetworkTxLinkSpeed), SystemInfoItem.ItemState.Normal);
-                        SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkRxSpeed, SystemInfo.FormatNetworkSpeed(Data.NetworkTxLinkSpeed), SystemInfoItem.ItemState.Normal);
+                        SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkRxSpeed, SystemInfo.FormatNetworkSpeed(Data.NetworkRxLinkSpeed), SystemInfoItem.ItemState.Normal);
 
                         // A down network is shown as an error.
                         SystemInfoItem.Add(m_Items, Resources.NodeInfoNetworkStatus, Data.NetworkUp ? Resources.NetworkStatusUp : Resources.NetworkStatusDown, Data.NetworkUp ? SystemInfoItem.ItemState.Normal : SystemInfoItem.ItemState.Error);

@@ -47,7 +47,7 @@ namespace ralroRel
                                                        FormatNetworkSpeed(Data.NetworkTxLinkSpeed),
                                                        SystemInfoItem.ItemState.Normal));
                         m_Items.Add(new SystemInfoItem(Indent + Properties.Resources.NodeInfoNetworkRxSpeed,
-                                                       FormatNetworkSpeed(Data.NetworkTxLinkSpeed),
+                                                       FormatNetworkSpeed(Data.NetworkRxLinkSpeed),
                                                        SystemInfoItem.ItemState.Normal));
                         // The link status row is Normal only while the network is up. Down is an
                         // error.
