@@ -655,6 +655,8 @@ namespace ralroRel
                                 ptr = IntPtr.Add(ptr, Marshal.SizeOf(typeof(NativeCode.Wrapper.TraceSecProfile)));
                             }
                         }
+
+                        m_Modified = true;
                     }
 
                     /// <summary>
