@@ -325,6 +325,11 @@ namespace ralroRel
       StartTimeTrace = 0;
       EndTimeTrace = 0;
       m_Items.Clear();
+      m_PeakCpuLoad = 0;
+      m_PeakMemoryLoad = 0;
+      m_TotalMemory = 0;
+      m_MinimumMemory = 0;
+      m_Marked = false;
       // A fresh Configuration does not know the display offset, so it is copied onto the new
       // active entry right after creation.
       m_Configurations.Clear();
