@@ -90,8 +90,8 @@ namespace ralroRel
 
         private void OnPopup(object sender, PopupEventArgs e)
         {
-            // Size is worked out once per SetTelAddressInfo call; later popups reuse the size the
-            // tooltip already has, so anything that changes how the content is measured must reset
+            // Size is worked out once per SetTelAddressInfo call; later popups are given the size
+            // worked out then, so anything that changes how the content is measured must reset
             // m_SizeCalculated.
             if(m_SizeCalculated == false)
             {
@@ -195,6 +195,10 @@ namespace ralroRel
                 m_Size = e.ToolTipSize;
 
                 m_SizeCalculated = true;
+            }
+            else
+            {
+                e.ToolTipSize = m_Size;
             }
         }
 
