@@ -784,7 +784,7 @@ namespace ralroRel
             Pen pen = new Pen(this.ForeColor);
             Pen audiopen = new Pen(Color.FromArgb(29, 150, 190));
 
-            RectangleF bounds = e.Graphics.VisibleClipBounds;
+            RectangleF bounds = this.ClientRectangle;
 
             // Initialize / apply new zoom level
             if (m_SamplesPerPixel == 0)
@@ -827,7 +827,7 @@ namespace ralroRel
                 e.Graphics.DrawString(SampleIndexToPosition(m_StartSample).ToString("n2"), this.Font, new SolidBrush(Color.Black),
                     new Point(0, 0));
                 e.Graphics.DrawString(TextRight, this.Font, new SolidBrush(Color.Black),
-                    new Point((int)(e.Graphics.VisibleClipBounds.Width - sizeRight.Width), 0));
+                    new Point((int)(bounds.Width - sizeRight.Width), 0));
             }
 
             SizeF textSize = e.Graphics.MeasureString(m_Description, this.Font, 200);
@@ -835,7 +835,7 @@ namespace ralroRel
             if (textSize.Width < (m_VisibleBounds - 80))
             {
                 e.Graphics.DrawString(m_Description, this.Font, new SolidBrush(Color.Black),
-                        new Point((int)e.Graphics.VisibleClipBounds.Width / 2 - (int)(textSize.Width / 2), 0));
+                        new Point((int)bounds.Width / 2 - (int)(textSize.Width / 2), 0));
             }
 
             // Draw Center line
