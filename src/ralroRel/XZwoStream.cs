@@ -498,8 +498,8 @@ namespace ralroRel
                         if (UaSession != null)
                         {
                             Result.Add(new OperationTag(UaSession));
-                            // The dialog is looked up on this stream, not on the UA session.
-                            IStream UaDialog = GetDirectSinkStream(m_SipUaDialogStreamName);
+                            // The dialog is looked up on the UA session.
+                            IStream UaDialog = UaSession.GetDirectSinkStream(m_SipUaDialogStreamName);
                             if (UaDialog != null)
                             {
                                 Result.Add(new OperationTag(UaDialog));
