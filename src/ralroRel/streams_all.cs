@@ -77,8 +77,8 @@ namespace ralroRel
                         {
                             if (SinkStream.Items[i].LinkedStream.Ended) break;
                             XzwoStream LinkedStream = ((XzwoStream)(SinkStream.Items[i].LinkedStream));
-                            SinkStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, LinkedStream, false, SinkAnnotation, true));
-                            LinkedStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, SinkStream, true, "", true));
+                            SinkStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, LinkedStream, true, SinkAnnotation, true));
+                            LinkedStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, SinkStream, false, "", true));
                             break;
                         }
                         else if (SinkStream.Items[i].IsLinkSourceDelete)
@@ -153,10 +153,10 @@ namespace ralroRel
                         // Equals throws.
                         if ((Stream.Items[i].LinkedStream != null) && !(String.IsNullOrEmpty(Stream.Items[i].Annotation)) && Annotation.Equals(Stream.Items[i].Annotation))
                         {
-                            // Both branches record the deletion the same way: this stream gets a
-                            // sink-side delete item carrying the annotation and the linked stream
-                            // gets a source-side delete item with an empty annotation, so the two
-                            // sides share one timestamp.
+                            // Each branch records the deletion on both sides: this stream gets a
+                            // delete item of its own link kind carrying the annotation and the
+                            // linked stream gets the opposite kind with an empty annotation, so
+                            // the two sides share one timestamp.
                             if (Stream.Items[i].IsLinkSink)
                             {
                                 XzwoStream LinkedStream = ((XzwoStream)(Stream.Items[i].LinkedStream));
@@ -166,8 +166,8 @@ namespace ralroRel
                             else
                             {
                                 XzwoStream LinkedStream = ((XzwoStream)(Stream.Items[i].LinkedStream));
-                                Stream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, LinkedStream, false, Annotation, false));
-                                LinkedStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, Stream, true, "", false));
+                                Stream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, LinkedStream, true, Annotation, false));
+                                LinkedStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, Stream, false, "", false));
                             }
                             // Only the most recent matching link is deleted per event; older links
                             // with the same annotation stay open.
@@ -1050,8 +1050,8 @@ namespace ralroRel
             }
 
             /// <summary>
-            /// Buffer duplicate check. It compares name and contents byte by byte, and assumes no
-            /// other item with the same timestamp and name has a null buffer.
+            /// Buffer duplicate check. It compares name and contents byte by byte, and considers
+            /// only buffer property items.
             /// </summary>
             public bool HasProperty(ulong Timestamp, string Name, byte[] Value)
             {
@@ -1060,6 +1060,7 @@ namespace ralroRel
                     foreach (XzwoStreamItem Item in m_Items)
                     {
                         if (Timestamp == Item.Timestamp &&
+                            Item.IsPropertySetBuffer &&
                             Name.Equals(Item.PropertyName) &&
                             CompareByteArray(Value, Item.Buffer))
                         {
