@@ -325,22 +325,63 @@ namespace ralroRel.Tests
             });
         }
 
+        /// <summary>
+        /// The first row of the given name that the named node of the system tree shows.
+        /// </summary>
+        static ListViewItem SystemRow(MainFormRunner Runner, string Node, string Name)
+        {
+            TreeViewMultiSelect tree = Runner.Get<TreeViewMultiSelect>("SystemTreeView");
+            Func<TreeNodeCollection, TreeNode> find = null;
+            find = nodes => nodes.Cast<TreeNode>().Select(node => node.Text == Node ? node : find(node.Nodes)).FirstOrDefault(node => node != null);
+            tree.SelectNode = find(tree.Nodes);
+            Runner.Call("OnSystemTreeViewSelectionChanged", tree, EventArgs.Empty);
+            return Runner.Get<ListView>("SystemListView").Items.Cast<ListViewItem>().First(item => item.Text == Name);
+        }
+
         [Fact]
         public void TheSystemViewShowsADownInterfacesStatusAsAnError()
         {
             WithSampleChanged("10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=1", "10.0.0.10 NetworkTxLinkSpeed=1000000000 NetworkRxLinkSpeed=1000000000 Mtu=1500 NetworkUp=0", runner =>
             {
                 runner.Call("OnViewSystemInformation", runner.Form, EventArgs.Empty);
-                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SystemTreeView");
-                Func<TreeNodeCollection, TreeNode> find = null;
-                find = nodes => nodes.Cast<TreeNode>().Select(node => node.Text == "PBX LAN" ? node : find(node.Nodes)).FirstOrDefault(node => node != null);
-                tree.SelectNode = find(tree.Nodes);
-                runner.Call("OnSystemTreeViewSelectionChanged", tree, EventArgs.Empty);
 
-                ListViewItem status = runner.Get<ListView>("SystemListView").Items.Cast<ListViewItem>().Single(item => item.Text == Resources.InfoNetworkStatus);
+                ListViewItem status = SystemRow(runner, "PBX LAN", Resources.InfoNetworkStatus);
                 Assert.Equal(Resources.NetworkStatusDown, status.SubItems[1].Text);
                 Assert.NotEqual(runner.Get<ListView>("SystemListView").ForeColor, status.ForeColor);
             });
+        }
+
+        [Fact]
+        public void TheSystemViewShowsAProxysReceiveSpeedAndTheMemoryOfATraceOpenedAgain()
+        {
+            // The proxy's branch side receives at 100 Mbit/s and sends at 1 Gbit/s.
+            WithSampleChanged("Primary.NetworkUp=1", "Primary.NetworkTxLinkSpeed=1000000000 Primary.NetworkRxLinkSpeed=100000000 Primary.NetworkUp=1", runner =>
+            {
+                runner.Call("OnViewSystemInformation", runner.Form, EventArgs.Empty);
+                Assert.Equal(SystemInfo.FormatNetworkSpeed(100000000), SystemRow(runner, "Branch proxy", "    " + Resources.NodeInfoNetworkRxSpeed).SubItems[1].Text);
+
+                // The sample holds the same memory figures.
+                runner.Call("OnStartCloseTrace", runner.Form, EventArgs.Empty);
+                runner.Call("OpenFile", TraceLibraryTests.Stub("sample.trace"), false, null);
+                runner.WaitLoaded();
+                Assert.Equal("8 GB", SystemRow(runner, "System", Resources.SystemOverviewTotalMemory).SubItems[1].Text);
+            });
+        }
+
+        [Fact]
+        public void TheOperationsOfACallHoldItsSipDialogs()
+        {
+            using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))
+            {
+                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
+                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
+                tree.SelectNode = tree.Nodes[0];
+                runner.Call("OnSessionTreeViewSelectionChanged", tree, EventArgs.Empty);
+
+                TreeNode telephony = runner.Get<TreeView>("OperationTreeView").Nodes[0];
+                Assert.Equal(new[] { "TELRT_SESSION", "TELSIP_SESSION", "SIPUA_SESSION", "SIPUA_DIALOG", "TELSIP_SESSION", "SIPUA_SESSION", "SIPUA_DIALOG" },
+                             telephony.Nodes.Cast<TreeNode>().Select(node => node.Text));
+            }
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ralroRel.Tests
@@ -26,7 +27,7 @@ namespace ralroRel.Tests
         /// A SIP dialog whose client transaction sends an INVITE and receives the 200 OK, and an
         /// RTP session that receives two packets and sends one.
         /// </summary>
-        static Streams Call()
+        static Streams Call(string Request = Invite)
         {
             var s = new Streams();
             s.StreamBegin(1000, 10, "SIPDI_DIALOG", "u10");
@@ -36,7 +37,7 @@ namespace ralroRel.Tests
             Link(s, 1001, 11, 12);
             s.StreamBegin(1002, 13, "SIPTP_MESSAGE_OUTGOING", "u13");
             Link(s, 1002, 12, 13);
-            s.OnStreamSetProperty(1002, 13, "sipTpMessage", Bytes(Invite));
+            s.OnStreamSetProperty(1002, 13, "sipTpMessage", Bytes(Request));
             s.StreamBegin(1010, 14, "SIPTP_MESSAGE_INCOMING", "u14");
             Link(s, 1010, 12, 14);
             s.OnStreamSetProperty(1010, 14, "sipTpMessage", Bytes(Ok));
@@ -70,6 +71,33 @@ namespace ralroRel.Tests
             Assert.Equal(3, rtp.PacketCount);
             Assert.Equal(2, rtp.GetPackets().FindAll(p => p.Incoming).Count);
             Assert.True(rtp.ContainsPacketLoss);
+        }
+
+        [Fact]
+        public void AMultipartInviteWhoseLastLineEndsInABareLineFeedIsRead()
+        {
+            // An empty ISUP part closes the body, its blank line a lone line feed.
+            Streams s = Call("INVITE sip:200@10.0.0.2 SIP/2.0\r\nCall-ID: c1\r\nContent-Type: multipart/mixed;boundary=b1\r\n\r\n--b1\r\nContent-Type: application/ISUP\r\n\n");
+
+            var session = new SipSession();
+            Assert.True(Task.Run(() => s.GetStream("u10").GetSipMessages(session, 0, true, true, 0, 0)).Wait(5000), "the messages are read");
+            Assert.Contains("Content-Type: application/ISUP", session.GetMessages()[0].Headers);
+        }
+
+        [Fact]
+        public void ALinkDeletedOnItsSinkIsRecordedAsItsOwnKindOnEachSide()
+        {
+            var s = new Streams();
+            s.StreamBegin(100, 60, "SIPTA_COMPONENT", "u60");
+            s.StreamBegin(100, 61, "SIPTA_CLIENT_TRANSACTION", "u61");
+            s.OnStreamLink(100, 60, 61, "", "arm", Streams.StreamLinkType.Use);
+
+            s.OnStreamLinkDelete(200, 61, "arm");
+
+            Streams.IStreamItem sink = s.GetStream("u61").Items[s.GetStream("u61").Items.Count - 1];
+            Streams.IStreamItem source = s.GetStream("u60").Items[s.GetStream("u60").Items.Count - 1];
+            Assert.True(sink.IsLinkSourceDelete && sink.Annotation == "arm");
+            Assert.True(source.IsLinkSinkDelete);
         }
 
         [Fact]
@@ -162,10 +190,36 @@ namespace ralroRel.Tests
             byte[] pcap = PcapConverter.GetData(new List<Streams.IStream> { s.GetStream("u40") }, null, 0, 0, s, out selected);
 
             Assert.Equal(new byte[] { 0xa1, 0xb2, 0xc3, 0xd4 }, new[] { pcap[0], pcap[1], pcap[2], pcap[3] });
-            int records = 0;
-            for (int offset = 24; offset < pcap.Length; records++)
-                offset += 16 + ((pcap[offset + 8] << 24) | (pcap[offset + 9] << 16) | (pcap[offset + 10] << 8) | pcap[offset + 11]);
-            Assert.Equal(2, records);
+            Assert.Equal(2, RecordLengths(pcap).Count);
+        }
+
+        [Fact]
+        public void PcapOfATcpChannelSplitsABufferLargerThanAPacket()
+        {
+            var s = new Streams();
+            s.SetReferenceTime(0, 86400000, 2024, 5, 6, 10, 0, 0, 0);
+            s.StreamBegin(10, 41, "IN_TCP_CHANNEL", "u41");
+            s.OnStreamSetProperty(10, 41, "inLocalTcpAddress", "10.0.0.1:5060", false);
+            s.OnStreamSetProperty(10, 41, "inRemoteTcpAddress", "10.0.0.2:5062", false);
+            s.OnStreamMessage(11, 41, "[in___TcpChannelDoReceive()] bytesReceived: 70000", new byte[70000]);
+
+            int selected;
+            byte[] pcap = PcapConverter.GetData(new List<Streams.IStream> { s.GetStream("u41") }, null, 0, 0, s, out selected);
+
+            // Each part has 20 bytes of IP and 20 of TCP header: 65495 bytes of the buffer, then the
+            // 4505 left.
+            Assert.Equal(new[] { 65535, 4545 }, RecordLengths(pcap));
+        }
+
+        /// <summary>
+        /// The captured length of each record after the 24 byte file header.
+        /// </summary>
+        static List<int> RecordLengths(byte[] Pcap)
+        {
+            var lengths = new List<int>();
+            for (int offset = 24; offset < Pcap.Length; offset += 16 + lengths[lengths.Count - 1])
+                lengths.Add((Pcap[offset + 8] << 24) | (Pcap[offset + 9] << 16) | (Pcap[offset + 10] << 8) | Pcap[offset + 11]);
+            return lengths;
         }
     }
 }
