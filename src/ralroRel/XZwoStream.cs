@@ -456,21 +456,21 @@ namespace ralroRel
                     {
 
                         XzwoStream Tel = this;
-                        XzwoStream Testit = null;
+                        XzwoStream TelSession = null;
                         // Each pass inserts at index 0, so the outermost session reached last ends
                         // up first in the list.
                         while (Tel != null)
                         {
                             Result.Insert(0, new OperationTag(Tel));
-                            Testit = Tel.GetDirectSourceStream(m_TelSessionStreamName) as XzwoStream;
+                            TelSession = Tel.GetDirectSourceStream(m_TelSessionStreamName) as XzwoStream;
                             // Cleared before the search so the loop ends unless a source with its
                             // own telephony session is found.
                             Tel = null;
-                            if (Testit != null)
+                            if (TelSession != null)
                             {
                                 // A null name returns every direct source of the telephony
                                 // session.
-                                foreach (IStream TelSource in Testit.GetDirectSourceStreams(null))
+                                foreach (IStream TelSource in TelSession.GetDirectSourceStreams(null))
                                 {
                                     if (TelSource.GetDirectSourceStream(m_TelSessionStreamName) != null)
                                     {
@@ -484,7 +484,7 @@ namespace ralroRel
                                 if (Tel == null)
                                 {
                                     // this is a REGISTER session
-                                    IStream TheFork = Testit.GetDirectSourceStream(m_TelSipRegSessionForkStreamName);
+                                    IStream TheFork = TelSession.GetDirectSourceStream(m_TelSipRegSessionForkStreamName);
                                     if (TheFork != null)
                                     {
                                         Result.Insert(0, new OperationTag(TheFork));
@@ -545,17 +545,17 @@ namespace ralroRel
                     else if (m_Name.Equals(m_TelWebRtcSessionStreamName))
                     {
                         XzwoStream Tel = this;
-                        XzwoStream Testit = null;
+                        XzwoStream TelSession = null;
                         // Same upstream walk as the SIP branch, without the registration fork
                         // step.
                         while (Tel != null)
                         {
                             Result.Insert(0, new OperationTag(Tel));
-                            Testit = Tel.GetDirectSourceStream(m_TelSessionStreamName) as XzwoStream;
+                            TelSession = Tel.GetDirectSourceStream(m_TelSessionStreamName) as XzwoStream;
                             Tel = null;
-                            if (Testit != null)
+                            if (TelSession != null)
                             {
-                                foreach (IStream TelSource in Testit.GetDirectSourceStreams(null))
+                                foreach (IStream TelSource in TelSession.GetDirectSourceStreams(null))
                                 {
                                     if (TelSource.GetDirectSourceStream(m_TelSessionStreamName) != null)
                                     {
