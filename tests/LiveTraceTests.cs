@@ -86,8 +86,9 @@ namespace ralroRel.Tests
     }
 
     /// <summary>
-    /// Live traces through MainForm (J10-J13), from the live trace service's stand-in
-    /// (stubs/live_trace_server.py) serving stubs/sample.trace on a free port of 127.0.0.1.
+    /// Live traces through MainForm (connect, disconnect, reconnect, terminate), from the live
+    /// trace service's stand-in (stubs/live_trace_server.py) serving stubs/sample.trace on a free
+    /// port of 127.0.0.1.
     /// </summary>
     public class LiveTraceTests : IClassFixture<LiveTraceProgram>, IDisposable
     {

@@ -183,7 +183,7 @@ namespace ralroRel.Tests
                 Assert.Matches("(?m)^" + method + @" sip:0241555100@[0-9.]*$", text);
         }
 
-        // The filters and result tabs (J30, J33, J34).
+        // The filters, the result tabs and the stream hierarchy graph.
 
         [Fact]
         public void TheTransactionFilterListsTheTransactionsOfTheTypedMethod()
