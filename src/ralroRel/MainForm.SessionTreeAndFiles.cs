@@ -153,8 +153,8 @@ namespace ralroRel {
         }
 
         /// <summary>
-        /// Builds the image index for an operation node from its stream. Index 5 is used while the
-        /// stream is notable, and the folder-with-error image is used once it was notable. A
+        /// Builds the image index for an operation node from its stream. The folder error image is
+        /// used while the stream is notable, and the folder-with-error image once it was notable. A
         /// non-none flag is merged into that base index through
         /// TreeViewMultiSelect.CreateImageIndex, so both marks can show at once.
         /// </summary>
@@ -163,7 +163,7 @@ namespace ralroRel {
             int Index = 0;
             if (Stream.Notable)
             {
-                Index = 5;
+                Index = m_SessionImageListFolderError;
             }
             else if (Stream.WasNotable)
             {
