@@ -232,20 +232,20 @@ namespace ralroRel
                     // is > 0, so a newline at byte 0 ends the loop at once.
                     while ((b = IndexOf(RawData, 0x0a /* \n */, index)) > 0)
                     {
-                        int charrrs = b - index;
+                        int lineLength = b - index;
                         // Drops a CR before the LF so lines split on both CRLF and bare LF.
                         if (RawData[b - 1] == 0x0d)
                         {
-                            charrrs--;
+                            lineLength--;
                         }
-                        string s2 = System.Text.Encoding.UTF8.GetString(RawData, index, charrrs);
+                        string line = System.Text.Encoding.UTF8.GetString(RawData, index, lineLength);
                         index = b + 1;
 
-                        lines.Add(s2);
+                        lines.Add(line);
 
-                        if (s2.StartsWith("Content-Type:"))
+                        if (line.StartsWith("Content-Type:"))
                         {
-                            String val = s2.Substring("Content-Type:".Length).TrimStart();
+                            String val = line.Substring("Content-Type:".Length).TrimStart();
                             if(val.StartsWith("multipart/mixed")) 
                             {
                                 int boundaryStartIndex = val.IndexOf("boundary=");
@@ -266,11 +266,11 @@ namespace ralroRel
                                 isBinaryContent = true;
                             }
                         }
-                        if (s2.StartsWith("Content-Length:"))
+                        if (line.StartsWith("Content-Length:"))
                         {
                             try
                             {
-                                contentLength = Convert.ToInt32(s2.Substring("Content-Length:".Length).TrimStart());
+                                contentLength = Convert.ToInt32(line.Substring("Content-Length:".Length).TrimStart());
                             }
                             catch (FormatException)
                             {
@@ -282,7 +282,7 @@ namespace ralroRel
                             }
                         }
 
-                        if (s2.Length == 0)
+                        if (line.Length == 0)
                         {
                             break;
                         }
@@ -338,18 +338,18 @@ namespace ralroRel
                                 {
                                     break;
                                 }
-                                string s2 = "";
+                                string line = "";
                                 if (i != 0)
                                 {
-                                    s2 = System.Text.Encoding.UTF8.GetString(RawData, index, i);
+                                    line = System.Text.Encoding.UTF8.GetString(RawData, index, i);
                                 }
                                 index = b + 1;
 
-                                lines.Add(s2);
+                                lines.Add(line);
 
-                                if (s2.StartsWith("Content-Type:"))
+                                if (line.StartsWith("Content-Type:"))
                                 {
-                                    String val = s2.Substring("Content-Type:".Length).TrimStart();
+                                    String val = line.Substring("Content-Type:".Length).TrimStart();
                                     if(val.Equals("application/ISUP", StringComparison.OrdinalIgnoreCase)) 
                                     {
                                         isBinaryContent = true;
@@ -361,11 +361,11 @@ namespace ralroRel
                                     }
                                 
                                 }
-                                if (s2.StartsWith("Content-Length:"))
+                                if (line.StartsWith("Content-Length:"))
                                 {
                                     try
                                     {
-                                        contentLength = Convert.ToInt32(s2.Substring("Content-Length:".Length).TrimStart());
+                                        contentLength = Convert.ToInt32(line.Substring("Content-Length:".Length).TrimStart());
                                     }
                                     catch (FormatException)
                                     {
@@ -380,7 +380,7 @@ namespace ralroRel
                                 // An empty line ends a part's headers, and the part body runs up
                                 // to the next boundary line, or to the end of the data when none
                                 // is found.
-                                if (s2.Length == 0)
+                                if (line.Length == 0)
                                 {
                                     b = IndexOfSubArray(RawData, index, boundaryBytesArr);
 
@@ -388,14 +388,14 @@ namespace ralroRel
                                     {
                                         b = RawData.Length - 1;
                                     }
-                                    int contentLength2 = Math.Max(b - index, 0);
+                                    int partSpan = Math.Max(b - index, 0);
                                     // A binary part without a valid Content-Length uses its span
                                     // up to the boundary, less the CRLF that comes before the
                                     // boundary. Spans of 2 bytes or less are left alone, so the
                                     // trim cannot read before index.
-                                    if (isBinaryContent && contentLength < 0 && contentLength2 > 2)
+                                    if (isBinaryContent && contentLength < 0 && partSpan > 2)
                                     {
-                                        contentLength = contentLength2;
+                                        contentLength = partSpan;
                                         if (RawData[index + contentLength - 1] == (byte)'\n')
                                         {
                                             contentLength--;
@@ -405,12 +405,12 @@ namespace ralroRel
                                             contentLength--;
                                         }
                                     }
-                                    lines.AddRange(ProcessContent(RawData, isBinaryContent, index, contentLength, contentLength2));
+                                    lines.AddRange(ProcessContent(RawData, isBinaryContent, index, contentLength, partSpan));
 
                                     // The MSD byte count is Content-Length capped to the part span
                                     // and to the data left. When Content-Length is unknown, the
                                     // whole span is used.
-                                    int msdLength = (contentLength >= 0) ? ((contentLength > contentLength2) ? contentLength2 : contentLength) : contentLength2;
+                                    int msdLength = (contentLength >= 0) ? ((contentLength > partSpan) ? partSpan : contentLength) : partSpan;
                                     if (msdLength > RawData.Length - index)
                                     {
                                         msdLength = RawData.Length - index;
@@ -451,7 +451,7 @@ namespace ralroRel
 
                                     // Skips the part body, so that the next line read is the
                                     // boundary.
-                                    index+= contentLength2;
+                                    index+= partSpan;
 
                                     // Type, length and MSD state belong to a single part, so they
                                     // are cleared before the next part's headers.
@@ -711,23 +711,23 @@ namespace ralroRel
             {
                 List<String> result = new List<string>();
 
-                String temp2 = "";
+                String hexLine = "";
                 int j = 0;
                 while (StartIndex <= EndIndex)
                 {
-                    temp2 += String.Format("{0:X2} ", RawData[StartIndex]);
+                    hexLine += String.Format("{0:X2} ", RawData[StartIndex]);
                     j++;
                     if (j >= 16)
                     {
-                        result.Add(temp2);
+                        result.Add(hexLine);
                         j = 0;
-                        temp2 = "";
+                        hexLine = "";
                     }
                     StartIndex++;
                 }
                 if (j != 0)
                 {
-                    result.Add(temp2);
+                    result.Add(hexLine);
                 }
 
                 return result;

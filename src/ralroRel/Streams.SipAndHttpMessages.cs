@@ -11,44 +11,45 @@ namespace ralroRel
             // check if transport protocol's RTP stuff
             public List<IStream> GetTransportStreams()
             {
-                // lisl12 collects the transport channels returned, without duplicates. lisl13
-                // holds MNS session transport components, lisl15 RTP sessions, lisl16 SIP
-                // transactions and lisl18 negotiated MNS transport states.
-                List<IStream> lisl12 = new List<IStream>();
-                List<IStream> lisl13 = new List<IStream>();
-                List<IStream> lisl15 = new List<IStream>();
-                List<IStream> lisl16 = new List<IStream>();
-                List<IStream> lisl18 = new List<IStream>();
+                // collectedChannels collects the transport channels returned, without duplicates;
+                // the other lists hold the MNS components, RTP sessions, SIP transactions and
+                // negotiated MNS transport states that lead to them.
+                List<IStream> collectedChannels = new List<IStream>();
+                List<IStream> mnsTransportComponents = new List<IStream>();
+                List<IStream> collectedRtpSessions = new List<IStream>();
+                List<IStream> transactions = new List<IStream>();
+                List<IStream> negotiatedStates = new List<IStream>();
 
                 // A session starts from its UA sessions, a registration from its UA dialogs, and
                 // the proposal streams walk the proposal chain down to the server transactions.
                 if (m_Name.Equals(m_TelSipSessionStreamName))
                 {
-                    List<IStream> lisl20 = GetDirectSinkStreams(m_SipUaSessionStreamName);
-                    // lisl21 makes a UA session that is linked more than once contribute its MNS
-                    // components and dialog transactions only once.
-                    List<IStream> lisl21 = new List<IStream>();
-                    foreach (IStream l20i in lisl20)
+                    List<IStream> uaSessions = GetDirectSinkStreams(m_SipUaSessionStreamName);
+                    // handledUaSessions makes a UA session that is linked more than once contribute
+                    // its MNS components and dialog transactions only once.
+                    List<IStream> handledUaSessions = new List<IStream>();
+                    foreach (IStream uaSession in uaSessions)
                     {
-                        if (!lisl21.Contains(l20i))
+                        if (!handledUaSessions.Contains(uaSession))
                         {
-                            lisl21.Add(l20i);
+                            handledUaSessions.Add(uaSession);
 
                             // session ID
-                            IStream l24 = l20i.GetDirectSinkStream(m_MnsSessionStreamName);
-                            if (l24 != null)
+                            IStream mnsSession = uaSession.GetDirectSinkStream(m_MnsSessionStreamName);
+                            if (mnsSession != null)
                             {
-                                IStream l6 = l24;
-                                // Only the MNS session path fills lisl13, so the RTP and T.38
-                                // searches below find nothing for registrations or proposals.
-                                lisl13.AddRange(((XzwoStream)l6).GetTransportComponentsForMnsSession());
+                                IStream mnsSessionStream = mnsSession;
+                                // Only the MNS session path fills mnsTransportComponents, so the
+                                // RTP and T.38 searches below find nothing for registrations or
+                                // proposals.
+                                mnsTransportComponents.AddRange(((XzwoStream)mnsSessionStream).GetTransportComponentsForMnsSession());
                             }
 
                             // dialog
-                            XzwoStream l25 = l20i.GetDirectSinkStream(m_SipUaDialogStreamName) as XzwoStream;
-                            if (l25 != null)
+                            XzwoStream uaDialog = uaSession.GetDirectSinkStream(m_SipUaDialogStreamName) as XzwoStream;
+                            if (uaDialog != null)
                             {
-                                lisl16.AddRange(l25.GetTransportStreamsFromSipUaDialog());
+                                transactions.AddRange(uaDialog.GetTransportStreamsFromSipUaDialog());
                             }
                         }
                     }
@@ -56,53 +57,53 @@ namespace ralroRel
                 else if (m_Name.Equals(m_SipUaRegistrationStreamName))
                 {
                     // dialog
-                    foreach (IStream lisl8i in GetDirectSinkStreams(m_SipUaDialogStreamName))
+                    foreach (IStream uaDialog in GetDirectSinkStreams(m_SipUaDialogStreamName))
                     {
-                        if (lisl8i is XzwoStream)
+                        if (uaDialog is XzwoStream)
                         {
-                            lisl16.AddRange(((XzwoStream)lisl8i).GetTransportStreamsFromSipUaDialog());
+                            transactions.AddRange(((XzwoStream)uaDialog).GetTransportStreamsFromSipUaDialog());
                         }
                     }
                 }
                 else
                 {
-                    // ls1 ends up as the UA dialog proposal for whichever proposal stream this is.
-                    // It stays null if a link in the chain is missing.
-                    IStream ls1 = null;
+                    // dialogProposal ends up as the UA dialog proposal for whichever proposal
+                    // stream this is. It stays null if a link in the chain is missing.
+                    IStream dialogProposal = null;
 
                     // m_Name matches at most one of these names, so only one of the three
                     // assignments takes effect.
                     if (m_Name.Equals(m_TelSipSessionProposalStreamName))
                     {
                         // session
-                        IStream ls5 = GetDirectSinkStream(m_SipUaSessionProposalStreamName);
-                        if (ls5 != null)
+                        IStream uaSessionProposal = GetDirectSinkStream(m_SipUaSessionProposalStreamName);
+                        if (uaSessionProposal != null)
                         {
-                            ls1 = ls5.GetDirectSinkStream(m_SipUaDialogProposalStreamName);
+                            dialogProposal = uaSessionProposal.GetDirectSinkStream(m_SipUaDialogProposalStreamName);
                         }
 
                     }
                     if (m_Name.Equals(m_SipUaSessionProposalStreamName))
                     {
-                        ls1 = GetDirectSinkStream(m_SipUaDialogProposalStreamName);
+                        dialogProposal = GetDirectSinkStream(m_SipUaDialogProposalStreamName);
                     }
                     if (m_Name.Equals(m_SipUaDialogProposalStreamName))
                     {
-                        ls1 = this;
+                        dialogProposal = this;
                     }
 
-                    if (ls1 != null)
+                    if (dialogProposal != null)
                     {
                         // dialog
-                        IStream ls12 = ls1.GetDirectSinkStream(m_SipStDialogProposalStreamName);
-                        if (ls12 != null)
+                        IStream stDialogProposal = dialogProposal.GetDirectSinkStream(m_SipStDialogProposalStreamName);
+                        if (stDialogProposal != null)
                         {
                             // dialog
-                            IStream ls16 = ls12.GetDirectSinkStream(m_SipDiDialogProposalStreamName);
-                            if (ls16 != null)
+                            IStream diDialogProposal = stDialogProposal.GetDirectSinkStream(m_SipDiDialogProposalStreamName);
+                            if (diDialogProposal != null)
                             {
                                 // server transactions
-                                lisl16 = ls16.GetDirectSinkStreams(m_SipTaServerTransactionStreamName);
+                                transactions = diDialogProposal.GetDirectSinkStreams(m_SipTaServerTransactionStreamName);
                             }
                         }
                     }
@@ -110,55 +111,55 @@ namespace ralroRel
 
                 // Channels are deduplicated by reference, because several transactions can share
                 // one flow and therefore one channel.
-                foreach (IStream lisl16i in lisl16)
+                foreach (IStream transaction in transactions)
                 {
-                    List<IStream> transportChannels = GetTransportChannelsFromTransaction(lisl16i);
+                    List<IStream> transportChannels = GetTransportChannelsFromTransaction(transaction);
 
                     foreach (IStream channel in transportChannels)
                     {
-                        if (!lisl12.Contains(channel))
+                        if (!collectedChannels.Contains(channel))
                         {
-                            lisl12.Add(channel);
+                            collectedChannels.Add(channel);
                         }
                     }
                 }
 
                 // find RTP sessions
-                foreach (IStream lisl13i in lisl13)
+                foreach (IStream mnsTransportComponent in mnsTransportComponents)
                 {
-                    List<IStream> rtpSessions = ((XzwoStream)lisl13i).GetRtpSessionForTransport();
+                    List<IStream> rtpSessions = ((XzwoStream)mnsTransportComponent).GetRtpSessionForTransport();
 
                     foreach (IStream session in rtpSessions)
                     {
-                        if (!lisl15.Contains(session))
+                        if (!collectedRtpSessions.Contains(session))
                         {
-                            lisl15.Add(session);
+                            collectedRtpSessions.Add(session);
                         }
                     }
                 }
 
                 // find RTP RFC 6062 channels
-                foreach (IStream lisl15i in lisl15)
+                foreach (IStream rtpSession in collectedRtpSessions)
                 {
                     // Receive and send streams are walked together. A channel reached through both
                     // is still added once.
-                    List<IStream> rtpStreams = lisl15i.GetDirectSinkStreams(m_RtpReceiveStreamname);
-                    rtpStreams.AddRange(lisl15i.GetDirectSinkStreams(m_RtpSendStreamname));
+                    List<IStream> rtpStreams = rtpSession.GetDirectSinkStreams(m_RtpReceiveStreamname);
+                    rtpStreams.AddRange(rtpSession.GetDirectSinkStreams(m_RtpSendStreamname));
 
-                    foreach (IStream rtpStreamsi in rtpStreams)
+                    foreach (IStream rtpStream in rtpStreams)
                     {
-                        foreach (IStreamItem itm in rtpStreamsi.Items)
+                        foreach (IStreamItem rtpStreamItem in rtpStream.Items)
                         {
                             // IMN or RFC 6062
-                            if (itm.IsLinkSink)
+                            if (rtpStreamItem.IsLinkSink)
                             {
                                 // Only items that link to a sink are considered. An entry is taken
                                 // only when it is valid and resolves to a transport stream.
-                                RtpImnInfo info = new RtpImnInfo(itm.LinkedStream as XzwoStream, itm.Annotation, true);
+                                RtpImnInfo info = new RtpImnInfo(rtpStreamItem.LinkedStream as XzwoStream, rtpStreamItem.Annotation, true);
 
-                                if (info.Valid && info.TransportStream != null && !lisl12.Contains(info.TransportStream))
+                                if (info.Valid && info.TransportStream != null && !collectedChannels.Contains(info.TransportStream))
                                 {
-                                    lisl12.Add(info.TransportStream);
+                                    collectedChannels.Add(info.TransportStream);
                                 }
                             }
                         }
@@ -166,32 +167,32 @@ namespace ralroRel
                 }
 
                 // find RMNS Transport Protocol IMN with T38
-                foreach (IStream lisl13i in lisl13)
+                foreach (IStream mnsTransportComponent in mnsTransportComponents)
                 {
                     // The T.38 UDPTL path runs from each MNS component through negotiated state,
                     // then transport channel, then UDPTL session, then its in-channels.
-                    lisl18.AddRange(lisl13i.GetDirectSinkStreams(m_MnsTransportNegotiatedState));
+                    negotiatedStates.AddRange(mnsTransportComponent.GetDirectSinkStreams(m_MnsTransportNegotiatedState));
                 }
-                foreach (IStream lisl18i in lisl18)
+                foreach (IStream negotiatedState in negotiatedStates)
                 {
-                    IStream ls6 = lisl18i.GetDirectSinkStream(m_MnsTransportChannel);
-                    if (ls6 != null)
+                    IStream transportChannel = negotiatedState.GetDirectSinkStream(m_MnsTransportChannel);
+                    if (transportChannel != null)
                     {
-                        IStream ls8 = ls6.GetDirectSinkStream(m_ImnT38UdptlSessionName);
-                        if (ls8 != null)
+                        IStream udptlSession = transportChannel.GetDirectSinkStream(m_ImnT38UdptlSessionName);
+                        if (udptlSession != null)
                         {
                             // in channels
-                            List<IStream> lisl24 = new List<IStream>();
+                            List<IStream> inChannels = new List<IStream>();
                             // UDP, TCP and TLS in-channels are all taken here, unlike the
                             // one-per-flow choice in GetTransportChannelsFromTransaction.
-                            lisl24.AddRange(ls8.GetDirectSinkStreams(m_InUdpChannelStreamName));
-                            lisl24.AddRange(ls8.GetDirectSinkStreams(m_InTcpChannelStreamName));
-                            lisl24.AddRange(ls8.GetDirectSinkStreams(m_InsTlsChannelStreamName));
-                            foreach (IStream channel in lisl24)
+                            inChannels.AddRange(udptlSession.GetDirectSinkStreams(m_InUdpChannelStreamName));
+                            inChannels.AddRange(udptlSession.GetDirectSinkStreams(m_InTcpChannelStreamName));
+                            inChannels.AddRange(udptlSession.GetDirectSinkStreams(m_InsTlsChannelStreamName));
+                            foreach (IStream channel in inChannels)
                             {
-                                if (!lisl12.Contains(channel))
+                                if (!collectedChannels.Contains(channel))
                                 {
-                                    lisl12.Add(channel);
+                                    collectedChannels.Add(channel);
                                 }
                             }
                         }
@@ -199,85 +200,85 @@ namespace ralroRel
 
                 }
 
-                return lisl12;  //<! list of transport protocol in channel streams
+                return collectedChannels;  //<! list of transport protocol in channel streams
             }
             private List<IStream> GetTransportStreamsFromSipUaDialog()
             {
-                List<IStream> lisl = new List<IStream>();
+                List<IStream> transactions = new List<IStream>();
                 // Any stream other than a UA dialog yields an empty list.
                 if (m_Name.Equals(m_SipUaDialogStreamName))
                 {
                     // dialog
-                    IStream ls1 = GetDirectSinkStream(m_SipDiDialogStreamName);
-                    if (ls1 != null)
+                    IStream diDialog = GetDirectSinkStream(m_SipDiDialogStreamName);
+                    if (diDialog != null)
                     {
                         // client transactions
-                        List<IStream> lisl3 = ls1.GetDirectSinkStreams(m_SipDiClientTransactionStreamName);
-                        foreach (IStream lisl3i in lisl3)
+                        List<IStream> diTransactions = diDialog.GetDirectSinkStreams(m_SipDiClientTransactionStreamName);
+                        foreach (IStream diTransaction in diTransactions)
                         {
                             // Each client-transaction entry of the DI dialog contributes its TA
                             // client transaction, if one is linked.
-                            IStream ls2 = lisl3i.GetDirectSinkStream(m_SipTaClientTransactionStreamName);
-                            if (ls2 != null)
+                            IStream clientTransaction = diTransaction.GetDirectSinkStream(m_SipTaClientTransactionStreamName);
+                            if (clientTransaction != null)
                             {
-                                lisl.Add(ls2);
+                                transactions.Add(clientTransaction);
                             }
                         }
-                        // lisl3 keeps its client entries, so the loop below walks the client
-                        // entries and the appended server entries, taking a TA server transaction
-                        // from each.
-                        lisl3.AddRange(ls1.GetDirectSinkStreams(m_SipDiServerTransactionStreamName));
-                        foreach (IStream lisl3i in lisl3)
+                        // diTransactions keeps its client entries, so the loop below walks the
+                        // client entries and the appended server entries, taking a TA server
+                        // transaction from each.
+                        diTransactions.AddRange(diDialog.GetDirectSinkStreams(m_SipDiServerTransactionStreamName));
+                        foreach (IStream diTransaction in diTransactions)
                         {
-                            IStream ls2 = lisl3i.GetDirectSinkStream(m_SipTaServerTransactionStreamName);
-                            if (ls2 != null)
+                            IStream serverTransaction = diTransaction.GetDirectSinkStream(m_SipTaServerTransactionStreamName);
+                            if (serverTransaction != null)
                             {
-                                lisl.Add(ls2);
+                                transactions.Add(serverTransaction);
                             }
                         }
                     }
                 }
-                return lisl;
+                return transactions;
             }
             private List<IStream> GetTransportChannelsFromTransaction(IStream Transaction)
             {
-                List<IStream> lisl = new List<IStream>();
-                List<IStream> lisl1 = new List<IStream>();
+                List<IStream> channels = new List<IStream>();
+                List<IStream> flows = new List<IStream>();
 
                 // find message streams
-                List<IStream> lisl3 = Transaction.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName);
-                lisl3.AddRange(Transaction.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName));
+                List<IStream> messageStreams = Transaction.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName);
+                messageStreams.AddRange(Transaction.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName));
 
                 // find flows
-                foreach (IStream lisl3i in lisl3)    //!< message streams
+                foreach (IStream messageStream in messageStreams)    //!< message streams
                 {
-                    foreach (IStream lisl1i in lisl3i.GetDirectSinkStreams(m_SipTpFlowStreamName))
+                    foreach (IStream flow in messageStream.GetDirectSinkStreams(m_SipTpFlowStreamName))
                     {
                         // Flows are deduplicated but channels are not. Two distinct flows on the
                         // same channel add that channel twice.
-                        if (!lisl1.Contains(lisl1i))
+                        if (!flows.Contains(flow))
                         {
-                            lisl1.Add(lisl1i);
+                            flows.Add(flow);
 
                             // find TLS, TCP or UDP channel
-                            IStream ls2 = lisl1i.GetDirectSinkStream(m_InsTlsChannelStreamName);
-                            if (ls2 != null)
+                            IStream channel = flow.GetDirectSinkStream(m_InsTlsChannelStreamName);
+                            if (channel != null)
                             {
-                                lisl.Add(ls2);
+                                channels.Add(channel);
                             }
                             else
                             {
-                                ls2 = lisl1i.GetDirectSinkStream(m_InTcpChannelStreamName);
-                                if (ls2 != null)
+                                channel = flow.GetDirectSinkStream(m_InTcpChannelStreamName);
+                                if (channel != null)
                                 {
-                                    lisl.Add(ls2);
+                                    channels.Add(channel);
                                 }
                                 else
                                 {
-                                    ls2 = lisl1i.GetDirectSinkStream(m_InUdpChannelStreamName);
-                                    if (ls2 != null)
+                                    channel = flow.GetDirectSinkStream(m_InUdpChannelStreamName);
+                                    if (channel != null)
                                     {
-                                        lisl.Add(ls2);
+                                        channels.Add(channel);
                                     }
                                 }
                             }
@@ -285,46 +286,46 @@ namespace ralroRel
                     }
                 }
 
-                return lisl;
+                return channels;
             }
 
             // message storage extraction
             private void GetSipMessagesFromSendJob(SipSession Instance, IStream SendJob, int MemberId, string NodeName, bool OutOfTime)
             {
-                string s6 = "";
-                string s7 = "";
-                string s8 = "";
-                string s9 = "";
-                string s10 = "";
-                IStreamItem itm17 = null;
-                string s13 = null;
+                string transport = "";
+                string address = "";
+                string port = "";
+                string localAddress = "";
+                string localPort = "";
+                IStreamItem pendingSendItem = null;
+                string failureReason = null;
 
                 // An index loop is used because the failure reason is read from the item right
                 // after a send.
                 for (int i = 0; i < SendJob.Items.Count; i++)
                 {
-                    IStreamItem itm = SendJob.Items[i];
-                    if (itm.IsMessage)
+                    IStreamItem jobItem = SendJob.Items[i];
+                    if (jobItem.IsMessage)
                     {
-                        if (itm.Buffer != null)
+                        if (jobItem.Buffer != null)
                         {
                             // current buffer
-                            if (itm.Message.Contains("[siptp___ConnectionTaskWorkItemFunc()] Sending message (modified)") ||
-                                 itm.Message.Contains("[siptp___ComponentImpSendJobToUdpDestination()] Sending message (modified)") ||
-                                 itm.Message.Contains("[siptp___ConnectionProcessFunc()] Sending message (modified)"))
+                            if (jobItem.Message.Contains("[siptp___ConnectionTaskWorkItemFunc()] Sending message (modified)") ||
+                                 jobItem.Message.Contains("[siptp___ComponentImpSendJobToUdpDestination()] Sending message (modified)") ||
+                                 jobItem.Message.Contains("[siptp___ConnectionProcessFunc()] Sending message (modified)"))
                             {
                                 // a previous message was rejected
-                                if (itm17 != null)
+                                if (pendingSendItem != null)
                                 {
                                     // A new attempt means the pending one is flushed first, using
                                     // the addresses and reason known so far.
-                                    Instance.AddMessage(itm17.Timestamp, itm17.OrderId, MemberId, false, itm17.Buffer, s6, s7, s8, s9, s10, SendJob, itm17, NodeName, s13, OutOfTime, false);
+                                    Instance.AddMessage(pendingSendItem.Timestamp, pendingSendItem.OrderId, MemberId, false, pendingSendItem.Buffer, transport, address, port, localAddress, localPort, SendJob, pendingSendItem, NodeName, failureReason, OutOfTime, false);
                                 }
 
-                                itm17 = itm;
+                                pendingSendItem = jobItem;
                                 // The failure reason belongs to one attempt only, so it is cleared
                                 // for the new one.
-                                s13 = null;
+                                failureReason = null;
 
                                 // Only the item immediately after the send is checked for a
                                 // failure, and only if it is a message.
@@ -333,12 +334,12 @@ namespace ralroRel
                                     if (((SendJob.Items[i + 1].Message.StartsWith("[siptp___ComponentImpSendJobToUdpDestination()] Message size")) &&
                                          (SendJob.Items[i + 1].Message.Contains("exceeds MTU ceiling"))))
                                     {
-                                        s13 = "FAILED MTU mismatch";
+                                        failureReason = "FAILED MTU mismatch";
                                     }
 
                                     if (SendJob.Items[i + 1].Message.StartsWith("[siptp___ConnectionProcessFunc()] siptp___ConnectionEnd(): true"))
                                     {
-                                        s13 = "FAILED to send";
+                                        failureReason = "FAILED to send";
                                     }
                                 }
                             }
@@ -346,55 +347,55 @@ namespace ralroRel
                         else
                         {
                             // destination address
-                            if (itm.Message.StartsWith("[siptp___ComponentImpSendReceiveProcessFuncSend()] destination: "))
+                            if (jobItem.Message.StartsWith("[siptp___ComponentImpSendReceiveProcessFuncSend()] destination: "))
                             {
                                 // The destination text follows the prefix. Surrounding angle
                                 // brackets are stripped, so "<x>" becomes "x", before decoding
                                 // with a space separator.
-                                string s12 = itm.Message.Substring("[siptp___ComponentImpSendReceiveProcessFuncSend()] destination: ".Length);
-                                if (s12.StartsWith("<"))
+                                string destination = jobItem.Message.Substring("[siptp___ComponentImpSendReceiveProcessFuncSend()] destination: ".Length);
+                                if (destination.StartsWith("<"))
                                 {
-                                    s12 = s12.Substring(1);
+                                    destination = destination.Substring(1);
                                 }
-                                if (s12.EndsWith(">"))
+                                if (destination.EndsWith(">"))
                                 {
-                                    s12 = s12.Substring(0, s12.Length - 1);
+                                    destination = destination.Substring(0, destination.Length - 1);
                                 }
-                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(s12, ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
-                                s7 = info.Address;
-                                s8 = info.Port;
-                                s6 = info.Transport;
+                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(destination, ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
+                                address = info.Address;
+                                port = info.Port;
+                                transport = info.Transport;
                             }
-                            else if (itm.Message.StartsWith("[siptp___LocateDestinationsForRequest()] inStackAddress: "))
+                            else if (jobItem.Message.StartsWith("[siptp___LocateDestinationsForRequest()] inStackAddress: "))
                             {
-                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(itm.Message.Substring("[siptp___LocateDestinationsForRequest()] inStackAddress: ".Length), ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
-                                s9 = info.Address;
-                                s10 = info.Port;
+                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(jobItem.Message.Substring("[siptp___LocateDestinationsForRequest()] inStackAddress: ".Length), ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
+                                localAddress = info.Address;
+                                localPort = info.Port;
                             }
-                            else if (itm.Message.StartsWith("[siptp___LocateDestinationsForResponse()] inStackAddress: "))
+                            else if (jobItem.Message.StartsWith("[siptp___LocateDestinationsForResponse()] inStackAddress: "))
                             {
-                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(itm.Message.Substring("[siptp___LocateDestinationsForResponse()] inStackAddress: ".Length), ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
-                                s9 = info.Address;
-                                s10 = info.Port;
+                                DecodeSipAddressInfo info = new DecodeSipAddressInfo(jobItem.Message.Substring("[siptp___LocateDestinationsForResponse()] inStackAddress: ".Length), ' ', "address", m_PropertyAddressPort, m_PropertyAddressTransport);
+                                localAddress = info.Address;
+                                localPort = info.Port;
                             }
                         }
                     }
-                    else if (itm.IsPropertySetExtended && itm.PropertyName.Equals(m_PropertySipTpDestination))
+                    else if (jobItem.IsPropertySetExtended && jobItem.PropertyName.Equals(m_PropertySipTpDestination))
                     {
                         // An extended destination property overwrites the destination from any
                         // earlier destination message line.
-                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(itm.PropertyValue, PropertyExtendedSeparator,
+                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(jobItem.PropertyValue, PropertyExtendedSeparator,
                             m_PropertyAddressInAddress, m_PropertyAddressPort, m_PropertyAddressTransport);
-                        s7 = info.Address;
-                        s8 = info.Port;
-                        s6 = info.Transport;
+                        address = info.Address;
+                        port = info.Port;
+                        transport = info.Transport;
                     }
                 }
 
                 // check if we have stored messages, remaining in item
-                if (itm17 != null)
+                if (pendingSendItem != null)
                 {
-                    Instance.AddMessage(itm17.Timestamp, itm17.OrderId, MemberId, false, itm17.Buffer, s6, s7, s8, s9, s10, SendJob, itm17, NodeName, s13, OutOfTime, false);
+                    Instance.AddMessage(pendingSendItem.Timestamp, pendingSendItem.OrderId, MemberId, false, pendingSendItem.Buffer, transport, address, port, localAddress, localPort, SendJob, pendingSendItem, NodeName, failureReason, OutOfTime, false);
                 }
                 return;
             }
@@ -404,53 +405,53 @@ namespace ralroRel
             /// </summary>
             private void GetSipMessagesFromSipTpMessage(SipSession Instance, IStream SipTpMessage, int MemberId, bool bReceive, string NodeName, IStream UpperMessageStream, IStreamItem UpperMessageItem, bool OutOfTime)
             {
-                IStreamItem itm18 = null;
-                string s6 = "";
-                string s7 = "";
-                string s8 = "";
-                string s9 = "";
-                string s10 = "";
-                string s11 = null;
+                IStreamItem bufferItem = null;
+                string transport = "";
+                string address = "";
+                string port = "";
+                string localAddress = "";
+                string localPort = "";
+                string natTraversalError = null;
                 string sAcquireError = null;
-                List<IStream> lisl = new List<IStream>();
+                List<IStream> sendJobs = new List<IStream>();
 
                 // check items for buffer
-                foreach (IStreamItem itmi in SipTpMessage.Items)
+                foreach (IStreamItem messageItem in SipTpMessage.Items)
                 {
                     // If several buffers are set, the last one wins.
-                    if (itmi.IsPropertySetBuffer && m_PropertySipTpMessage.Equals(itmi.PropertyName))
+                    if (messageItem.IsPropertySetBuffer && m_PropertySipTpMessage.Equals(messageItem.PropertyName))
                     {
-                        if (itmi.Buffer != null)
+                        if (messageItem.Buffer != null)
                         {
-                            itm18 = itmi;
+                            bufferItem = messageItem;
                         }
                     }
-                    else if (itmi.IsLinkSink)
+                    else if (messageItem.IsLinkSink)
                     {
-                        if (m_SipTpFlowStreamName.Equals(itmi.LinkedStream.Name) && m_LinkAnnotationSipTpFlow.Equals(itmi.Annotation))
+                        if (m_SipTpFlowStreamName.Equals(messageItem.LinkedStream.Name) && m_LinkAnnotationSipTpFlow.Equals(messageItem.Annotation))
                         {
                             // flow, only if we're in a "client" perspective
-                            GetAddressesFromSipTpFLow(itmi.LinkedStream, ((itm18 != null) ? itm18.Timestamp : 0), out s7, out s8, out s6, out s9, out s10);
+                            GetAddressesFromSipTpFLow(messageItem.LinkedStream, ((bufferItem != null) ? bufferItem.Timestamp : 0), out address, out port, out transport, out localAddress, out localPort);
                         }
-                        else if (m_SipTpFlowSendJobStreamName.Equals(itmi.LinkedStream.Name))
+                        else if (m_SipTpFlowSendJobStreamName.Equals(messageItem.LinkedStream.Name))
                         {
                             // remember for later
-                            lisl.Add(itmi.LinkedStream);
+                            sendJobs.Add(messageItem.LinkedStream);
                         }
-                        else if (m_SipTpComponentFlowsAcquireFlowsStreamName.Equals(itmi.LinkedStream.Name))
+                        else if (m_SipTpComponentFlowsAcquireFlowsStreamName.Equals(messageItem.LinkedStream.Name))
                         {
-                            XzwoStream f = itmi.LinkedStream as XzwoStream;
+                            XzwoStream f = messageItem.LinkedStream as XzwoStream;
                             if (f != null)
                             {
                                 sAcquireError = f.GetProperty(m_PropertySipTpAcquireError);
-                                s11 = MapStaticTryGetNatTraversalError(f);
+                                natTraversalError = MapStaticTryGetNatTraversalError(f);
 
                                 // store NAT traversal failure now
-                                if ((!string.IsNullOrEmpty(sAcquireError)) || (!string.IsNullOrEmpty(s11)))
+                                if ((!string.IsNullOrEmpty(sAcquireError)) || (!string.IsNullOrEmpty(natTraversalError)))
                                 {
-                                    if (string.IsNullOrEmpty(s7))
+                                    if (string.IsNullOrEmpty(address))
                                     {
-                                        GetAddressesFromSipTpFLow(f, ((itm18 != null) ? itm18.Timestamp : 0), out s7, out s8, out s6, out s9, out s10);
+                                        GetAddressesFromSipTpFLow(f, ((bufferItem != null) ? bufferItem.Timestamp : 0), out address, out port, out transport, out localAddress, out localPort);
                                     }
                                 }
                             }
@@ -459,10 +460,10 @@ namespace ralroRel
                 }
 
                 // check if we have a buffer
-                if (itm18 != null)
+                if (bufferItem != null)
                 {
                     // A message with its own buffer is always recorded without a failure reason.
-                    Instance.AddMessage(itm18.Timestamp, itm18.OrderId, MemberId, bReceive, itm18.Buffer, s6, s7, s8, s9, s10, SipTpMessage, itm18, NodeName, null, OutOfTime, false);
+                    Instance.AddMessage(bufferItem.Timestamp, bufferItem.OrderId, MemberId, bReceive, bufferItem.Buffer, transport, address, port, localAddress, localPort, SipTpMessage, bufferItem, NodeName, null, OutOfTime, false);
                 }
                 else
                 {
@@ -474,67 +475,67 @@ namespace ralroRel
                         // nothing is recorded at all.
                         if (UpperMessageStream != null && SipTpMessage.Notable)
                         {
-                            string s14 = null;
-                            if (lisl.Count > 0)
+                            string failureReason = null;
+                            if (sendJobs.Count > 0)
                             {
-                                foreach (IStream lislis in lisl)
+                                foreach (IStream sendJob in sendJobs)
                                 {
-                                    foreach (IStreamItem itmis in lislis.Items)
+                                    foreach (IStreamItem sendJobItem in sendJob.Items)
                                     {
                                         // A generic flow error never replaces a reason already
                                         // found. The specific send results overwrite whatever is
                                         // there.
-                                        if (itmis.IsPropertySet && "siptpSendResult".Equals(itmis.PropertyName))
+                                        if (sendJobItem.IsPropertySet && "siptpSendResult".Equals(sendJobItem.PropertyName))
                                         {
-                                            if (("SIPTP___FLOW_SEND_RESULT_ERROR_FLOW".Equals(itmis.PropertyValue)) && (null == s14))
+                                            if (("SIPTP___FLOW_SEND_RESULT_ERROR_FLOW".Equals(sendJobItem.PropertyValue)) && (null == failureReason))
                                             {
-                                                s14 = "Failed to send";
+                                                failureReason = "Failed to send";
                                             }
-                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_FILTER".Equals(itmis.PropertyValue))
+                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_FILTER".Equals(sendJobItem.PropertyValue))
                                             {
-                                                s14 = "Failed to send, filter mismatch";
+                                                failureReason = "Failed to send, filter mismatch";
                                             }
-                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_MTU".Equals(itmis.PropertyValue))
+                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_MTU".Equals(sendJobItem.PropertyValue))
                                             {
-                                                s14 = "Failed to send, MTU mismatch";
+                                                failureReason = "Failed to send, MTU mismatch";
                                             }
-                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_SUBJECT_ALT_NAMES".Equals(itmis.PropertyValue))
+                                            if ("SIPTP___FLOW_SEND_RESULT_ERROR_SUBJECT_ALT_NAMES".Equals(sendJobItem.PropertyValue))
                                             {
-                                                s14 = "Failed to send, IP address not covered by peer certificate";
+                                                failureReason = "Failed to send, IP address not covered by peer certificate";
                                             }
                                         }
-                                        else if (itmis.IsLinkSource && m_SipTpFlowStreamName.Equals(itmis.LinkedStream.Name))
+                                        else if (sendJobItem.IsLinkSource && m_SipTpFlowStreamName.Equals(sendJobItem.LinkedStream.Name))
                                         {
                                             // For a source flow, addresses are resolved at this
                                             // message's end time and replace any found earlier.
-                                            GetAddressesFromSipTpFLow(itmis.LinkedStream, ((XzwoStream)SipTpMessage).EndTime, out s7, out s8, out s6, out s9, out s10);
+                                            GetAddressesFromSipTpFLow(sendJobItem.LinkedStream, ((XzwoStream)SipTpMessage).EndTime, out address, out port, out transport, out localAddress, out localPort);
 
                                             // TCP is checked first. Only when there is no TCP
                                             // channel are the two TLS channel kinds tried.
-                                            IStream s15 = itmis.LinkedStream.GetDirectSinkStream(m_InTcpChannelStreamName);
+                                            IStream flowChannel = sendJobItem.LinkedStream.GetDirectSinkStream(m_InTcpChannelStreamName);
 
-                                            if (s15 != null)
+                                            if (flowChannel != null)
                                             {
                                                 // TCP channel
-                                                if (s15.Notable)
+                                                if (flowChannel.Notable)
                                                 {
-                                                    s14 = "Failed to send, TCP channel error";
+                                                    failureReason = "Failed to send, TCP channel error";
                                                 }
                                             }
                                             else
                                             {
-                                                s15 = itmis.LinkedStream.GetDirectSinkStream(m_InTlsChannelStreamName);
+                                                flowChannel = sendJobItem.LinkedStream.GetDirectSinkStream(m_InTlsChannelStreamName);
 
                                                 // TLS channel
-                                                if (null == s15)
+                                                if (null == flowChannel)
                                                 {
-                                                    s15 = itmis.LinkedStream.GetDirectSinkStream(m_InsTlsChannelStreamName);
+                                                    flowChannel = sendJobItem.LinkedStream.GetDirectSinkStream(m_InsTlsChannelStreamName);
                                                 }
-                                                if (null != s15)
+                                                if (null != flowChannel)
                                                 {
-                                                    if (s15.Notable)
+                                                    if (flowChannel.Notable)
                                                     {
-                                                        s14 = "Failed to send, TLS channel error";
+                                                        failureReason = "Failed to send, TLS channel error";
                                                     }
                                                 }
                                             }
@@ -544,23 +545,23 @@ namespace ralroRel
                             }
 
                             // NAT traversal error
-                            if (!string.IsNullOrEmpty(s11))
+                            if (!string.IsNullOrEmpty(natTraversalError))
                             {
-                                if (s11.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_HOST"))
+                                if (natTraversalError.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_HOST"))
                                 {
-                                    s14 = "Failed to send, NAT traversal error : Host";
+                                    failureReason = "Failed to send, NAT traversal error : Host";
                                 }
-                                if (s11.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_IN_ADDRESS_VERSION"))
+                                if (natTraversalError.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_IN_ADDRESS_VERSION"))
                                 {
-                                    s14 = "Failed to send, NAT traversal error : IP address";
+                                    failureReason = "Failed to send, NAT traversal error : IP address";
                                 }
-                                if (s11.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_PORT"))
+                                if (natTraversalError.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_PORT"))
                                 {
-                                    s14 = "Failed to send, NAT traversal error : Port mapping";
+                                    failureReason = "Failed to send, NAT traversal error : Port mapping";
                                 }
-                                if (s11.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_DNS"))
+                                if (natTraversalError.Equals("IN_MAP_STATIC_MAP_RESULT_ERROR_DNS"))
                                 {
-                                    s14 = "Failed to send, NAT traversal error : No DNS result";
+                                    failureReason = "Failed to send, NAT traversal error : No DNS result";
                                 }
                             }
 
@@ -569,32 +570,32 @@ namespace ralroRel
                             {
                                 if (sAcquireError.Equals("SIPTP_COMPONENT_FLOWS_ACQUIRE_ERROR_EXPLICIT_FLOWS_ONLY"))
                                 {
-                                    s14 = "Failed to send, explicit flows only";
+                                    failureReason = "Failed to send, explicit flows only";
                                 }
                                 if (sAcquireError.Equals("SIPTP_COMPONENT_FLOWS_ACQUIRE_ERROR_IN_FILTER"))
                                 {
-                                    s14 = "Failed to send, in filter mismatch";
+                                    failureReason = "Failed to send, in filter mismatch";
                                 }
                                 if (sAcquireError.Equals("SIPTP_COMPONENT_FLOWS_ACQUIRE_ERROR_NON_AQUIRABLE_FLOW_EXISTS"))
                                 {
-                                    s14 = "Failed to send, no flow exists";
+                                    failureReason = "Failed to send, no flow exists";
                                 }
                                 if (sAcquireError.Equals("SIPTP_COMPONENT_FLOWS_ACQUIRE_ERROR_TOO_MANY_FLOWS"))
                                 {
-                                    s14 = "Failed to send, too many flows";
+                                    failureReason = "Failed to send, too many flows";
                                 }
                                 if (sAcquireError.Equals("SIPTP_COMPONENT_FLOWS_ACQUIRE_ERROR_FLOW_CREATE"))
                                 {
-                                    s14 = "Failed to send, failed to create flow";
+                                    failureReason = "Failed to send, failed to create flow";
                                 }
                             }
                             // Every unbuffered notable message gets some reason, "Failed to send"
                             // at minimum.
-                            if (string.IsNullOrEmpty(s14))
+                            if (string.IsNullOrEmpty(failureReason))
                             {
-                                s14 = "Failed to send";
+                                failureReason = "Failed to send";
                             }
-                            Instance.AddMessage(UpperMessageItem.Timestamp, UpperMessageItem.OrderId, MemberId, bReceive, UpperMessageItem.Buffer, s6, s7, s8, s9, s10, UpperMessageStream, UpperMessageItem, NodeName, s14, OutOfTime, false);
+                            Instance.AddMessage(UpperMessageItem.Timestamp, UpperMessageItem.OrderId, MemberId, bReceive, UpperMessageItem.Buffer, transport, address, port, localAddress, localPort, UpperMessageStream, UpperMessageItem, NodeName, failureReason, OutOfTime, false);
                         }
                     }
                 }
@@ -604,34 +605,34 @@ namespace ralroRel
             private void GetSipMessagesFromSipTpFlow(SipSession Instance, IStream Flow, int MemberId, string NodeName)
             {
                 // find message streams:
-                List<IStream> lisl20 = new List<IStream>();
-                foreach (IStreamItem itm15 in Flow.Items)
+                List<IStream> messageStreams = new List<IStream>();
+                foreach (IStreamItem flowItem in Flow.Items)
                 {
-                    if (itm15.IsLinkSource)
+                    if (flowItem.IsLinkSource)
                     {
-                        if (itm15.LinkedStream.Name.Equals(m_SipTpMessageIncomingStreamName) ||      // multiple in case of connection reuse
-                        itm15.LinkedStream.Name.Equals(m_SipTpMessageOutgoingStreamName))
+                        if (flowItem.LinkedStream.Name.Equals(m_SipTpMessageIncomingStreamName) ||      // multiple in case of connection reuse
+                        flowItem.LinkedStream.Name.Equals(m_SipTpMessageOutgoingStreamName))
                         {
                             // A flow reused by several messages links to each of them.
                             // Deduplication makes each one processed once.
-                            if (!lisl20.Contains(itm15.LinkedStream))
+                            if (!messageStreams.Contains(flowItem.LinkedStream))
                             {
-                                lisl20.Add(itm15.LinkedStream);
+                                messageStreams.Add(flowItem.LinkedStream);
                             }
                         }
                     }
                 }
-                foreach (IStream lisl20i in lisl20)
+                foreach (IStream messageStream in messageStreams)
                 {
-                    if (lisl20i.Name.Equals(m_SipTpMessageIncomingStreamName))
+                    if (messageStream.Name.Equals(m_SipTpMessageIncomingStreamName))
                     {
                         // incoming message
-                        GetSipMessagesFromSipTpMessage(Instance, lisl20i, MemberId, true, NodeName, null, null, false);
+                        GetSipMessagesFromSipTpMessage(Instance, messageStream, MemberId, true, NodeName, null, null, false);
                     }
-                    else if (lisl20i.Name.Equals(m_SipTpMessageOutgoingStreamName))
+                    else if (messageStream.Name.Equals(m_SipTpMessageOutgoingStreamName))
                     {
                         // outgoing message
-                        GetSipMessagesFromSipTpMessage(Instance, lisl20i, MemberId, false, NodeName, null, null, false);
+                        GetSipMessagesFromSipTpMessage(Instance, messageStream, MemberId, false, NodeName, null, null, false);
                     }
                 }
                 return;
@@ -643,69 +644,69 @@ namespace ralroRel
                     // Messages are taken only while the component's notable property is set. Later
                     // set and clear items toggle the flag in item order.
                     bool bSipTaComponentNotable = false;
-                    string s7 = "";
-                    string s8 = "";
-                    string s9 = "";
-                    string s10 = "";
-                    string s11 = "";
+                    string transport = "";
+                    string address = "";
+                    string port = "";
+                    string localAddress = "";
+                    string localPort = "";
 
                     // Items from transactions are collected with this instance's node name and are
                     // not flagged as out of time.
-                    foreach (IStreamItem itm15 in Items)
+                    foreach (IStreamItem componentItem in Items)
                     {
-                        if (itm15.IsLinkSink)
+                        if (componentItem.IsLinkSink)
                         {
                             // find transactions
-                            if ((itm15.LinkedStream != null) &&
-                                (itm15.LinkedStream.Name.Equals(m_SipTaServerTransactionStreamName) ||
-                                 itm15.LinkedStream.Name.Equals(m_SipTaClientTransactionStreamName)))
+                            if ((componentItem.LinkedStream != null) &&
+                                (componentItem.LinkedStream.Name.Equals(m_SipTaServerTransactionStreamName) ||
+                                 componentItem.LinkedStream.Name.Equals(m_SipTaClientTransactionStreamName)))
                             {
                                 // find outgoing messages
-                                foreach (IStream lisl18i in itm15.LinkedStream.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName))
+                                foreach (IStream outgoingMessage in componentItem.LinkedStream.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName))
                                 {
-                                    GetSipMessagesFromSipTpMessage(Instance, lisl18i, MemberId, true, Instance.NodeName, null, null, false);
+                                    GetSipMessagesFromSipTpMessage(Instance, outgoingMessage, MemberId, true, Instance.NodeName, null, null, false);
                                 }
 
                                 // find incoming messages
-                                foreach (IStream lisl18i in itm15.LinkedStream.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName))
+                                foreach (IStream incomingMessage in componentItem.LinkedStream.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName))
                                 {
-                                    GetSipMessagesFromSipTpMessage(Instance, lisl18i, MemberId, false, Instance.NodeName, null, null, false);
+                                    GetSipMessagesFromSipTpMessage(Instance, incomingMessage, MemberId, false, Instance.NodeName, null, null, false);
                                 }
                             }
                         }
-                        else if (itm15.IsPropertySet)
+                        else if (componentItem.IsPropertySet)
                         {
                             // mark as notable
-                            if (itm15.PropertyName.Equals(m_PropertyNotable))
+                            if (componentItem.PropertyName.Equals(m_PropertyNotable))
                             {
                                 bSipTaComponentNotable = true;
                             }
                         }
-                        else if (itm15.IsPropertyClear)
+                        else if (componentItem.IsPropertyClear)
                         {
                             // remove notation
-                            if (itm15.PropertyName.Equals(m_PropertyNotable))
+                            if (componentItem.PropertyName.Equals(m_PropertyNotable))
                             {
                                 bSipTaComponentNotable = false;
                             }
                         }
-                        else if (itm15.IsMessage)
+                        else if (componentItem.IsMessage)
                         {
-                            if (bSipTaComponentNotable && (null != itm15.Buffer))
+                            if (bSipTaComponentNotable && (null != componentItem.Buffer))
                             {
-                                if (itm15.Message.StartsWith("[sipta___ComponentImpReceive()] Received "))
+                                if (componentItem.Message.StartsWith("[sipta___ComponentImpReceive()] Received "))
                                 {
                                     // Addresses come from the linked TP component at the time of
                                     // this item. The recorded reason is the message text after the
                                     // function prefix, starting "Received" or "Automatically
                                     // sending response".
-                                    GetAddressesFromSipTpComponent(GetDirectSinkStream(m_SipTpComponentStreamName), itm15.Timestamp, out s8, out s9, out s7, out s10, out s11);
-                                    Instance.AddMessage(itm15.Timestamp, itm15.OrderId, MemberId, true, itm15.Buffer, s7, s8, s9, s10, s11, this, itm15, Instance.NodeName, itm15.Message.Substring("[sipta___ComponentImpReceive()] ".Length), false, false);
+                                    GetAddressesFromSipTpComponent(GetDirectSinkStream(m_SipTpComponentStreamName), componentItem.Timestamp, out address, out port, out transport, out localAddress, out localPort);
+                                    Instance.AddMessage(componentItem.Timestamp, componentItem.OrderId, MemberId, true, componentItem.Buffer, transport, address, port, localAddress, localPort, this, componentItem, Instance.NodeName, componentItem.Message.Substring("[sipta___ComponentImpReceive()] ".Length), false, false);
                                 }
-                                else if (itm15.Message.StartsWith("[sipta___ComponentImpReceive()] Automatically sending response "))
+                                else if (componentItem.Message.StartsWith("[sipta___ComponentImpReceive()] Automatically sending response "))
                                 {
-                                    GetAddressesFromSipTpComponent(GetDirectSinkStream(m_SipTpComponentStreamName), itm15.Timestamp, out s8, out s9, out s7, out s10, out s11);
-                                    Instance.AddMessage(itm15.Timestamp, itm15.OrderId, MemberId, false, itm15.Buffer, s7, s8, s9, s10, s11, this, itm15, Instance.NodeName, itm15.Message.Substring("[sipta___ComponentImpReceive()] ".Length), false, false);
+                                    GetAddressesFromSipTpComponent(GetDirectSinkStream(m_SipTpComponentStreamName), componentItem.Timestamp, out address, out port, out transport, out localAddress, out localPort);
+                                    Instance.AddMessage(componentItem.Timestamp, componentItem.OrderId, MemberId, false, componentItem.Buffer, transport, address, port, localAddress, localPort, this, componentItem, Instance.NodeName, componentItem.Message.Substring("[sipta___ComponentImpReceive()] ".Length), false, false);
                                 }
                             }
                         }
@@ -715,151 +716,151 @@ namespace ralroRel
             }
             private void GetSipMessagesFromProvisioningServer(SipSession Instance, IStream Server)
             {
-                foreach (IStream ls1 in Server.GetDirectSinkStreams(m_ProvisioningMulticastResponderStreamName))
+                foreach (IStream multicastResponder in Server.GetDirectSinkStreams(m_ProvisioningMulticastResponderStreamName))
                 {
-                    GetSipMessagesFromProvisioningMulticastResponder(Instance, ls1);
+                    GetSipMessagesFromProvisioningMulticastResponder(Instance, multicastResponder);
                 }
-                foreach (IStream ls1 in Server.GetDirectSinkStreams(m_ProvisioningJobStreamName))
+                foreach (IStream provisioningJob in Server.GetDirectSinkStreams(m_ProvisioningJobStreamName))
                 {
-                    GetHttpMessagesFromProvisioningJob(Instance, ls1);
+                    GetHttpMessagesFromProvisioningJob(Instance, provisioningJob);
                 }
                 return;
             }
             private void GetSipMessagesFromProvisioningMulticastResponder(SipSession Instance, IStream Responder)
             {
-                foreach (IStream lisl4i in Responder.GetDirectSinkStreams(m_ProvisioningMulticastJobStreamName))
+                foreach (IStream multicastJob in Responder.GetDirectSinkStreams(m_ProvisioningMulticastJobStreamName))
                 {
-                    GetSipMessagesFromProvisioningMulticastJob(Instance, lisl4i);
+                    GetSipMessagesFromProvisioningMulticastJob(Instance, multicastJob);
                 }
                 return;
             }
             private void GetSipMessagesFromProvisioningMulticastJob(SipSession Instance, IStream Job)
             {
                 // get the current message (in -> out)
-                IStream ls3 = Job.GetDirectSinkStream(m_ProvisioningMulticastMessageStreamName);
-                List<IStream> lisl16 = Job.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName);
-                List<IStream> lisl17 = Job.GetDirectSinkStreams(m_SipTaClientTransactionStreamName);
+                IStream multicastMessage = Job.GetDirectSinkStream(m_ProvisioningMulticastMessageStreamName);
+                List<IStream> outgoingMessages = Job.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName);
+                List<IStream> clientTransactions = Job.GetDirectSinkStreams(m_SipTaClientTransactionStreamName);
 
-                if (ls3 != null)
+                if (multicastMessage != null)
                 {
                     // multicast responder
-                    GetSipMessagesFromProvisioningMulticastMessage(Instance, ls3);
+                    GetSipMessagesFromProvisioningMulticastMessage(Instance, multicastMessage);
                 }
 
                 // find outgoing messages
-                foreach (IStream lisl16i in lisl16)
+                foreach (IStream outgoingMessage in outgoingMessages)
                 {
                     // Provisioning messages are recorded with member id 0, an empty node name and
                     // no upper message.
-                    GetSipMessagesFromSipTpMessage(Instance, lisl16i, 0, false, "", null, null, false);
+                    GetSipMessagesFromSipTpMessage(Instance, outgoingMessage, 0, false, "", null, null, false);
                 }
 
                 // find client transactions, find incoming and outgoing messages
-                foreach (IStream lisl17i in lisl17)
+                foreach (IStream clientTransaction in clientTransactions)
                 {
-                    foreach (IStream lisl16i in lisl17i.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName))
+                    foreach (IStream outgoingMessage in clientTransaction.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName))
                     {
-                        GetSipMessagesFromSipTpMessage(Instance, lisl16i, 0, false, "", null, null, false);
+                        GetSipMessagesFromSipTpMessage(Instance, outgoingMessage, 0, false, "", null, null, false);
                     }
-                    foreach (IStream lisl16i in lisl17i.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName))
+                    foreach (IStream incomingMessage in clientTransaction.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName))
                     {
-                        GetSipMessagesFromSipTpMessage(Instance, lisl16i, 0, true, "", null, null, false);
+                        GetSipMessagesFromSipTpMessage(Instance, incomingMessage, 0, true, "", null, null, false);
                     }
                 }
                 return;
             }
             private void GetSipMessagesFromProvisioningMulticastMessage(SipSession Instance, IStream Message)
             {
-                IStreamItem itm4 = null;
-                string s2 = "";
-                string s3 = "";
-                string s4 = "";
-                string s5 = "";
-                string s6 = "";
+                IStreamItem bufferItem = null;
+                string transport = "";
+                string remoteAddress = "";
+                string remotePort = "";
+                string localAddress = "";
+                string localPort = "";
 
                 // check items
-                foreach (IStreamItem itmi in Message.Items)
+                foreach (IStreamItem messageItem in Message.Items)
                 {
                     // buffer
-                    if (itmi.IsPropertySetBuffer && (m_PropertySipSnMessage.Equals(itmi.PropertyName)) && (null != itmi.Buffer))
+                    if (messageItem.IsPropertySetBuffer && (m_PropertySipSnMessage.Equals(messageItem.PropertyName)) && (null != messageItem.Buffer))
                     {
-                        itm4 = itmi;
+                        bufferItem = messageItem;
                     }
                     // local address
-                    if (itmi.IsPropertySet && m_PropertyLocalAddress.Equals(itmi.PropertyName))
+                    if (messageItem.IsPropertySet && m_PropertyLocalAddress.Equals(messageItem.PropertyName))
                     {
                         // Transport comes from whichever of the local and remote address
                         // properties appears last.
-                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(itmi.PropertyValue);
-                        s5 = info.Address;
-                        s6 = info.Port;
-                        s2 = info.Transport;
+                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(messageItem.PropertyValue);
+                        localAddress = info.Address;
+                        localPort = info.Port;
+                        transport = info.Transport;
                     }
                     // remote address
-                    if (itmi.IsPropertySet && m_PropertyRemoteAddress.Equals(itmi.PropertyName))
+                    if (messageItem.IsPropertySet && m_PropertyRemoteAddress.Equals(messageItem.PropertyName))
                     {
-                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(itmi.PropertyValue);
-                        s3 = info.Address;
-                        s4 = info.Port;
-                        s2 = info.Transport;
+                        DecodeSipAddressInfo info = new DecodeSipAddressInfo(messageItem.PropertyValue);
+                        remoteAddress = info.Address;
+                        remotePort = info.Port;
+                        transport = info.Transport;
                     }
                 }
 
                 // check if we have a buffer
-                if (itm4 != null)
+                if (bufferItem != null)
                 {
                     // A multicast message is always recorded as received.
-                    Instance.AddMessage(itm4.Timestamp, itm4.OrderId, 0, true, itm4.Buffer, s2, s3, s4, s5, s6, Message, itm4, "", null, false, false);
+                    Instance.AddMessage(bufferItem.Timestamp, bufferItem.OrderId, 0, true, bufferItem.Buffer, transport, remoteAddress, remotePort, localAddress, localPort, Message, bufferItem, "", null, false, false);
                 }
                 return;
             }
             private void GetHttpMessagesFromProvisioningJob(SipSession Instance, IStream Job)
             {
-                IStream ls4 = Job.GetDirectSinkStream(m_HttpServerRequestStreamName);
+                IStream serverRequest = Job.GetDirectSinkStream(m_HttpServerRequestStreamName);
 
-                if (ls4 != null)
+                if (serverRequest != null)
                 {
-                    IStream ls3 = ls4.GetDirectSinkStream(m_HttpConnectionStreamName);
-                    if (ls3 != null)
+                    IStream httpConnection = serverRequest.GetDirectSinkStream(m_HttpConnectionStreamName);
+                    if (httpConnection != null)
                     {
-                        GetHttpMessagesFromHttpConnection(Instance, ls3);
+                        GetHttpMessagesFromHttpConnection(Instance, httpConnection);
                     }
                 }
                 return;
             }
             private void GetHttpMessagesFromHttpConnection(SipSession Instance, IStream HttpConnection)
             {
-                string s1 = "";
+                string nodeName = "";
                 // The server's record name becomes the node name for every message found on this
                 // connection.
-                IStream ls2 = HttpConnection.GetDirectSourceStream(m_HttpServerStreamName);    //!< should be only one [http_Server]
-                if (ls2 != null)
+                IStream httpServer = HttpConnection.GetDirectSourceStream(m_HttpServerStreamName);    //!< should be only one [http_Server]
+                if (httpServer != null)
                 {
-                    s1 = GetObjectRecordName(ls2);
+                    nodeName = GetObjectRecordName(httpServer);
                 }
 
                 if (HttpConnection != null)
                 {
                     // Channel kinds are tried in the order In TLS, Ins TLS, then TCP. Only the
                     // first one found is read.
-                    IStream ls3 = HttpConnection.GetDirectSinkStream(m_InTlsChannelStreamName);
-                    if (ls3 != null)
+                    IStream channel = HttpConnection.GetDirectSinkStream(m_InTlsChannelStreamName);
+                    if (channel != null)
                     {
-                        GetMessagesFromInTlsChannel(Instance, ls3, 0, true, true, false, s1);
+                        GetMessagesFromInTlsChannel(Instance, channel, 0, true, true, false, nodeName);
                     }
                     else
                     {
-                        ls3 = HttpConnection.GetDirectSinkStream(m_InsTlsChannelStreamName);
-                        if (ls3 != null)
+                        channel = HttpConnection.GetDirectSinkStream(m_InsTlsChannelStreamName);
+                        if (channel != null)
                         {
-                            GetMessagesFromInsTlsChannel(Instance, ls3, 0, true, true, false, s1);
+                            GetMessagesFromInsTlsChannel(Instance, channel, 0, true, true, false, nodeName);
                         }
                         else
                         {
-                            ls3 = HttpConnection.GetDirectSinkStream(m_InTcpChannelStreamName);
-                            if (ls3 != null)
+                            channel = HttpConnection.GetDirectSinkStream(m_InTcpChannelStreamName);
+                            if (channel != null)
                             {
-                                GetMessagesFromInTcpChannel(Instance, ls3, 0, true, true, false, s1);
+                                GetMessagesFromInTcpChannel(Instance, channel, 0, true, true, false, nodeName);
                             }
                         }
                     }
@@ -869,68 +870,68 @@ namespace ralroRel
 
             private void GetRouteSvMessagesFromTelSession(SipSession Instance, bool bQuery, bool bSession, bool bSend, bool bReceive, ulong StartTimeStamp, ulong EndTimeStamp)
             {
-                IStream ls1 = null;
+                IStream telSipSessionProposal = null;
                 // Each starting point resolves to a TEL SIP session proposal. For a UA dialog
                 // proposal, the first UA session proposal that has one is used.
                 if (m_Name.Equals(m_TelSipSessionProposalStreamName))
                 {
-                    ls1 = this;
+                    telSipSessionProposal = this;
 
                 }
                 else if (m_Name.Equals(m_TelSipSessionStreamName))
                 {
-                    ls1 = GetDirectSinkStream(m_TelSipSessionProposalStreamName);
+                    telSipSessionProposal = GetDirectSinkStream(m_TelSipSessionProposalStreamName);
                 }
                 else if (m_Name.Equals(m_SipUaDialogProposalStreamName))
                 {
-                    foreach (IStream l1i in GetDirectSourceStreams(m_SipUaSessionProposalStreamName))
+                    foreach (IStream uaSessionProposal in GetDirectSourceStreams(m_SipUaSessionProposalStreamName))
                     {
-                        ls1 = l1i.GetDirectSourceStream(m_TelSipSessionProposalStreamName);
+                        telSipSessionProposal = uaSessionProposal.GetDirectSourceStream(m_TelSipSessionProposalStreamName);
 
-                        if (ls1 != null)
+                        if (telSipSessionProposal != null)
                         {
                             break;
                         }
                     }
                 }
-                if (ls1 != null)
+                if (telSipSessionProposal != null)
                 {
                     // get session proposal
-                    IStream ls2 = ls1.GetDirectSourceStream(m_TelSessionProposalStreamName);
-                    if (ls2 != null)
+                    IStream telSessionProposal = telSipSessionProposal.GetDirectSourceStream(m_TelSessionProposalStreamName);
+                    if (telSessionProposal != null)
                     {
                         // The lookup moves to the upper TEL session proposal before searching for
                         // the session-establish base.
-                        ls2 = GetUpperTelSessionProposal(ls2);
+                        telSessionProposal = GetUpperTelSessionProposal(telSessionProposal);
 
-                        IStream ls3 = ls2.GetDirectSourceStream(m_SessionEstablishBaseStreamName);
-                        if (ls3 != null)
+                        IStream sessionEstablishBase = telSessionProposal.GetDirectSourceStream(m_SessionEstablishBaseStreamName);
+                        if (sessionEstablishBase != null)
                         {
                             // routing intermediate
-                            IStream ls5 = ls3.GetDirectSinkStream(m_SessionEstablishRoutingStreamName);
-                            if (ls5 != null)
+                            IStream sessionEstablishRouting = sessionEstablishBase.GetDirectSinkStream(m_SessionEstablishRoutingStreamName);
+                            if (sessionEstablishRouting != null)
                             {
-                                foreach (IStreamItem itm in ls5.Items)
+                                foreach (IStreamItem routingItem in sessionEstablishRouting.Items)
                                 {
-                                    if (itm.IsLinkSink && (itm.LinkedStream != null) && itm.LinkedStream.Name.Equals(m_TelrtRouteLookupStreamName))
+                                    if (routingItem.IsLinkSink && (routingItem.LinkedStream != null) && routingItem.LinkedStream.Name.Equals(m_TelrtRouteLookupStreamName))
                                     {
-                                        foreach (IStream ls6i in itm.LinkedStream.GetDirectSinkStreams(m_TelrtRouteSvQueryStreamName))
+                                        foreach (IStream telrtRouteSvQuery in routingItem.LinkedStream.GetDirectSinkStreams(m_TelrtRouteSvQueryStreamName))
                                         {
-                                            IStream ls8 = ls6i.GetDirectSinkStream(m_RestrtRouteSvQueryStreamName);
-                                            if (ls8 != null)
+                                            IStream restrtRouteSvQuery = telrtRouteSvQuery.GetDirectSinkStream(m_RestrtRouteSvQueryStreamName);
+                                            if (restrtRouteSvQuery != null)
                                             {
                                                 // bQuery takes precedence, so a query is recorded on
                                                 // its own and session data is not read for it.
                                                 if (bQuery)
                                                 {
-                                                    GetHttpMessagesFromRestRtRouteSvQuery(Instance, ls8, false, bSend, bReceive, StartTimeStamp, EndTimeStamp, "");
+                                                    GetHttpMessagesFromRestRtRouteSvQuery(Instance, restrtRouteSvQuery, false, bSend, bReceive, StartTimeStamp, EndTimeStamp, "");
                                                 }
                                                 else if (bSession)
                                                 {
-                                                    IStream ls9 = ls8.GetDirectSinkStream(m_RestrtSessionSvStreamName);
-                                                    if (ls9 != null)
+                                                    IStream restrtSessionSv = restrtRouteSvQuery.GetDirectSinkStream(m_RestrtSessionSvStreamName);
+                                                    if (restrtSessionSv != null)
                                                     {
-                                                        GetHttpMessagesFromRestRtSessionSv(Instance, ls9, bSend, bReceive, StartTimeStamp, EndTimeStamp, "");
+                                                        GetHttpMessagesFromRestRtSessionSv(Instance, restrtSessionSv, bSend, bReceive, StartTimeStamp, EndTimeStamp, "");
                                                     }
                                                 }
                                             }
@@ -944,11 +945,11 @@ namespace ralroRel
             }
             private void GetHttpMessagesFromRestRtRouteSv(SipSession Instance, IStream RouteSv)
             {
-                foreach (IStream ls1 in RouteSv.GetDirectSinkStreams(m_RestrtRouteSvQueryStreamName))
+                foreach (IStream routeSvQuery in RouteSv.GetDirectSinkStreams(m_RestrtRouteSvQueryStreamName))
                 {
                     // A route server on its own records every query in both directions, with
                     // timestamps passed as 0 and its record name as the node name.
-                    GetHttpMessagesFromRestRtRouteSvQuery(Instance, ls1, true, true, true, 0, 0, GetObjectRecordName(RouteSv));
+                    GetHttpMessagesFromRestRtRouteSvQuery(Instance, routeSvQuery, true, true, true, 0, 0, GetObjectRecordName(RouteSv));
                 }
             }
         }
