@@ -24,7 +24,7 @@ namespace ralroRel
         {
           if (m_FilterTokens.Length == 1)
           {
-            string filterToken1 = m_FilterTokens[0];
+            string filterToken = m_FilterTokens[0];
             foreach (XzwoStream stream in m_StreamList)
             {
               if (FilterMatchNotableModeFlag(stream))
@@ -33,8 +33,8 @@ namespace ralroRel
                 {
                   if (item.IsPropertySet || item.IsPropertySetExtended)
                   {
-                    if (item.PropertyName.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0 ||
-                        item.PropertyValue.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.PropertyName.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0 ||
+                        item.PropertyValue.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
@@ -42,14 +42,14 @@ namespace ralroRel
                   }
                   if (item.IsPropertySetBuffer)
                   {
-                    if (item.PropertyName.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.PropertyName.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
                     }
                     try
                     {
-                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >=
+                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >=
                           0)
                       {
                         m_FilteredStreamList.Add(stream);
@@ -143,7 +143,7 @@ namespace ralroRel
         {
           if (m_FilterTokens.Length == 1)
           {
-            string filterToken1 = m_FilterTokens[0];
+            string filterToken = m_FilterTokens[0];
             foreach (XzwoStream stream in m_StreamList)
             {
               if (FilterMatchNotableModeFlag(stream))
@@ -152,7 +152,7 @@ namespace ralroRel
                 {
                   if (item.IsMessage)
                   {
-                    if (item.Message.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.Message.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
@@ -219,7 +219,7 @@ namespace ralroRel
         {
           if (m_FilterTokens.Length == 1)
           {
-            string filterToken1 = m_FilterTokens[0];
+            string filterToken = m_FilterTokens[0];
             foreach (XzwoStream stream in m_StreamList)
             {
               if (FilterMatchNotableModeFlag(stream))
@@ -230,7 +230,7 @@ namespace ralroRel
                   {
                     try
                     {
-                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >=
+                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >=
                           0)
                       {
                         m_FilteredStreamList.Add(stream);
@@ -310,7 +310,7 @@ namespace ralroRel
         {
           if (m_FilterTokens.Length == 1)
           {
-            string filterToken1 = m_FilterTokens[0];
+            string filterToken = m_FilterTokens[0];
             foreach (XzwoStream stream in m_StreamList)
             {
               if (FilterMatchNotableModeFlag(stream))
@@ -319,8 +319,8 @@ namespace ralroRel
                 {
                   if (item.IsPropertySet || item.IsPropertySetExtended)
                   {
-                    if (item.PropertyValue.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0 ||
-                        item.PropertyName.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.PropertyValue.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0 ||
+                        item.PropertyName.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
@@ -328,14 +328,14 @@ namespace ralroRel
                   }
                   else if (item.IsPropertySetBuffer)
                   {
-                    if (item.PropertyName.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.PropertyName.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
                     }
                     try
                     {
-                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >=
+                      if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >=
                           0)
                       {
                         m_FilteredStreamList.Add(stream);
@@ -348,7 +348,7 @@ namespace ralroRel
                   }
                   else if (item.IsMessage)
                   {
-                    if (item.Message.IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (item.Message.IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                       m_FilteredStreamList.Add(stream);
                       break;
@@ -357,7 +357,7 @@ namespace ralroRel
                     {
                       try
                       {
-                        if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken1, StringComparison.OrdinalIgnoreCase) >=
+                        if (Encoding.UTF8.GetString(item.Buffer).IndexOf(filterToken, StringComparison.OrdinalIgnoreCase) >=
                             0)
                         {
                           m_FilteredStreamList.Add(stream);
@@ -679,8 +679,8 @@ namespace ralroRel
     public List<IStreamHierarchyItem> GetStreamHierarchy(IStream Base, ref bool SpecialStreamHandling, bool SeparateStackAndSession, bool OnlyOnce, int MaxResults, int MaxDepth, ref bool Interrupt)
     {
       List<IStreamHierarchyItem> Items = new List<IStreamHierarchyItem>();
-      XzwoStream xStream1 = Base as XzwoStream;
-      if (xStream1 != null)
+      XzwoStream baseStream = Base as XzwoStream;
+      if (baseStream != null)
       {
         IStreamHierarchyItem BaseItem = new StreamHierarchyItem(Base, 0, true);
         Items.Add(BaseItem);
@@ -690,21 +690,21 @@ namespace ralroRel
         if (SpecialStreamHandling)
         {
           if (Base.Name.Equals(m_SessionBaseStreamName))
-            xStream1.GetTelRtSessionStreamHierarchy(Items, 1);
+            baseStream.GetTelRtSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_SessionEstablishBaseStreamName))
-            xStream1.GetTelRtSessionEstablishStreamHierarchy(Items, 1);
+            baseStream.GetTelRtSessionEstablishStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_TelSessionStreamName))
-            xStream1.GetTelSessionStreamHierarchy(Items, 1);
+            baseStream.GetTelSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_TelSipSessionStreamName))
-            xStream1.GetTelSipSessionStreamHierarchy(Items, 1);
+            baseStream.GetTelSipSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_SipUaSessionStreamName))
-            xStream1.GetSipUaSessionStreamHierarchy(Items, 1);
+            baseStream.GetSipUaSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_SipUaDialogStreamName))
-            xStream1.GetSipDiSessionStreamHierarchy(Items, 1);
+            baseStream.GetSipDiSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_TelUcmaSessionStreamName))
-            xStream1.GetTelUcmaSessionStreamHierarchy(Items, 1);
+            baseStream.GetTelUcmaSessionStreamHierarchy(Items, 1);
           else if (Base.Name.Equals(m_MnsSessionStreamName))
-            xStream1.GetMnsSessionStreamHierarchy(Items, 1);
+            baseStream.GetMnsSessionStreamHierarchy(Items, 1);
           else
             SpecialStreamHandling = false;
         }
@@ -718,9 +718,9 @@ namespace ralroRel
               SessionQualifier = "SESSION";
           }
           if (!string.IsNullOrEmpty(SessionQualifier))
-            xStream1.GetSinkStreamHierarchy(BaseList, Items, 1, OnlyOnce, SessionQualifier, MaxResults, MaxDepth, ref Interrupt);
+            baseStream.GetSinkStreamHierarchy(BaseList, Items, 1, OnlyOnce, SessionQualifier, MaxResults, MaxDepth, ref Interrupt);
           else
-            xStream1.GetSinkStreamHierarchy(BaseList, Items, 1, OnlyOnce, MaxResults, MaxDepth, ref Interrupt);
+            baseStream.GetSinkStreamHierarchy(BaseList, Items, 1, OnlyOnce, MaxResults, MaxDepth, ref Interrupt);
         }
       }
       return Items;
@@ -739,19 +739,19 @@ namespace ralroRel
       }
       string DisplayName = null;
       string GroupContext = null;
-      foreach (StreamNameInfo nameInfo1 in m_StreamNameInfoList)
+      foreach (StreamNameInfo nameInfo in m_StreamNameInfoList)
       {
-        if (nameInfo1.MatchName(Name))
+        if (nameInfo.MatchName(Name))
         {
-          DisplayName = nameInfo1.DisplayName;
-          GroupContext = nameInfo1.GroupContext;
+          DisplayName = nameInfo.DisplayName;
+          GroupContext = nameInfo.GroupContext;
           break;
         }
       }
-      XzwoStream xStream1 = new XzwoStream(Timestamp, m_NextOrderId++, ID, Name, DisplayName, GroupContext,
+      XzwoStream newStream = new XzwoStream(Timestamp, m_NextOrderId++, ID, Name, DisplayName, GroupContext,
         UniqueStreamIdentifier);
       if (!string.IsNullOrEmpty(UniqueStreamIdentifier))
-        xStream1.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, "streamIdentifier", UniqueStreamIdentifier, false));
+        newStream.AddItem(new XzwoStreamItem(Timestamp, m_NextOrderId++, "streamIdentifier", UniqueStreamIdentifier, false));
       lock (m_StreamList)
       {
         if (m_StreamFilterFlagList.Count != 0)
@@ -760,21 +760,21 @@ namespace ralroRel
           {
             if (streamFilterFlag.Match(UniqueStreamIdentifier, ID, Name, Timestamp))
             {
-              xStream1.Flag = streamFilterFlag.Flag;
+              newStream.Flag = streamFilterFlag.Flag;
               m_StreamFilterFlagList.Remove(streamFilterFlag);
               break;
             }
           }
         }
         if (ID < m_ActiveStreamArray.Length)
-          m_ActiveStreamArray[(int) ID] = xStream1;
+          m_ActiveStreamArray[(int) ID] = newStream;
         else
-          m_ActiveStreamList.Add(xStream1);
-        m_StreamList.Add(xStream1);
+          m_ActiveStreamList.Add(newStream);
+        m_StreamList.Add(newStream);
         if (m_FilteredStreamList != null && !m_FilterNotable && !m_FilterWasNotable &&
             (m_FilterFlag == StreamFlag.None && m_FilterStreamMode != StreamMode.Closed) &&
             (m_FilterTokens == null || IsInStringArray(Name, m_FilterTokens)))
-          m_FilteredStreamList.Add(xStream1);
+          m_FilteredStreamList.Add(newStream);
       }
       if (Name.Equals(m_TelSipSessionStreamName) || Name.Equals(m_SipUaSessionStreamName) ||
           (Name.Equals(m_SipUaDialogProposalStreamName) || Name.Equals(m_CapicSessionStreamName)) ||
@@ -786,33 +786,33 @@ namespace ralroRel
           Name.Equals(m_SipDiDialogStreamName))
       {
         int Index = 0;
-        xStream1.IsSigSession = true;
+        newStream.IsSigSession = true;
         foreach (IStream stream in m_PendingSigSessionList)
         {
-          if (stream.ID == xStream1.ID && stream.CreateTime == xStream1.CreateTime)
+          if (stream.ID == newStream.ID && stream.CreateTime == newStream.CreateTime)
           {
             m_PendingSigSessionList.RemoveAt(Index);
             break;
           }
           ++Index;
         }
-        m_PendingSigSessionList.Add(xStream1);
+        m_PendingSigSessionList.Add(newStream);
       }
       else if (Name.Equals(m_CsObjectRecordStreamName))
       {
-        xStream1.IsConfigObject = true;
-        m_ConfigObjectPendingStreamList.Add(xStream1);
+        newStream.IsConfigObject = true;
+        m_ConfigObjectPendingStreamList.Add(newStream);
       }
       if (Name.Equals(m_SipTaClientTransactionStreamName) || Name.Equals(m_SipTaServerTransactionStreamName))
       {
-        xStream1.IsTransaction = true;
+        newStream.IsTransaction = true;
         lock (m_TransactionStreamList)
         {
-          m_TransactionStreamList.Add(new XzwoTransaction(Name.Equals(m_SipTaClientTransactionStreamName), xStream1));
+          m_TransactionStreamList.Add(new XzwoTransaction(Name.Equals(m_SipTaClientTransactionStreamName), newStream));
           m_TransactionStreamListChanged = true;
         }
       }
-      return xStream1;
+      return newStream;
     }
 
     public IStream StreamEnd(ulong Timestamp, uint ID)
