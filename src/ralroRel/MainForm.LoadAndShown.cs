@@ -466,18 +466,18 @@ namespace ralroRel
         /// </summary>
         private void OnShown( object sender, EventArgs e )
         {
-            bool isDefaultApplication1 = Program.IsDefaultApplication( Resources.ApplicationRegisterTraceFileExtension );
-            bool isDefaultApplication2 = Program.IsDefaultApplication( Resources.ApplicationRegisterOldTraceFileExtension );
-            bool isDefaultApplication3 = Program.IsDefaultApplication( Resources.ApplicationRegisterIpcConnectExtension );
-            if ( !isDefaultApplication1 )
+            bool isDefaultForTraceFiles = Program.IsDefaultApplication( Resources.ApplicationRegisterTraceFileExtension );
+            bool isDefaultForOldTraceFiles = Program.IsDefaultApplication( Resources.ApplicationRegisterOldTraceFileExtension );
+            bool isDefaultForIpcConnectFiles = Program.IsDefaultApplication( Resources.ApplicationRegisterIpcConnectExtension );
+            if ( !isDefaultForTraceFiles )
             {
                 Program.SetAsDefaultApplication( Resources.ApplicationRegisterTraceFileExtension, Resources.ApplicationRegisterTraceFileDescription, 0 );
             }
-            if ( !isDefaultApplication2 )
+            if ( !isDefaultForOldTraceFiles )
             {
                 Program.SetAsDefaultApplication( Resources.ApplicationRegisterOldTraceFileExtension, Resources.ApplicationRegisterTraceFileDescription, 0 );
             }
-            if ( !isDefaultApplication3 )
+            if ( !isDefaultForIpcConnectFiles )
             {
                 Program.SetAsDefaultApplication( Resources.ApplicationRegisterIpcConnectExtension, Resources.ApplicationRegisterIpcConnectDescription, 1 );
             }
