@@ -129,8 +129,8 @@ namespace ralroRel
         }
 
         /// <summary>
-        /// Escape and Enter are always consumed. Before printing, Escape closes and Enter prints;
-        /// while printing, both cancel.
+        /// Escape and Enter are always consumed. Before printing, Escape closes and Enter prints
+        /// while Print is enabled; while printing, both cancel.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message Msg, Keys KeyData)
         {
@@ -151,7 +151,10 @@ namespace ralroRel
             {
                 if (PanelPrintOptions.Visible)
                 {
-                    OnButtonPrint(ButtonPrint, EventArgs.Empty);
+                    if (ButtonPrint.Enabled)
+                    {
+                        OnButtonPrint(ButtonPrint, EventArgs.Empty);
+                    }
                 }
                 else if (PanelPrinting.Visible)
                 {

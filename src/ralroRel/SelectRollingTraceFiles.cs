@@ -232,7 +232,10 @@ public partial class SelectRollingTraceFiles : Form
         }
         else if (KeyData == Keys.Return)
         {
-            OnOK(this, EventArgs.Empty);
+            if (ButtonOK.Enabled)
+            {
+                OnOK(this, EventArgs.Empty);
+            }
             return true;
         }
         return base.ProcessCmdKey(ref Msg, KeyData);
