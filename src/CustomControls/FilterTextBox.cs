@@ -279,7 +279,8 @@ namespace CustomControls
             if(m.Msg == 0x0f && m_ProgressTimer.Enabled) // WM_PAINT
             {
                 // progress bar
-                CreateGraphics().DrawLine(System.Drawing.Pens.Black, m_ProgressOffset, Height - 2, m_ProgressOffset + m_ProgressWidth, Height - 2);
+                using (Graphics windowGraph = CreateGraphics())
+                    windowGraph.DrawLine(System.Drawing.Pens.Black, m_ProgressOffset, Height - 2, m_ProgressOffset + m_ProgressWidth, Height - 2);
             }
         }
         

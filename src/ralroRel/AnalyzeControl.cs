@@ -174,7 +174,11 @@ namespace ralroRel
         ListViewHitTestInfo HitTestInfo = ListViewAnalyzeItems.HitTest( e.Location );
         if ( HitTestInfo.SubItem != null && HitTestInfo.SubItem.Tag != null && HitTestInfo.SubItem.Tag is AnalyzeInfo.IAnalyzeLinkInfo )
         {
-          SizeF Size = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ).MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
+          SizeF Size;
+          using ( Graphics Gfx = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ) )
+          {
+            Size = Gfx.MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
+          }
           // Uses the same width test as the mouse-move handler, so a click only counts where the
           // hand cursor shows. With no subscriber the click is ignored.
           if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < Size.Width && m_LinkClickedHandler != null)
