@@ -264,24 +264,9 @@ internal class
 	private void
 		OnMouseMove( object sender, MouseEventArgs e )
 	{
-		// The hover fill follows the pointer whether or not close images are set.
+		// Repaints so the hover fill and the hover close image follow the pointer, whether or not
+		// close images are set.
 		Invalidate();
-
-		if(
-			m_CloseImage != null &&
-			m_CloseImageOver != null &&
-			TabPages.Count > 1
-		)
-		{
-			for( int Loop = 0; Loop < TabCount; Loop++ )
-			{
-				if( GetTabRect( Loop ).Contains( e.Location ) )
-				{
-					// Repaints so the hover fill and the hover close image follow the pointer.
-					Invalidate();
-				}
-			}
-		}
 	}
 
 	////////////////////////////////////////////////////////////////////////////
