@@ -147,20 +147,26 @@ namespace ralroRel
       }
     }
 
+    /// <summary>
+    /// The width of a link cell's text, measured on the list's own window.
+    /// </summary>
+    private float TextWidth( ListViewItem.ListViewSubItem SubItem )
+    {
+      using ( Graphics Gfx = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ) )
+      {
+        return Gfx.MeasureString( SubItem.Text, SubItem.Font ).Width;
+      }
+    }
+
     private void OnListViweAnalyzeMouseMove( object sender, MouseEventArgs e )
     {
       ListViewHitTestInfo HitTestInfo = ListViewAnalyzeItems.HitTest( e.Location );
       Boolean SetHandCursor = false;
       if ( HitTestInfo.SubItem != null && HitTestInfo.SubItem.Tag != null && HitTestInfo.SubItem.Tag is AnalyzeInfo.IAnalyzeLinkInfo )
       {
-        SizeF Size;
-        using ( Graphics Gfx = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ) )
-        {
-          Size = Gfx.MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
-        }
         // The hand cursor appears only over the measured text, not over the blank rest of the
         // cell.
-        if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < Size.Width )
+        if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < TextWidth( HitTestInfo.SubItem ) )
         {
           SetHandCursor = true;
         }
@@ -174,14 +180,9 @@ namespace ralroRel
         ListViewHitTestInfo HitTestInfo = ListViewAnalyzeItems.HitTest( e.Location );
         if ( HitTestInfo.SubItem != null && HitTestInfo.SubItem.Tag != null && HitTestInfo.SubItem.Tag is AnalyzeInfo.IAnalyzeLinkInfo )
         {
-          SizeF Size;
-          using ( Graphics Gfx = Graphics.FromHwnd( ListViewAnalyzeItems.Handle ) )
-          {
-            Size = Gfx.MeasureString( HitTestInfo.SubItem.Text, HitTestInfo.SubItem.Font );
-          }
           // Uses the same width test as the mouse-move handler, so a click only counts where the
           // hand cursor shows. With no subscriber the click is ignored.
-          if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < Size.Width && m_LinkClickedHandler != null)
+          if ( e.Location.X - HitTestInfo.SubItem.Bounds.Left < TextWidth( HitTestInfo.SubItem ) && m_LinkClickedHandler != null)
           {
             m_LinkClickedHandler( this, new AnalyzeControlLinkClickedEventArgs( (AnalyzeInfo.IAnalyzeLinkInfo)HitTestInfo.SubItem.Tag ) );
           }
