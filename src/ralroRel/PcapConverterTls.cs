@@ -134,7 +134,8 @@ namespace ralroRel
 
                                             while (BytesWritten < SingleItem.Buffer.Length)
                                             {
-                                                int CurrentLength = (SingleItem.Buffer.Length - BytesWritten) <= MaxMTUSize ? (SingleItem.Buffer.Length - BytesWritten) : MaxMTUSize;
+                                                int RemainingLength = SingleItem.Buffer.Length - BytesWritten;
+                                                int CurrentLength = RemainingLength <= MaxMTUSize ? RemainingLength : MaxMTUSize;
                                                 byte[] Chunk = new byte[CurrentLength];
                                                 Array.Copy(SingleItem.Buffer, BytesWritten, Chunk, 0, CurrentLength);
 
