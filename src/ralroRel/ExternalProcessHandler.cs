@@ -26,13 +26,13 @@ namespace ralroRel
                 if (pos >= 0)
                 {
                     ArgsString = ArgsString.Substring(0, pos)
-                                 + "\"" + this.m_FirstFilename + "\""
+                                 + Quoted(this.m_FirstFilename)
                                  + ArgsString.Substring(pos + 2);
                 }
                 else
                 {
                     ArgsString = ArgsString
-                                 + " \"" + this.m_FirstFilename + "\"";
+                                 + " " + Quoted(this.m_FirstFilename);
                 }
 
                 // Runs on the already substituted string, so a "%2" inside the first temp path
@@ -41,13 +41,13 @@ namespace ralroRel
                 if (pos >= 0)
                 {
                     ArgsString = ArgsString.Substring(0, pos)
-                                 + "\"" + this.m_SecondFilename + "\""
+                                 + Quoted(this.m_SecondFilename)
                                  + ArgsString.Substring(pos + 2);
                 }
                 else
                 {
                     ArgsString = ArgsString
-                                 + " \"" + this.m_SecondFilename + "\"";
+                                 + " " + Quoted(this.m_SecondFilename);
                 }
 
                 this.Start(Program, ArgsString);
@@ -74,7 +74,7 @@ namespace ralroRel
                 {
                     ArgsString = ArgsString
                                  .Substring(0, pos)
-                                 + "\"" + this.m_FirstFilename + "\""
+                                 + Quoted(this.m_FirstFilename)
                                  + ArgsString.Substring(pos + 2);
 
                     // "%2" is only looked at when "%1" was present; here it takes the selected
@@ -91,12 +91,20 @@ namespace ralroRel
                 {
                     // Without "%1" the whole argument line is dropped and only the file path is
                     // passed, quoted.
-                    ArgsString = "\"" + this.m_FirstFilename + "\"";
+                    ArgsString = Quoted(this.m_FirstFilename);
                 }
 
                 this.Start(Program, ArgsString);
             }
             catch (Exception) {}
+        }
+
+        /// <summary>
+        /// A temp path in double quotes, so that a space in it doesn't split the argument.
+        /// </summary>
+        private static string Quoted(string FileName)
+        {
+            return "\"" + FileName + "\"";
         }
 
         public void Start(string Program, string Args)
