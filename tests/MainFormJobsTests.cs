@@ -291,8 +291,13 @@ namespace ralroRel.Tests
         /// </summary>
         static void WithSampleChanged(string Old, string New, Action<MainFormRunner> Test)
         {
+            WithTrace(File.ReadAllText(TraceLibraryTests.Stub("sample.trace")).Replace(Old, New), Test);
+        }
+
+        static void WithTrace(string Text, Action<MainFormRunner> Test)
+        {
             string trace = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".xz");
-            File.WriteAllText(trace, File.ReadAllText(TraceLibraryTests.Stub("sample.trace")).Replace(Old, New));
+            File.WriteAllText(trace, Text);
             try
             {
                 using (MainFormRunner runner = new MainFormRunner(trace))
@@ -316,6 +321,23 @@ namespace ralroRel.Tests
                 Assert.EndsWith(":59:50.000", sessions.Items[0].SubItems[column].Text);
 
                 // Its flow holds the first leg too, whose messages lie before the origin's window.
+                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
+                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
+                tree.SelectNode = tree.Nodes[0];
+                runner.Call("OnResultViewSipMessageFlow", runner.Form, EventArgs.Empty);
+                Control page = MainFormRunner.Get<TabControl>(runner.Get<ExpertTabControl>("ExpertResultTab"), "m_ExpertTab").SelectedTab;
+                Assert.Contains("INVITE sip:0241555100@192.0.2.10", MainFormRunner.Get<SipCallFlow>(page, "m_SipCallFlow").GetMessageFlowText());
+            });
+        }
+
+        [Fact]
+        public void ACallLegFoundByItsProposalKeepsItsMessagesAfterAnUpdate()
+        {
+            // The answered call up to its first update, its carrier leg known by its proposal only.
+            string sample = File.ReadAllText(TraceLibraryTests.Stub("sample.trace"));
+            string trace = sample.Substring(0, sample.IndexOf('\n', sample.IndexOf("SessionInfo SessionId=1 Update=1")) + 1);
+            WithTrace(trace.Replace("Members[0].SigSessionStreamIndex=51 Members[0].SigSessionStreamTimestamp=5001", "Members[0].SigProposalStreamIndex=51 Members[0].SigProposalStreamTimestamp=5001"), runner =>
+            {
                 runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
                 TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
                 tree.SelectNode = tree.Nodes[0];

@@ -34,6 +34,22 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowWithTheDetailsAtNoHeightSavesTheSettings()
+        {
+            bool saved = false;
+            System.Configuration.SettingsSavingEventHandler saving = (sender, e) => saved = true;
+            using (MainFormRunner runner = new MainFormRunner(null))
+            {
+                // As a minimised window leaves it on Windows.
+                runner.Get<SplitContainer>("DetailsSplitContainer").Height = 0;
+                Settings.Default.SettingsSaving += saving;
+                LiveTraceProgram.Close(runner.Form);
+                Settings.Default.SettingsSaving -= saving;
+                Assert.True(saved, "the settings are saved");
+            }
+        }
+
+        [Fact]
         public void AClearedNumberFilterLeavesTheSessionCountWithoutTheFilteredTooltip()
         {
             using (MainFormRunner runner = new MainFormRunner(TraceLibraryTests.Stub("sample.trace")))

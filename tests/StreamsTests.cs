@@ -74,6 +74,60 @@ namespace ralroRel.Tests
         }
 
         [Fact]
+        public void ATransactionComponentGivesItsTransactionsMessagesInTheirDirection()
+        {
+            Streams s = Call();
+            s.StreamBegin(1000, 15, "SIPTA_COMPONENT", "u15");
+            Link(s, 1011, 15, 12);
+
+            var session = new SipSession();
+            s.GetStream("u15").GetSipMessages(session, 0, true, true, 0, 0);
+            List<ISipMessage> messages = session.GetMessages();
+            Assert.True(messages[0].Outgoing);
+            Assert.StartsWith("INVITE", messages[0].MessageText);
+            Assert.True(messages[1].Incoming && messages[1].Response);
+        }
+
+        [Fact]
+        public void ADialogOfAProxysSecondaryLegIsNamedByTheSecondaryStackSidesStack()
+        {
+            Streams s = Call();
+            // Each side of the proxy has its own SIP stack, named by its object record.
+            uint id = 70;
+            Func<string, uint> begin = name => { s.StreamBegin(1011, id, name, "u" + id); return id++; };
+            Func<string, uint> stack = comment =>
+            {
+                uint record = begin("CS_OBJECT_RECORD");
+                s.OnStreamSetProperty(1011, record, "csObjectRecordComment", comment, false);
+                uint sipStack = begin("SIPST_STACK");
+                Link(s, 1011, record, sipStack);
+                return sipStack;
+            };
+            uint proxy = begin("SIPPX_STACK"), primarySide = begin("SIPPX_STACK_SIDE"), secondarySide = begin("SIPPX_STACK_SIDE");
+            s.OnStreamLink(1011, proxy, primarySide, "primaryStackSide", "", Streams.StreamLinkType.Use);
+            s.OnStreamLink(1011, proxy, secondarySide, "secondaryStackSide", "", Streams.StreamLinkType.Use);
+            Link(s, 1011, primarySide, stack("Branch"));
+            Link(s, 1011, secondarySide, stack("Carrier"));
+            uint dialog = begin("SIPPX_DIALOG"), primaryLeg = begin("SIPPX_LEG"), secondaryLeg = begin("SIPPX_LEG");
+            Link(s, 1011, proxy, dialog);
+            s.OnStreamLink(1011, dialog, primaryLeg, "primaryLeg", "", Streams.StreamLinkType.Use);
+            s.OnStreamLink(1011, dialog, secondaryLeg, "secondaryLeg", "", Streams.StreamLinkType.Use);
+            Link(s, 1011, secondaryLeg, 10);
+
+            var session = new SipSession();
+            s.GetStream("u10").GetSipMessages(session, 0, true, true, 0, 0);
+            Assert.Equal("Carrier", session.GetMessages()[0].NodeName);
+        }
+
+        [Fact]
+        public void ATelephoneEventIsNamedFromItsGroupsTable()
+        {
+            // The line events run from 64 to 89.
+            Assert.Equal("Off Hook", RtpSession.FormatTelephonyEvent(64));
+            Assert.Equal("Unknown Event 90", RtpSession.FormatTelephonyEvent(90));
+        }
+
+        [Fact]
         public void AMultipartInviteWhoseLastLineEndsInABareLineFeedIsRead()
         {
             // An empty ISUP part closes the body, its blank line a lone line feed.
@@ -185,6 +239,8 @@ namespace ralroRel.Tests
             s.OnStreamSetProperty(10, 40, "inLocalUdpAddress", "10.0.0.1:5060", false);
             s.OnStreamMessage(11, 40, "[inUdpChannelReceive()] bytesReceived: 5 remoteAddress: 10.0.0.2:5062", Bytes("hello"));
             s.OnStreamMessage(12, 40, "[inUdpChannelSendBytes()] bytesSent: 3 remoteAddress: 10.0.0.2:5062", Bytes("bye"));
+            // A remote address that is no IP address is dropped.
+            s.OnStreamMessage(13, 40, "[inUdpChannelReceive()] bytesReceived: 2 remoteAddress: sbc.example.net:5062", Bytes("hi"));
 
             int selected;
             byte[] pcap = PcapConverter.GetData(new List<Streams.IStream> { s.GetStream("u40") }, null, 0, 0, s, out selected);

@@ -119,9 +119,12 @@ namespace ralroRel
             // The splitter position is stored as a percentage of the details container height, so
             // it still fits when the window comes back at another size. For example, a splitter at
             // 240 in a 600-pixel container stores 40. Integer division truncates, and a
-            // zero-height container would throw here.
-            int percent = ((DetailsSplitContainer.SplitterDistance * 100) / DetailsSplitContainer.Size.Height);
-            Properties.Settings.Default.DetailsViewSplitterPercentage = percent;
+            // zero-height container (a minimised window) keeps the percentage stored before.
+            if (DetailsSplitContainer.Size.Height > 0)
+            {
+                int percent = ((DetailsSplitContainer.SplitterDistance * 100) / DetailsSplitContainer.Size.Height);
+                Properties.Settings.Default.DetailsViewSplitterPercentage = percent;
+            }
             // A failure to write the settings file is ignored so that closing the window never
             // fails.
             try

@@ -102,7 +102,7 @@ namespace ralroRel
                                             RemoteAddress = new PcapIpAddress(RemoteString);
                                         }
 
-                                        if ((SingleItem.Buffer != null) && (RemoteAddress != null) && (((LocalAddress.IsV6) && (RemoteAddress.IsV6)) || ((!LocalAddress.IsV6) && (!RemoteAddress.IsV6))))
+                                        if ((SingleItem.Buffer != null) && (RemoteAddress != null) && (RemoteAddress.AddressBytes != null) && (((LocalAddress.IsV6) && (RemoteAddress.IsV6)) || ((!LocalAddress.IsV6) && (!RemoteAddress.IsV6))))
                                         {
                                             int MaxMTUSize = LocalAddress.IsV6 ? (65535 - 40 - 20) : (65535 - 20 - 20);
                                             bool RemoteReceive = SingleItem.Message.StartsWith("[inUdpChannelReceive()] bytesReceived:");

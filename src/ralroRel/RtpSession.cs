@@ -458,7 +458,7 @@ namespace ralroRel
 
         static private string[] E182LineEventTable = new string[]
         {
-            "Answer tone (ANS)", "Off Hook", "On Hook", "Dial tone", "PABX internal dial tone", 
+            "Off Hook", "On Hook", "Dial tone", "PABX internal dial tone", 
             "Special dial tone", "Second dial tone", "Ringing tone", "Special ringing tone", 
             "Busy tone", "Congestion tone", "Special information tone", "Comfort tone", 
             "Hold tone", "Record tone", "Caller waiting tone", "Call waiting tone", 
@@ -740,8 +740,8 @@ namespace ralroRel
         public static string FormatTelephonyEvent(int Event) 
         {
             // Each group starts at its TelephonyEventGroup offset, and the index into the group's
-            // table is the event minus that offset. For example, event 66 is
-            // E182LineEventTable[2], "On Hook". Numbers in the gaps between a table's end and the
+            // table is the event minus that offset. For example, event 65 is
+            // E182LineEventTable[1], "On Hook". Numbers in the gaps between a table's end and the
             // next group fall through to "Unknown Event".
             if (Event >= 0 && Event < DtmfEventTable.Length)
             {

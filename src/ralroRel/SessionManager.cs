@@ -2057,9 +2057,9 @@ namespace ralroRel
                     {
                         StreamManager.RemoveSigProposalStream(m_SigProposalStreamIndex, m_SigProposalStreamTimestamp);
                     }
-                    // The stream is looked up again when none was known, or when the index
-                    // changed. An index of 0 is stored and looked up as given.
-                    if ((m_SigSessionStreamIndex == 0) || (m_SigSessionStreamIndex != Instance.SigSessionStreamIndex))
+                    // The stream is looked up again only when a nonzero index differs from the one
+                    // already held. An index of 0 in the update keeps the current stream.
+                    if ((Instance.SigSessionStreamIndex != 0) && (m_SigSessionStreamIndex != Instance.SigSessionStreamIndex))
                     {
                         m_SigSessionStreamIndex = Instance.SigSessionStreamIndex;
                         m_SigSessionStreamTimestamp = Instance.SigSessionStreamTimestamp;

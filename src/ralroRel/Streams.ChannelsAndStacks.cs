@@ -875,9 +875,9 @@ namespace ralroRel
             }
 
             /// <summary>
-            /// Finds the SIP stack on the proxy stack side that matches the primary leg. It returns
-            /// null if the leg belongs to neither annotated leg of its dialog, or if any link is
-            /// missing.
+            /// Finds the SIP stack on the proxy stack side that matches the leg, primary or
+            /// secondary. It returns null if the leg belongs to neither annotated leg of its dialog,
+            /// or if any link is missing.
             /// </summary>
             private IStream GetSipstStackFromSippxLeg(IStream SippxLeg)
             {
@@ -894,7 +894,7 @@ namespace ralroRel
                     }
                     else if (SippxDialogStream.GetDirectSinkStream(m_SippxLegStreamName, m_SippxSecondaryLegAnnotation) == SippxLeg)
                     {
-                        PrimaryStackSideAnnotation = m_SippxPrimaryStackSideAnnotation;
+                        PrimaryStackSideAnnotation = m_SippxSecondaryStackSideAnnotation;
                     }
                     // A leg that matches neither the primary nor the secondary annotation gives no
                     // stack.

@@ -287,6 +287,7 @@ namespace ralroRel
         private static readonly string m_SippxPrimaryLegAnnotation = "primaryLeg";
         private static readonly string m_SippxPrimaryStackSideAnnotation = "primaryStackSide";
         private static readonly string m_SippxSecondaryLegAnnotation = "secondaryLeg";
+        private static readonly string m_SippxSecondaryStackSideAnnotation = "secondaryStackSide";
 
         #endregion
 

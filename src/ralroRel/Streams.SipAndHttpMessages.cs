@@ -664,13 +664,13 @@ namespace ralroRel
                                 // find outgoing messages
                                 foreach (IStream outgoingMessage in componentItem.LinkedStream.GetDirectSinkStreams(m_SipTpMessageOutgoingStreamName))
                                 {
-                                    GetSipMessagesFromSipTpMessage(Instance, outgoingMessage, MemberId, true, Instance.NodeName, null, null, false);
+                                    GetSipMessagesFromSipTpMessage(Instance, outgoingMessage, MemberId, false, Instance.NodeName, null, null, false);
                                 }
 
                                 // find incoming messages
                                 foreach (IStream incomingMessage in componentItem.LinkedStream.GetDirectSinkStreams(m_SipTpMessageIncomingStreamName))
                                 {
-                                    GetSipMessagesFromSipTpMessage(Instance, incomingMessage, MemberId, false, Instance.NodeName, null, null, false);
+                                    GetSipMessagesFromSipTpMessage(Instance, incomingMessage, MemberId, true, Instance.NodeName, null, null, false);
                                 }
                             }
                         }
