@@ -321,12 +321,7 @@ namespace ralroRel.Tests
                 Assert.EndsWith(":59:50.000", sessions.Items[0].SubItems[column].Text);
 
                 // Its flow holds the first leg too, whose messages lie before the origin's window.
-                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
-                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
-                tree.SelectNode = tree.Nodes[0];
-                runner.Call("OnResultViewSipMessageFlow", runner.Form, EventArgs.Empty);
-                Control page = MainFormRunner.Get<TabControl>(runner.Get<ExpertTabControl>("ExpertResultTab"), "m_ExpertTab").SelectedTab;
-                Assert.Contains("INVITE sip:0241555100@192.0.2.10", MainFormRunner.Get<SipCallFlow>(page, "m_SipCallFlow").GetMessageFlowText());
+                Assert.Contains("INVITE sip:0241555100@192.0.2.10", FirstSessionsFlow(runner));
             });
         }
 
@@ -338,13 +333,21 @@ namespace ralroRel.Tests
             string trace = sample.Substring(0, sample.IndexOf('\n', sample.IndexOf("SessionInfo SessionId=1 Update=1")) + 1);
             WithTrace(trace.Replace("Members[0].SigSessionStreamIndex=51 Members[0].SigSessionStreamTimestamp=5001", "Members[0].SigProposalStreamIndex=51 Members[0].SigProposalStreamTimestamp=5001"), runner =>
             {
-                runner.Call("OnViewDetailsInformation", runner.Form, EventArgs.Empty);
-                TreeViewMultiSelect tree = runner.Get<TreeViewMultiSelect>("SessionTreeView");
-                tree.SelectNode = tree.Nodes[0];
-                runner.Call("OnResultViewSipMessageFlow", runner.Form, EventArgs.Empty);
-                Control page = MainFormRunner.Get<TabControl>(runner.Get<ExpertTabControl>("ExpertResultTab"), "m_ExpertTab").SelectedTab;
-                Assert.Contains("INVITE sip:0241555100@192.0.2.10", MainFormRunner.Get<SipCallFlow>(page, "m_SipCallFlow").GetMessageFlowText());
+                Assert.Contains("INVITE sip:0241555100@192.0.2.10", FirstSessionsFlow(runner));
             });
+        }
+
+        /// <summary>
+        /// The text of the SIP flow that the first session of the details view shows.
+        /// </summary>
+        static string FirstSessionsFlow(MainFormRunner Runner)
+        {
+            Runner.Call("OnViewDetailsInformation", Runner.Form, EventArgs.Empty);
+            TreeViewMultiSelect tree = Runner.Get<TreeViewMultiSelect>("SessionTreeView");
+            tree.SelectNode = tree.Nodes[0];
+            Runner.Call("OnResultViewSipMessageFlow", Runner.Form, EventArgs.Empty);
+            Control page = MainFormRunner.Get<TabControl>(Runner.Get<ExpertTabControl>("ExpertResultTab"), "m_ExpertTab").SelectedTab;
+            return MainFormRunner.Get<SipCallFlow>(page, "m_SipCallFlow").GetMessageFlowText();
         }
 
         /// <summary>
